@@ -1,0 +1,12 @@
+namespace Cybebex.SAL
+{
+	using RestSharp;
+	using Java.Net;
+
+	public class AddSpotParser : AParser<Responses.AddSpotResponse>
+	{
+		public AddSpotParser () {
+			_request = new RestRequest("addSpot.php", Method.POST);
+		}
+	}
+}

@@ -1,0 +1,13 @@
+namespace Cybebex.SAL
+{
+	using RestSharp;
+	using Java.Net;
+
+	public class CityEditoParser : AParser<Responses.CityEditoResponse>
+	{
+		public CityEditoParser () 
+		{
+			_request = new RestRequest("getCityEdito2.php", Method.POST);
+		}
+	}
+}

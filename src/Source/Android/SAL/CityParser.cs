@@ -1,0 +1,14 @@
+namespace Cybebex.SAL
+{
+	using RestSharp;
+	using Java.Net;
+
+
+	public class CityParser : AParser<Responses.City>
+	{
+		public CityParser () 
+		{
+			_request = new RestRequest("getCity.php", Method.POST);
+		}
+	}
+}

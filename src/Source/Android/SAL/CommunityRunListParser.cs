@@ -1,0 +1,14 @@
+namespace Cybebex.SAL
+{
+	using RestSharp;
+	using Java.Net;
+
+
+	public class CommunityRunListParser : AParser<Responses.CommunityRunsResponse>
+	{
+		public CommunityRunListParser () 
+		{
+			_request = new RestRequest("getCommunityRunList.php", Method.POST);
+		}
+	}
+}

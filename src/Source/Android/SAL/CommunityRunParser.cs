@@ -1,0 +1,14 @@
+namespace Cybebex.SAL
+{
+	using RestSharp;
+	using Java.Net;
+
+
+	public class CommunityRunParser : AParser<Responses.CommunityRun>
+	{
+		public CommunityRunParser() 
+		{
+			_request = new RestRequest("getCommunityRun.php", Method.POST);
+		}
+	}
+}
