@@ -19,7 +19,6 @@ using Com.Nostra13.Universalimageloader.Core.Listener;
 using Cybebex.Adapters.ScreenEdito;
 using Cybebex.BL;
 using Cybebex.BL.Constants;
-using Cybebex.Controls;
 using Cybebex.SAL;
 using Cybebex.SAL.Responses;
 using Cybebex.Screens;

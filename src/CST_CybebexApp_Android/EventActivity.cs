@@ -19,7 +19,6 @@ using Com.Nostra13.Universalimageloader.Core.Listener;
 using Cybebex.Adapters.ScreenEdito;
 using Cybebex.BL;
 using Cybebex.BL.Constants;
-using Cybebex.Controls;
 using Cybebex.SAL;
 using Cybebex.SAL.Responses;
 using Cybebex.Screens;
@@ -48,7 +47,7 @@ namespace Cybebex
 			
 			_path = "event";
 			_loadingScreen = FindViewById<LoadingScreen>(Resource.Id.loadingScreen);
-			_loadingScreen.FindViewById<TextView>(Resource.Id.EditoloadingText).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
 			
 			MenuBar = FindViewById<MenuBar>(Resource.Id.menuBar);
 			MenuBar.SetPageTitle(string.Empty);

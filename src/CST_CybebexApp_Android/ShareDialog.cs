@@ -15,7 +15,6 @@ using Android.Net;
 
 using Cybebex.BL;
 using Cybebex.Screens.Dialogs;
-using Cybebex.Controls;
 using Cybebex.SAL;
 using Cybebex.SAL.Responses;
 

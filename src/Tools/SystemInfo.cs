@@ -3,7 +3,6 @@ using Cybebex.BL;
 using Cybebex.BL.Constants;
 using Android.App;
 using Android.Content;
-using Android.Telephony;
 using Android.Runtime;
 
 namespace Cybebex.Tools

@@ -23,6 +23,18 @@ namespace Cybebex {
 			// aapt resource value: 0x7f040001
 			public const int exit_dialog = 2130968577;
 			
+			// aapt resource value: 0x7f040002
+			public const int marker_slide_left = 2130968578;
+			
+			// aapt resource value: 0x7f040003
+			public const int marker_slide_right = 2130968579;
+			
+			// aapt resource value: 0x7f040004
+			public const int marker_trail_slide_left = 2130968580;
+			
+			// aapt resource value: 0x7f040005
+			public const int marker_trail_slide_right = 2130968581;
+			
 			static Animation() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -327,6 +339,45 @@ namespace Cybebex {
 			
 			// aapt resource value: 0x7f06001f
 			public const int yellow = 2131099679;
+			
+			// aapt resource value: 0x7f060024
+			public const int bg_EditoTextViewNoPaddinAlt = 2131099684;
+			
+			// aapt resource value: 0x7f060025
+			public const int bg_EditoTextViewNoPadding = 2131099685;
+			
+			// aapt resource value: 0x7f060026
+			public const int blacklistitem = 2131099686;
+			
+			// aapt resource value: 0x7f060027
+			public const int blacklistitemalt = 2131099687;
+			
+			// aapt resource value: 0x7f060028
+			public const int c_bg_even = 2131099688;
+			
+			// aapt resource value: 0x7f060029
+			public const int c_bg_odd = 2131099689;
+			
+			// aapt resource value: 0x7f06002a
+			public const int c_txt_orange = 2131099690;
+			
+			// aapt resource value: 0x7f06002b
+			public const int cell_color = 2131099691;
+			
+			// aapt resource value: 0x7f06002c
+			public const int cell_color2 = 2131099692;
+			
+			// aapt resource value: 0x7f06002d
+			public const int lightGrey = 2131099693;
+			
+			// aapt resource value: 0x7f06002e
+			public const int row_even = 2131099694;
+			
+			// aapt resource value: 0x7f06002f
+			public const int row_odd = 2131099695;
+			
+			// aapt resource value: 0x7f060030
+			public const int white_transparent = 2131099696;
 			
 			static Color() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -1382,6 +1433,120 @@ namespace Cybebex {
 			
 			// aapt resource value: 0x7f020146
 			public const int WhiteRoundedBackground = 2130837830;
+			
+			// aapt resource value: 0x7f020148
+			public const int background_percent = 2130837832;
+			
+			// aapt resource value: 0x7f020149
+			public const int bullet = 2130837833;
+			
+			// aapt resource value: 0x7f02014a
+			public const int bullet_default = 2130837834;
+			
+			// aapt resource value: 0x7f02014b
+			public const int bullet_selected = 2130837835;
+			
+			// aapt resource value: 0x7f02014c
+			public const int button_red = 2130837836;
+			
+			// aapt resource value: 0x7f02014d
+			public const int cancel_icon = 2130837837;
+			
+			// aapt resource value: 0x7f02014e
+			public const int cell_route_detail_spot_end = 2130837838;
+			
+			// aapt resource value: 0x7f02014f
+			public const int cell_route_detail_spot_start = 2130837839;
+			
+			// aapt resource value: 0x7f020150
+			public const int common_alert_delete_button_picto = 2130837840;
+			
+			// aapt resource value: 0x7f020151
+			public const int common_alert_save_button_picto = 2130837841;
+			
+			// aapt resource value: 0x7f020152
+			public const int community_runs_new_product_border = 2130837842;
+			
+			// aapt resource value: 0x7f020153
+			public const int community_runs_new_product_border_error = 2130837843;
+			
+			// aapt resource value: 0x7f020154
+			public const int communityrun_btn_register = 2130837844;
+			
+			// aapt resource value: 0x7f020155
+			public const int communityrun_btn_registered = 2130837845;
+			
+			// aapt resource value: 0x7f020156
+			public const int divider = 2130837846;
+			
+			// aapt resource value: 0x7f020157
+			public const int error_ico = 2130837847;
+			
+			// aapt resource value: 0x7f020158
+			public const int home_slides_button_city = 2130837848;
+			
+			// aapt resource value: 0x7f020159
+			public const int home_slides_button_spot = 2130837849;
+			
+			// aapt resource value: 0x7f02015a
+			public const int home_slides_button_trail = 2130837850;
+			
+			// aapt resource value: 0x7f02015b
+			public const int ic_launcher = 2130837851;
+			
+			// aapt resource value: 0x7f02015c
+			public const int info_ico = 2130837852;
+			
+			// aapt resource value: 0x7f02015d
+			public const int mainmenu_profile_picto_avatar = 2130837853;
+			
+			// aapt resource value: 0x7f02015e
+			public const int mainmenu_user_picto_unlogged = 2130837854;
+			
+			// aapt resource value: 0x7f02015f
+			public const int map_communityrun_pin = 2130837855;
+			
+			// aapt resource value: 0x7f020160
+			public const int noBullet = 2130837856;
+			
+			// aapt resource value: 0x7f020161
+			public const int pin_cities_white = 2130837857;
+			
+			// aapt resource value: 0x7f020162
+			public const int pin_finish = 2130837858;
+			
+			// aapt resource value: 0x7f020163
+			public const int pin_run = 2130837859;
+			
+			// aapt resource value: 0x7f020164
+			public const int pin_run_end = 2130837860;
+			
+			// aapt resource value: 0x7f020165
+			public const int reload_icon = 2130837861;
+			
+			// aapt resource value: 0x7f020166
+			public const int rounded_corner_block_darkblue = 2130837862;
+			
+			// aapt resource value: 0x7f020167
+			public const int rounded_corner_block_green = 2130837863;
+			
+			// aapt resource value: 0x7f020168
+			public const int rounded_corner_block_yellow = 2130837864;
+			
+			// aapt resource value: 0x7f020169
+			public const int standardpopin_icon_infos = 2130837865;
+			
+			// aapt resource value: 0x7f02016a
+			public const int status_alert = 2130837866;
+			
+			// aapt resource value: 0x7f02016b
+			public const int trash = 2130837867;
+			
+			// aapt resource value: 0x7f02016c
+			public const int view_pagination_active = 2130837868;
+			
+			// aapt resource value: 0x7f02016d
+			public const int view_pagination_page = 2130837869;
 			
 			static Drawable() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
@@ -3229,6 +3394,1449 @@ namespace Cybebex {
 			// aapt resource value: 0x7f0d01a2
 			public const int webviewProgress = 2131558818;
 			
+			// aapt resource value: 0x7f0d0264
+			public const int AlertDialog_Buttons_Holder = 2131559012;
+			
+			// aapt resource value: 0x7f0d0265
+			public const int AlertDialog_Icon = 2131559013;
+			
+			// aapt resource value: 0x7f0d0266
+			public const int AlertDialog_SubTitle = 2131559014;
+			
+			// aapt resource value: 0x7f0d0267
+			public const int AlertDialog_Title = 2131559015;
+			
+			// aapt resource value: 0x7f0d0268
+			public const int BottomBar = 2131559016;
+			
+			// aapt resource value: 0x7f0d0269
+			public const int CybebexSpotDetailButton = 2131559017;
+			
+			// aapt resource value: 0x7f0d026a
+			public const int List = 2131559018;
+			
+			// aapt resource value: 0x7f0d026b
+			public const int MapFrame = 2131559019;
+			
+			// aapt resource value: 0x7f0d026c
+			public const int OptionsBar = 2131559020;
+			
+			// aapt resource value: 0x7f0d026d
+			public const int Picto = 2131559021;
+			
+			// aapt resource value: 0x7f0d026e
+			public const int PlanButton = 2131559022;
+			
+			// aapt resource value: 0x7f0d026f
+			public const int RankUpdatedDialog_ButtonOk = 2131559023;
+			
+			// aapt resource value: 0x7f0d0270
+			public const int RankUpdatedDialog_TextLabel_Line1 = 2131559024;
+			
+			// aapt resource value: 0x7f0d0271
+			public const int RankUpdatedDialog_TextLabel_Line2 = 2131559025;
+			
+			// aapt resource value: 0x7f0d0272
+			public const int RankUpdatedDialog_TextLabel_Line3 = 2131559026;
+			
+			// aapt resource value: 0x7f0d0273
+			public const int RankUpdatedDialog_TextLabel_Terms = 2131559027;
+			
+			// aapt resource value: 0x7f0d0274
+			public const int Reset = 2131559028;
+			
+			// aapt resource value: 0x7f0d0275
+			public const int SatelliteButton = 2131559029;
+			
+			// aapt resource value: 0x7f0d0276
+			public const int SpotBackground = 2131559030;
+			
+			// aapt resource value: 0x7f0d0277
+			public const int SpotDistance = 2131559031;
+			
+			// aapt resource value: 0x7f0d0278
+			public const int SpotImage = 2131559032;
+			
+			// aapt resource value: 0x7f0d0279
+			public const int SpotName = 2131559033;
+			
+			// aapt resource value: 0x7f0d027a
+			public const int SpotType = 2131559034;
+			
+			// aapt resource value: 0x7f0d027b
+			public const int SpotVisited = 2131559035;
+			
+			// aapt resource value: 0x7f0d027c
+			public const int Switch = 2131559036;
+			
+			// aapt resource value: 0x7f0d027d
+			public const int Text = 2131559037;
+			
+			// aapt resource value: 0x7f0d027e
+			public const int TextView = 2131559038;
+			
+			// aapt resource value: 0x7f0d027f
+			public const int TopBar = 2131559039;
+			
+			// aapt resource value: 0x7f0d0280
+			public const int ValidateButton = 2131559040;
+			
+			// aapt resource value: 0x7f0d0281
+			public const int abortButton = 2131559041;
+			
+			// aapt resource value: 0x7f0d0282
+			public const int abort_button = 2131559042;
+			
+			// aapt resource value: 0x7f0d0283
+			public const int activitiesList = 2131559043;
+			
+			// aapt resource value: 0x7f0d0284
+			public const int activitiesLoadingScreen = 2131559044;
+			
+			// aapt resource value: 0x7f0d0285
+			public const int activityLayout = 2131559045;
+			
+			// aapt resource value: 0x7f0d0286
+			public const int activity_distance = 2131559046;
+			
+			// aapt resource value: 0x7f0d0287
+			public const int activity_duration = 2131559047;
+			
+			// aapt resource value: 0x7f0d0288
+			public const int activity_spot = 2131559048;
+			
+			// aapt resource value: 0x7f0d0289
+			public const int associations = 2131559049;
+			
+			// aapt resource value: 0x7f0d028a
+			public const int author = 2131559050;
+			
+			// aapt resource value: 0x7f0d028b
+			public const int avatar = 2131559051;
+			
+			// aapt resource value: 0x7f0d028c
+			public const int b_negative = 2131559052;
+			
+			// aapt resource value: 0x7f0d028d
+			public const int b_positive = 2131559053;
+			
+			// aapt resource value: 0x7f0d028e
+			public const int backButton = 2131559054;
+			
+			// aapt resource value: 0x7f0d028f
+			public const int back_button = 2131559055;
+			
+			// aapt resource value: 0x7f0d0290
+			public const int backbutton = 2131559056;
+			
+			// aapt resource value: 0x7f0d0291
+			public const int background = 2131559057;
+			
+			// aapt resource value: 0x7f0d0292
+			public const int background_image = 2131559058;
+			
+			// aapt resource value: 0x7f0d0293
+			public const int beTrailEdito = 2131559059;
+			
+			// aapt resource value: 0x7f0d0294
+			public const int beginsIn = 2131559060;
+			
+			// aapt resource value: 0x7f0d0295
+			public const int bench = 2131559061;
+			
+			// aapt resource value: 0x7f0d0296
+			public const int botButton = 2131559062;
+			
+			// aapt resource value: 0x7f0d0297
+			public const int bt_city_selector = 2131559063;
+			
+			// aapt resource value: 0x7f0d0298
+			public const int bt_settings = 2131559064;
+			
+			// aapt resource value: 0x7f0d0299
+			public const int bt_share = 2131559065;
+			
+			// aapt resource value: 0x7f0d029a
+			public const int btnCloseCityChooser = 2131559066;
+			
+			// aapt resource value: 0x7f0d029b
+			public const int btnExploreCommunity = 2131559067;
+			
+			// aapt resource value: 0x7f0d029c
+			public const int btnRunCommunity = 2131559068;
+			
+			// aapt resource value: 0x7f0d029d
+			public const int btn_abort = 2131559069;
+			
+			// aapt resource value: 0x7f0d029e
+			public const int btn_cancel = 2131559070;
+			
+			// aapt resource value: 0x7f0d029f
+			public const int btn_edit_position = 2131559071;
+			
+			// aapt resource value: 0x7f0d02a0
+			public const int btn_gallery = 2131559072;
+			
+			// aapt resource value: 0x7f0d02a1
+			public const int btn_take_pic = 2131559073;
+			
+			// aapt resource value: 0x7f0d02a2
+			public const int btn_validate = 2131559074;
+			
+			// aapt resource value: 0x7f0d02a3
+			public const int buttonCompleteProfile = 2131559075;
+			
+			// aapt resource value: 0x7f0d02a4
+			public const int buttonSkip = 2131559076;
+			
+			// aapt resource value: 0x7f0d02a5
+			public const int cell_setting_login_title = 2131559077;
+			
+			// aapt resource value: 0x7f0d02a6
+			public const int cell_setting_logout_button = 2131559078;
+			
+			// aapt resource value: 0x7f0d02a7
+			public const int cell_setting_section_title = 2131559079;
+			
+			// aapt resource value: 0x7f0d02a8
+			public const int cell_setting_switch = 2131559080;
+			
+			// aapt resource value: 0x7f0d02a9
+			public const int cell_setting_switch_title = 2131559081;
+			
+			// aapt resource value: 0x7f0d02aa
+			public const int cell_setting_title = 2131559082;
+			
+			// aapt resource value: 0x7f0d02ab
+			public const int cell_setting_toggle_subtitle = 2131559083;
+			
+			// aapt resource value: 0x7f0d02ac
+			public const int cell_setting_toggle_title = 2131559084;
+			
+			// aapt resource value: 0x7f0d02ad
+			public const int city = 2131559085;
+			
+			// aapt resource value: 0x7f0d02ae
+			public const int city_selector = 2131559086;
+			
+			// aapt resource value: 0x7f0d02af
+			public const int close = 2131559087;
+			
+			// aapt resource value: 0x7f0d02b0
+			public const int clothing_size_spinner = 2131559088;
+			
+			// aapt resource value: 0x7f0d02b1
+			public const int community_run_hourglass_phone = 2131559089;
+			
+			// aapt resource value: 0x7f0d02b2
+			public const int community_run_new_product_abort = 2131559090;
+			
+			// aapt resource value: 0x7f0d02b3
+			public const int community_run_new_product_input_phone = 2131559091;
+			
+			// aapt resource value: 0x7f0d02b4
+			public const int community_run_new_product_input_shoe = 2131559092;
+			
+			// aapt resource value: 0x7f0d02b5
+			public const int community_run_new_product_input_size = 2131559093;
+			
+			// aapt resource value: 0x7f0d02b6
+			public const int community_run_new_product_subtitle = 2131559094;
+			
+			// aapt resource value: 0x7f0d02b7
+			public const int community_run_new_product_text_phone = 2131559095;
+			
+			// aapt resource value: 0x7f0d02b8
+			public const int community_run_new_product_title = 2131559096;
+			
+			// aapt resource value: 0x7f0d02b9
+			public const int community_run_new_product_validate = 2131559097;
+			
+			// aapt resource value: 0x7f0d02ba
+			public const int container1 = 2131559098;
+			
+			// aapt resource value: 0x7f0d02bb
+			public const int containerCityTrail = 2131559099;
+			
+			// aapt resource value: 0x7f0d02bc
+			public const int countDown = 2131559100;
+			
+			// aapt resource value: 0x7f0d02bd
+			public const int countries_spinner = 2131559101;
+			
+			// aapt resource value: 0x7f0d02be
+			public const int countryName = 2131559102;
+			
+			// aapt resource value: 0x7f0d02bf
+			public const int date = 2131559103;
+			
+			// aapt resource value: 0x7f0d02c0
+			public const int dialog_close = 2131559104;
+			
+			// aapt resource value: 0x7f0d02c1
+			public const int editText = 2131559105;
+			
+			// aapt resource value: 0x7f0d02c2
+			public const int editoBackground = 2131559106;
+			
+			// aapt resource value: 0x7f0d02c3
+			public const int editoClose = 2131559107;
+			
+			// aapt resource value: 0x7f0d02c4
+			public const int editoPager = 2131559108;
+			
+			// aapt resource value: 0x7f0d02c5
+			public const int editoProgress = 2131559109;
+			
+			// aapt resource value: 0x7f0d02c6
+			public const int editoScrollView = 2131559110;
+			
+			// aapt resource value: 0x7f0d02c7
+			public const int editoWelcomeClose = 2131559111;
+			
+			// aapt resource value: 0x7f0d02c8
+			public const int enseignes = 2131559112;
+			
+			// aapt resource value: 0x7f0d02c9
+			public const int facebookBtn = 2131559113;
+			
+			// aapt resource value: 0x7f0d02ca
+			public const int filterButton1 = 2131559114;
+			
+			// aapt resource value: 0x7f0d02cb
+			public const int fly_out_container = 2131559115;
+			
+			// aapt resource value: 0x7f0d02cc
+			public const int footer = 2131559116;
+			
+			// aapt resource value: 0x7f0d02cd
+			public const int gender_female = 2131559117;
+			
+			// aapt resource value: 0x7f0d02ce
+			public const int gender_male = 2131559118;
+			
+			// aapt resource value: 0x7f0d02cf
+			public const int gender_radio_group = 2131559119;
+			
+			// aapt resource value: 0x7f0d02d0
+			public const int graffiti = 2131559120;
+			
+			// aapt resource value: 0x7f0d02d1
+			public const int height_spinner = 2131559121;
+			
+			// aapt resource value: 0x7f0d02d2
+			public const int home_content_ize = 2131559122;
+			
+			// aapt resource value: 0x7f0d02d3
+			public const int home_default_city_seletor = 2131559123;
+			
+			// aapt resource value: 0x7f0d02d4
+			public const int home_edito_select_city = 2131559124;
+			
+			// aapt resource value: 0x7f0d02d5
+			public const int home_explore_button = 2131559125;
+			
+			// aapt resource value: 0x7f0d02d6
+			public const int home_internet_connection_needed_msg = 2131559126;
+			
+			// aapt resource value: 0x7f0d02d7
+			public const int home_locate_is_not_found = 2131559127;
+			
+			// aapt resource value: 0x7f0d02d8
+			public const int home_no_connection_label = 2131559128;
+			
+			// aapt resource value: 0x7f0d02d9
+			public const int home_no_content_city_selector = 2131559129;
+			
+			// aapt resource value: 0x7f0d02da
+			public const int home_no_content_message = 2131559130;
+			
+			// aapt resource value: 0x7f0d02db
+			public const int home_no_content_message_2 = 2131559131;
+			
+			// aapt resource value: 0x7f0d02dc
+			public const int home_no_location_title = 2131559132;
+			
+			// aapt resource value: 0x7f0d02dd
+			public const int home_not_geolocalise_msg = 2131559133;
+			
+			// aapt resource value: 0x7f0d02de
+			public const int home_not_geolocalise_title = 2131559134;
+			
+			// aapt resource value: 0x7f0d02df
+			public const int home_profil_brief = 2131559135;
+			
+			// aapt resource value: 0x7f0d02e0
+			public const int home_scrollview = 2131559136;
+			
+			// aapt resource value: 0x7f0d02e1
+			public const int home_select_city_button = 2131559137;
+			
+			// aapt resource value: 0x7f0d02e2
+			public const int home_start_run_bloc = 2131559138;
+			
+			// aapt resource value: 0x7f0d02e3
+			public const int home_start_run_button = 2131559139;
+			
+			// aapt resource value: 0x7f0d02e4
+			public const int home_unable_content_title = 2131559140;
+			
+			// aapt resource value: 0x7f0d02e5
+			public const int home_user_current_status = 2131559141;
+			
+			// aapt resource value: 0x7f0d02e6
+			public const int home_user_point_count = 2131559142;
+			
+			// aapt resource value: 0x7f0d02e7
+			public const int home_user_point_text = 2131559143;
+			
+			// aapt resource value: 0x7f0d02e8
+			public const int home_user_spots_visited_label = 2131559144;
+			
+			// aapt resource value: 0x7f0d02e9
+			public const int home_user_spots_visited_number = 2131559145;
+			
+			// aapt resource value: 0x7f0d02ea
+			public const int home_user_status_edito = 2131559146;
+			
+			// aapt resource value: 0x7f0d02eb
+			public const int home_user_status_layout = 2131559147;
+			
+			// aapt resource value: 0x7f0d02ec
+			public const int home_user_status_logo = 2131559148;
+			
+			// aapt resource value: 0x7f0d02ed
+			public const int imagePreview = 2131559149;
+			
+			// aapt resource value: 0x7f0d02ee
+			public const int image_editor = 2131559150;
+			
+			// aapt resource value: 0x7f0d02ef
+			public const int image_mask = 2131559151;
+			
+			// aapt resource value: 0x7f0d02f0
+			public const int imgEditoWelcome = 2131559152;
+			
+			// aapt resource value: 0x7f0d02f1
+			public const int imgPhotoSpotPreview = 2131559153;
+			
+			// aapt resource value: 0x7f0d02f2
+			public const int imgSpotsItemImage = 2131559154;
+			
+			// aapt resource value: 0x7f0d02f3
+			public const int imperial_button = 2131559155;
+			
+			// aapt resource value: 0x7f0d02f4
+			public const int infowindow_layout = 2131559156;
+			
+			// aapt resource value: 0x7f0d02f5
+			public const int input_birthday = 2131559157;
+			
+			// aapt resource value: 0x7f0d02f6
+			public const int input_city = 2131559158;
+			
+			// aapt resource value: 0x7f0d02f7
+			public const int input_firstname = 2131559159;
+			
+			// aapt resource value: 0x7f0d02f8
+			public const int input_lastname = 2131559160;
+			
+			// aapt resource value: 0x7f0d02f9
+			public const int input_phone = 2131559161;
+			
+			// aapt resource value: 0x7f0d02fa
+			public const int input_states_layout = 2131559162;
+			
+			// aapt resource value: 0x7f0d02fb
+			public const int input_zip = 2131559163;
+			
+			// aapt resource value: 0x7f0d02fc
+			public const int itemDate = 2131559164;
+			
+			// aapt resource value: 0x7f0d02fd
+			public const int itemTitle = 2131559165;
+			
+			// aapt resource value: 0x7f0d02fe
+			public const int ivPicto = 2131559166;
+			
+			// aapt resource value: 0x7f0d02ff
+			public const int ivSpotPicture = 2131559167;
+			
+			// aapt resource value: 0x7f0d0300
+			public const int iv_editoLink = 2131559168;
+			
+			// aapt resource value: 0x7f0d0301
+			public const int iv_image = 2131559169;
+			
+			// aapt resource value: 0x7f0d0302
+			public const int languages_spinner = 2131559170;
+			
+			// aapt resource value: 0x7f0d0303
+			public const int lbl_city_itinerary = 2131559171;
+			
+			// aapt resource value: 0x7f0d0304
+			public const int lbl_itinerary_name = 2131559172;
+			
+			// aapt resource value: 0x7f0d0305
+			public const int libelle = 2131559173;
+			
+			// aapt resource value: 0x7f0d0306
+			public const int lieu_insolite = 2131559174;
+			
+			// aapt resource value: 0x7f0d0307
+			public const int lineraLayoutBottom = 2131559175;
+			
+			// aapt resource value: 0x7f0d0308
+			public const int listSpots = 2131559176;
+			
+			// aapt resource value: 0x7f0d0309
+			public const int ln_photo_preview = 2131559177;
+			
+			// aapt resource value: 0x7f0d030a
+			public const int loading = 2131559178;
+			
+			// aapt resource value: 0x7f0d030b
+			public const int loadingScreen = 2131559179;
+			
+			// aapt resource value: 0x7f0d030c
+			public const int loading_screen = 2131559180;
+			
+			// aapt resource value: 0x7f0d030d
+			public const int loadingscreen = 2131559181;
+			
+			// aapt resource value: 0x7f0d030e
+			public const int loadingtext = 2131559182;
+			
+			// aapt resource value: 0x7f0d030f
+			public const int locationButton = 2131559183;
+			
+			// aapt resource value: 0x7f0d0310
+			public const int lv_spots = 2131559184;
+			
+			// aapt resource value: 0x7f0d0311
+			public const int main_menubar = 2131559185;
+			
+			// aapt resource value: 0x7f0d0312
+			public const int main_nav_about_button = 2131559186;
+			
+			// aapt resource value: 0x7f0d0313
+			public const int main_nav_addspots_button = 2131559187;
+			
+			// aapt resource value: 0x7f0d0314
+			public const int main_nav_community_button = 2131559188;
+			
+			// aapt resource value: 0x7f0d0315
+			public const int main_nav_cybebex_button = 2131559189;
+			
+			// aapt resource value: 0x7f0d0316
+			public const int main_nav_explore_button = 2131559190;
+			
+			// aapt resource value: 0x7f0d0317
+			public const int main_nav_home_button = 2131559191;
+			
+			// aapt resource value: 0x7f0d0318
+			public const int main_nav_products_button = 2131559192;
+			
+			// aapt resource value: 0x7f0d0319
+			public const int main_nav_settings_button = 2131559193;
+			
+			// aapt resource value: 0x7f0d031a
+			public const int main_nav_startrun_button = 2131559194;
+			
+			// aapt resource value: 0x7f0d031b
+			public const int map = 2131559195;
+			
+			// aapt resource value: 0x7f0d031c
+			public const int mapView = 2131559196;
+			
+			// aapt resource value: 0x7f0d031d
+			public const int map_marker_fragment_popup = 2131559197;
+			
+			// aapt resource value: 0x7f0d031e
+			public const int map_title = 2131559198;
+			
+			// aapt resource value: 0x7f0d031f
+			public const int marker_button = 2131559199;
+			
+			// aapt resource value: 0x7f0d0320
+			public const int marker_img = 2131559200;
+			
+			// aapt resource value: 0x7f0d0321
+			public const int marker_more_info = 2131559201;
+			
+			// aapt resource value: 0x7f0d0322
+			public const int marker_trail = 2131559202;
+			
+			// aapt resource value: 0x7f0d0323
+			public const int marker_trailname = 2131559203;
+			
+			// aapt resource value: 0x7f0d0324
+			public const int menu = 2131559204;
+			
+			// aapt resource value: 0x7f0d0325
+			public const int menuBar = 2131559205;
+			
+			// aapt resource value: 0x7f0d0326
+			public const int menuCityTrail = 2131559206;
+			
+			// aapt resource value: 0x7f0d0327
+			public const int menu_bar_title = 2131559207;
+			
+			// aapt resource value: 0x7f0d0328
+			public const int menu_button = 2131559208;
+			
+			// aapt resource value: 0x7f0d0329
+			public const int menu_nav_current_city_button = 2131559209;
+			
+			// aapt resource value: 0x7f0d032a
+			public const int menu_nav_logged_picto = 2131559210;
+			
+			// aapt resource value: 0x7f0d032b
+			public const int menu_nav_logged_text = 2131559211;
+			
+			// aapt resource value: 0x7f0d032c
+			public const int menu_nav_logged_title = 2131559212;
+			
+			// aapt resource value: 0x7f0d032d
+			public const int menu_nav_menutoggle = 2131559213;
+			
+			// aapt resource value: 0x7f0d032e
+			public const int menu_nav_user_block = 2131559214;
+			
+			// aapt resource value: 0x7f0d032f
+			public const int message = 2131559215;
+			
+			// aapt resource value: 0x7f0d0330
+			public const int metric_button = 2131559216;
+			
+			// aapt resource value: 0x7f0d0331
+			public const int metrics_radio_group = 2131559217;
+			
+			// aapt resource value: 0x7f0d0332
+			public const int my_spot = 2131559218;
+			
+			// aapt resource value: 0x7f0d0333
+			public const int nextButton = 2131559219;
+			
+			// aapt resource value: 0x7f0d0334
+			public const int no_connection_view = 2131559220;
+			
+			// aapt resource value: 0x7f0d0335
+			public const int no_content_title = 2131559221;
+			
+			// aapt resource value: 0x7f0d0336
+			public const int no_content_view = 2131559222;
+			
+			// aapt resource value: 0x7f0d0337
+			public const int no_content_view_cached = 2131559223;
+			
+			// aapt resource value: 0x7f0d0338
+			public const int page_community_run_detail_author_image = 2131559224;
+			
+			// aapt resource value: 0x7f0d0339
+			public const int page_community_run_detail_date_eight = 2131559225;
+			
+			// aapt resource value: 0x7f0d033a
+			public const int page_community_run_detail_date_five = 2131559226;
+			
+			// aapt resource value: 0x7f0d033b
+			public const int page_community_run_detail_date_four = 2131559227;
+			
+			// aapt resource value: 0x7f0d033c
+			public const int page_community_run_detail_date_nine = 2131559228;
+			
+			// aapt resource value: 0x7f0d033d
+			public const int page_community_run_detail_date_one = 2131559229;
+			
+			// aapt resource value: 0x7f0d033e
+			public const int page_community_run_detail_date_ten = 2131559230;
+			
+			// aapt resource value: 0x7f0d033f
+			public const int page_community_run_detail_date_three = 2131559231;
+			
+			// aapt resource value: 0x7f0d0340
+			public const int page_community_run_detail_date_two = 2131559232;
+			
+			// aapt resource value: 0x7f0d0341
+			public const int page_community_run_detail_list = 2131559233;
+			
+			// aapt resource value: 0x7f0d0342
+			public const int page_community_run_detail_location_label = 2131559234;
+			
+			// aapt resource value: 0x7f0d0343
+			public const int page_community_run_detail_mapview = 2131559235;
+			
+			// aapt resource value: 0x7f0d0344
+			public const int page_community_run_detail_menubar = 2131559236;
+			
+			// aapt resource value: 0x7f0d0345
+			public const int page_community_run_detail_nextruns_label = 2131559237;
+			
+			// aapt resource value: 0x7f0d0346
+			public const int page_community_run_empty = 2131559238;
+			
+			// aapt resource value: 0x7f0d0347
+			public const int page_community_run_empty_title = 2131559239;
+			
+			// aapt resource value: 0x7f0d0348
+			public const int page_community_run_list = 2131559240;
+			
+			// aapt resource value: 0x7f0d0349
+			public const int page_communityrun_detail_registerbutton = 2131559241;
+			
+			// aapt resource value: 0x7f0d034a
+			public const int page_communityrun_detail_registerbutton_label = 2131559242;
+			
+			// aapt resource value: 0x7f0d034b
+			public const int page_communityrun_detail_registerbutton_message = 2131559243;
+			
+			// aapt resource value: 0x7f0d034c
+			public const int page_title = 2131559244;
+			
+			// aapt resource value: 0x7f0d034d
+			public const int pagerChooseCity = 2131559245;
+			
+			// aapt resource value: 0x7f0d034e
+			public const int pagerMedias = 2131559246;
+			
+			// aapt resource value: 0x7f0d034f
+			public const int passage_scenic = 2131559247;
+			
+			// aapt resource value: 0x7f0d0350
+			public const int picture = 2131559248;
+			
+			// aapt resource value: 0x7f0d0351
+			public const int picture_title = 2131559249;
+			
+			// aapt resource value: 0x7f0d0352
+			public const int profil_heading = 2131559250;
+			
+			// aapt resource value: 0x7f0d0353
+			public const int profil_image = 2131559251;
+			
+			// aapt resource value: 0x7f0d0354
+			public const int profil_infos_btn = 2131559252;
+			
+			// aapt resource value: 0x7f0d0355
+			public const int profil_menu_activities_btn = 2131559253;
+			
+			// aapt resource value: 0x7f0d0356
+			public const int profil_menu_points_btn = 2131559254;
+			
+			// aapt resource value: 0x7f0d0357
+			public const int profil_menu_stats_btn = 2131559255;
+			
+			// aapt resource value: 0x7f0d0358
+			public const int profil_number_of_points = 2131559256;
+			
+			// aapt resource value: 0x7f0d0359
+			public const int profil_number_of_points_txt = 2131559257;
+			
+			// aapt resource value: 0x7f0d035a
+			public const int profil_pts_loadingscreen = 2131559258;
+			
+			// aapt resource value: 0x7f0d035b
+			public const int profil_rank_updated_btn = 2131559259;
+			
+			// aapt resource value: 0x7f0d035c
+			public const int profil_stats_loadingscreen = 2131559260;
+			
+			// aapt resource value: 0x7f0d035d
+			public const int profil_status_stamp = 2131559261;
+			
+			// aapt resource value: 0x7f0d035e
+			public const int profil_status_text = 2131559262;
+			
+			// aapt resource value: 0x7f0d035f
+			public const int profil_view_pager = 2131559263;
+			
+			// aapt resource value: 0x7f0d0360
+			public const int pts_avg_point_text = 2131559264;
+			
+			// aapt resource value: 0x7f0d0361
+			public const int pts_avg_points = 2131559265;
+			
+			// aapt resource value: 0x7f0d0362
+			public const int pts_avg_points_pts = 2131559266;
+			
+			// aapt resource value: 0x7f0d0363
+			public const int pts_expl_container = 2131559267;
+			
+			// aapt resource value: 0x7f0d0364
+			public const int pts_explor_bg_cir = 2131559268;
+			
+			// aapt resource value: 0x7f0d0365
+			public const int pts_num_explor = 2131559269;
+			
+			// aapt resource value: 0x7f0d0366
+			public const int pts_num_explor_sign = 2131559270;
+			
+			// aapt resource value: 0x7f0d0367
+			public const int pts_num_perfo = 2131559271;
+			
+			// aapt resource value: 0x7f0d0368
+			public const int pts_num_perfo_sign = 2131559272;
+			
+			// aapt resource value: 0x7f0d0369
+			public const int pts_num_points = 2131559273;
+			
+			// aapt resource value: 0x7f0d036a
+			public const int pts_num_points_points = 2131559274;
+			
+			// aapt resource value: 0x7f0d036b
+			public const int pts_num_points_txt = 2131559275;
+			
+			// aapt resource value: 0x7f0d036c
+			public const int pts_percent_title = 2131559276;
+			
+			// aapt resource value: 0x7f0d036d
+			public const int pts_perfo_bg_cir = 2131559277;
+			
+			// aapt resource value: 0x7f0d036e
+			public const int pts_performance_container = 2131559278;
+			
+			// aapt resource value: 0x7f0d036f
+			public const int publi_art = 2131559279;
+			
+			// aapt resource value: 0x7f0d0370
+			public const int r_create_account_connect = 2131559280;
+			
+			// aapt resource value: 0x7f0d0371
+			public const int r_create_account_explain = 2131559281;
+			
+			// aapt resource value: 0x7f0d0372
+			public const int r_create_account_title = 2131559282;
+			
+			// aapt resource value: 0x7f0d0373
+			public const int registration_content_fakebar = 2131559283;
+			
+			// aapt resource value: 0x7f0d0374
+			public const int registration_content_holder = 2131559284;
+			
+			// aapt resource value: 0x7f0d0375
+			public const int registration_edito_slides_pager = 2131559285;
+			
+			// aapt resource value: 0x7f0d0376
+			public const int registration_edito_slides_scroll = 2131559286;
+			
+			// aapt resource value: 0x7f0d0377
+			public const int registration_home_button_already = 2131559287;
+			
+			// aapt resource value: 0x7f0d0378
+			public const int registration_home_button_close = 2131559288;
+			
+			// aapt resource value: 0x7f0d0379
+			public const int registration_home_button_fb = 2131559289;
+			
+			// aapt resource value: 0x7f0d037a
+			public const int registration_home_button_mail = 2131559290;
+			
+			// aapt resource value: 0x7f0d037b
+			public const int registration_home_button_terms = 2131559291;
+			
+			// aapt resource value: 0x7f0d037c
+			public const int registration_menubar = 2131559292;
+			
+			// aapt resource value: 0x7f0d037d
+			public const int runfeedback_scroll = 2131559293;
+			
+			// aapt resource value: 0x7f0d037e
+			public const int runfeedback_textView_title = 2131559294;
+			
+			// aapt resource value: 0x7f0d037f
+			public const int runfeedback_text_date_day = 2131559295;
+			
+			// aapt resource value: 0x7f0d0380
+			public const int runfeedback_text_date_hour = 2131559296;
+			
+			// aapt resource value: 0x7f0d0381
+			public const int runningModeAddSpotButton = 2131559297;
+			
+			// aapt resource value: 0x7f0d0382
+			public const int runningModeArrowContainer = 2131559298;
+			
+			// aapt resource value: 0x7f0d0383
+			public const int runningModeArrowDown = 2131559299;
+			
+			// aapt resource value: 0x7f0d0384
+			public const int runningModeArrowUp = 2131559300;
+			
+			// aapt resource value: 0x7f0d0385
+			public const int runningModeFiltersButton = 2131559301;
+			
+			// aapt resource value: 0x7f0d0386
+			public const int runningModeLocateMeButton = 2131559302;
+			
+			// aapt resource value: 0x7f0d0387
+			public const int runningModeOptionsContainer = 2131559303;
+			
+			// aapt resource value: 0x7f0d0388
+			public const int running_shoes_spinner = 2131559304;
+			
+			// aapt resource value: 0x7f0d0389
+			public const int saveButton = 2131559305;
+			
+			// aapt resource value: 0x7f0d038a
+			public const int save_button = 2131559306;
+			
+			// aapt resource value: 0x7f0d038b
+			public const int scitaclothon = 2131559307;
+			
+			// aapt resource value: 0x7f0d038c
+			public const int screen_container = 2131559308;
+			
+			// aapt resource value: 0x7f0d038d
+			public const int screen_title = 2131559309;
+			
+			// aapt resource value: 0x7f0d038e
+			public const int setting_container_fragment = 2131559310;
+			
+			// aapt resource value: 0x7f0d038f
+			public const int settings_container = 2131559311;
+			
+			// aapt resource value: 0x7f0d0390
+			public const int shareTitle = 2131559312;
+			
+			// aapt resource value: 0x7f0d0391
+			public const int share_button = 2131559313;
+			
+			// aapt resource value: 0x7f0d0392
+			public const int slider = 2131559314;
+			
+			// aapt resource value: 0x7f0d0393
+			public const int spotTitle = 2131559315;
+			
+			// aapt resource value: 0x7f0d0394
+			public const int spotTypeIcon = 2131559316;
+			
+			// aapt resource value: 0x7f0d0395
+			public const int spot_detail_approved_label = 2131559317;
+			
+			// aapt resource value: 0x7f0d0396
+			public const int spot_detail_approved_label_container = 2131559318;
+			
+			// aapt resource value: 0x7f0d0397
+			public const int spot_detail_avatar = 2131559319;
+			
+			// aapt resource value: 0x7f0d0398
+			public const int spot_detail_container = 2131559320;
+			
+			// aapt resource value: 0x7f0d0399
+			public const int spot_detail_description = 2131559321;
+			
+			// aapt resource value: 0x7f0d039a
+			public const int spot_detail_explore_map = 2131559322;
+			
+			// aapt resource value: 0x7f0d039b
+			public const int spot_detail_fragment = 2131559323;
+			
+			// aapt resource value: 0x7f0d039c
+			public const int spot_detail_icon = 2131559324;
+			
+			// aapt resource value: 0x7f0d039d
+			public const int spot_detail_loader = 2131559325;
+			
+			// aapt resource value: 0x7f0d039e
+			public const int spot_detail_map = 2131559326;
+			
+			// aapt resource value: 0x7f0d039f
+			public const int spot_detail_menubar = 2131559327;
+			
+			// aapt resource value: 0x7f0d03a0
+			public const int spot_detail_name = 2131559328;
+			
+			// aapt resource value: 0x7f0d03a1
+			public const int spot_detail_pager = 2131559329;
+			
+			// aapt resource value: 0x7f0d03a2
+			public const int spot_detail_report = 2131559330;
+			
+			// aapt resource value: 0x7f0d03a3
+			public const int spot_detail_root = 2131559331;
+			
+			// aapt resource value: 0x7f0d03a4
+			public const int spot_detail_run = 2131559332;
+			
+			// aapt resource value: 0x7f0d03a5
+			public const int spot_detail_title = 2131559333;
+			
+			// aapt resource value: 0x7f0d03a6
+			public const int spot_detail_title_container = 2131559334;
+			
+			// aapt resource value: 0x7f0d03a7
+			public const int spot_detail_type = 2131559335;
+			
+			// aapt resource value: 0x7f0d03a8
+			public const int spot_line = 2131559336;
+			
+			// aapt resource value: 0x7f0d03a9
+			public const int stat_avg_dist_txt = 2131559337;
+			
+			// aapt resource value: 0x7f0d03aa
+			public const int stat_avg_speed = 2131559338;
+			
+			// aapt resource value: 0x7f0d03ab
+			public const int stat_avg_speed_sign = 2131559339;
+			
+			// aapt resource value: 0x7f0d03ac
+			public const int stat_avg_speed_txt = 2131559340;
+			
+			// aapt resource value: 0x7f0d03ad
+			public const int stat_avg_spotexplored = 2131559341;
+			
+			// aapt resource value: 0x7f0d03ae
+			public const int stat_avg_spotexplored_txt = 2131559342;
+			
+			// aapt resource value: 0x7f0d03af
+			public const int stat_fav_title = 2131559343;
+			
+			// aapt resource value: 0x7f0d03b0
+			public const int stat_num_avg_dist = 2131559344;
+			
+			// aapt resource value: 0x7f0d03b1
+			public const int stat_num_avg_dist_sign = 2131559345;
+			
+			// aapt resource value: 0x7f0d03b2
+			public const int stat_num_commu_run = 2131559346;
+			
+			// aapt resource value: 0x7f0d03b3
+			public const int stat_num_commu_run_txt = 2131559347;
+			
+			// aapt resource value: 0x7f0d03b4
+			public const int stat_num_spotdiscovered = 2131559348;
+			
+			// aapt resource value: 0x7f0d03b5
+			public const int stat_num_spotdiscovered_txt = 2131559349;
+			
+			// aapt resource value: 0x7f0d03b6
+			public const int stat_num_spotexplored = 2131559350;
+			
+			// aapt resource value: 0x7f0d03b7
+			public const int stat_num_spotexplored_txt = 2131559351;
+			
+			// aapt resource value: 0x7f0d03b8
+			public const int stat_num_total_dist = 2131559352;
+			
+			// aapt resource value: 0x7f0d03b9
+			public const int stat_num_total_dist_sign = 2131559353;
+			
+			// aapt resource value: 0x7f0d03ba
+			public const int stat_num_total_dist_txt = 2131559354;
+			
+			// aapt resource value: 0x7f0d03bb
+			public const int stat_num_total_run = 2131559355;
+			
+			// aapt resource value: 0x7f0d03bc
+			public const int stat_num_total_run_txt = 2131559356;
+			
+			// aapt resource value: 0x7f0d03bd
+			public const int stat_pace_avg = 2131559357;
+			
+			// aapt resource value: 0x7f0d03be
+			public const int stat_pace_avg_sign = 2131559358;
+			
+			// aapt resource value: 0x7f0d03bf
+			public const int stat_pace_avg_txt = 2131559359;
+			
+			// aapt resource value: 0x7f0d03c0
+			public const int stat_section3 = 2131559360;
+			
+			// aapt resource value: 0x7f0d03c1
+			public const int stat_section4 = 2131559361;
+			
+			// aapt resource value: 0x7f0d03c2
+			public const int stat_time_hours = 2131559362;
+			
+			// aapt resource value: 0x7f0d03c3
+			public const int stat_time_hours_txt = 2131559363;
+			
+			// aapt resource value: 0x7f0d03c4
+			public const int stat_time_mins = 2131559364;
+			
+			// aapt resource value: 0x7f0d03c5
+			public const int stat_time_mins_txt = 2131559365;
+			
+			// aapt resource value: 0x7f0d03c6
+			public const int stat_time_secs = 2131559366;
+			
+			// aapt resource value: 0x7f0d03c7
+			public const int stat_time_secs_txt = 2131559367;
+			
+			// aapt resource value: 0x7f0d03c8
+			public const int stat_top3_fav_container = 2131559368;
+			
+			// aapt resource value: 0x7f0d03c9
+			public const int stat_top3_fav_container_2 = 2131559369;
+			
+			// aapt resource value: 0x7f0d03ca
+			public const int stat_top3_fav_container_3 = 2131559370;
+			
+			// aapt resource value: 0x7f0d03cb
+			public const int states_spinner = 2131559371;
+			
+			// aapt resource value: 0x7f0d03cc
+			public const int stats_icon_1 = 2131559372;
+			
+			// aapt resource value: 0x7f0d03cd
+			public const int stats_icon_2 = 2131559373;
+			
+			// aapt resource value: 0x7f0d03ce
+			public const int stats_icon_3 = 2131559374;
+			
+			// aapt resource value: 0x7f0d03cf
+			public const int stats_section1 = 2131559375;
+			
+			// aapt resource value: 0x7f0d03d0
+			public const int stats_section2 = 2131559376;
+			
+			// aapt resource value: 0x7f0d03d1
+			public const int step = 2131559377;
+			
+			// aapt resource value: 0x7f0d03d2
+			public const int stepText = 2131559378;
+			
+			// aapt resource value: 0x7f0d03d3
+			public const int subTitle = 2131559379;
+			
+			// aapt resource value: 0x7f0d03d4
+			public const int subtitle = 2131559380;
+			
+			// aapt resource value: 0x7f0d03d5
+			public const int textPreview = 2131559381;
+			
+			// aapt resource value: 0x7f0d03d6
+			public const int textView = 2131559382;
+			
+			// aapt resource value: 0x7f0d03d7
+			public const int textView2 = 2131559383;
+			
+			// aapt resource value: 0x7f0d03d8
+			public const int textView3 = 2131559384;
+			
+			// aapt resource value: 0x7f0d03d9
+			public const int textView_runfeedback_subtitle1_running_time = 2131559385;
+			
+			// aapt resource value: 0x7f0d03da
+			public const int textView_runfeedback_subtitle_elevation_ascent = 2131559386;
+			
+			// aapt resource value: 0x7f0d03db
+			public const int textView_runfeedback_subtitle_elevation_max_ascent = 2131559387;
+			
+			// aapt resource value: 0x7f0d03dc
+			public const int textView_runfeedback_subtitle_elevation_point = 2131559388;
+			
+			// aapt resource value: 0x7f0d03dd
+			public const int textView_runfeedback_subtitle_elevation_speed = 2131559389;
+			
+			// aapt resource value: 0x7f0d03de
+			public const int textView_runfeedback_subtitle_exploration_item_points = 2131559390;
+			
+			// aapt resource value: 0x7f0d03df
+			public const int textView_runfeedback_subtitle_exploration_points = 2131559391;
+			
+			// aapt resource value: 0x7f0d03e0
+			public const int textView_runfeedback_subtitle_exploration_time = 2131559392;
+			
+			// aapt resource value: 0x7f0d03e1
+			public const int textView_runfeedback_subtitle_final_points = 2131559393;
+			
+			// aapt resource value: 0x7f0d03e2
+			public const int textView_runfeedback_subtitle_points_exploration = 2131559394;
+			
+			// aapt resource value: 0x7f0d03e3
+			public const int textView_runfeedback_subtitle_running_descent = 2131559395;
+			
+			// aapt resource value: 0x7f0d03e4
+			public const int textView_runfeedback_subtitle_running_speed = 2131559396;
+			
+			// aapt resource value: 0x7f0d03e5
+			public const int textView_runfeedback_title2_exploration = 2131559397;
+			
+			// aapt resource value: 0x7f0d03e6
+			public const int textView_runfeedback_title_exploration = 2131559398;
+			
+			// aapt resource value: 0x7f0d03e7
+			public const int textView_runfeedback_title_points = 2131559399;
+			
+			// aapt resource value: 0x7f0d03e8
+			public const int textView_runfeedback_value_elevation_ascent = 2131559400;
+			
+			// aapt resource value: 0x7f0d03e9
+			public const int textView_runfeedback_value_elevation_ascent_unit = 2131559401;
+			
+			// aapt resource value: 0x7f0d03ea
+			public const int textView_runfeedback_value_elevation_max_ascent = 2131559402;
+			
+			// aapt resource value: 0x7f0d03eb
+			public const int textView_runfeedback_value_elevation_max_ascent_unit = 2131559403;
+			
+			// aapt resource value: 0x7f0d03ec
+			public const int textView_runfeedback_value_elevation_point = 2131559404;
+			
+			// aapt resource value: 0x7f0d03ed
+			public const int textView_runfeedback_value_elevation_point_unit = 2131559405;
+			
+			// aapt resource value: 0x7f0d03ee
+			public const int textView_runfeedback_value_elevation_speed = 2131559406;
+			
+			// aapt resource value: 0x7f0d03ef
+			public const int textView_runfeedback_value_elevation_speed_unit = 2131559407;
+			
+			// aapt resource value: 0x7f0d03f0
+			public const int textView_runfeedback_value_exploration_distance = 2131559408;
+			
+			// aapt resource value: 0x7f0d03f1
+			public const int textView_runfeedback_value_exploration_distance_top = 2131559409;
+			
+			// aapt resource value: 0x7f0d03f2
+			public const int textView_runfeedback_value_exploration_distance_unit = 2131559410;
+			
+			// aapt resource value: 0x7f0d03f3
+			public const int textView_runfeedback_value_exploration_item_x = 2131559411;
+			
+			// aapt resource value: 0x7f0d03f4
+			public const int textView_runfeedback_value_exploration_points = 2131559412;
+			
+			// aapt resource value: 0x7f0d03f5
+			public const int textView_runfeedback_value_exploration_time = 2131559413;
+			
+			// aapt resource value: 0x7f0d03f6
+			public const int textView_runfeedback_value_final_points = 2131559414;
+			
+			// aapt resource value: 0x7f0d03f7
+			public const int textView_runfeedback_value_final_points_unit = 2131559415;
+			
+			// aapt resource value: 0x7f0d03f8
+			public const int textView_runfeedback_value_points_exploration = 2131559416;
+			
+			// aapt resource value: 0x7f0d03f9
+			public const int textView_runfeedback_value_running_descent = 2131559417;
+			
+			// aapt resource value: 0x7f0d03fa
+			public const int textView_runfeedback_value_running_descent_unit = 2131559418;
+			
+			// aapt resource value: 0x7f0d03fb
+			public const int textView_runfeedback_value_running_speed = 2131559419;
+			
+			// aapt resource value: 0x7f0d03fc
+			public const int textView_runfeedback_value_running_speed_unit = 2131559420;
+			
+			// aapt resource value: 0x7f0d03fd
+			public const int textView_runfeedback_value_running_subtotal_points = 2131559421;
+			
+			// aapt resource value: 0x7f0d03fe
+			public const int textView_runfeedback_value_running_time = 2131559422;
+			
+			// aapt resource value: 0x7f0d03ff
+			public const int text_runfeedback_button = 2131559423;
+			
+			// aapt resource value: 0x7f0d0400
+			public const int title = 2131559424;
+			
+			// aapt resource value: 0x7f0d0401
+			public const int titleText = 2131559425;
+			
+			// aapt resource value: 0x7f0d0402
+			public const int titleTextView = 2131559426;
+			
+			// aapt resource value: 0x7f0d0403
+			public const int title_seperator = 2131559427;
+			
+			// aapt resource value: 0x7f0d0404
+			public const int topButton = 2131559428;
+			
+			// aapt resource value: 0x7f0d0405
+			public const int trailTitle = 2131559429;
+			
+			// aapt resource value: 0x7f0d0406
+			public const int trail_button = 2131559430;
+			
+			// aapt resource value: 0x7f0d0407
+			public const int trail_line = 2131559431;
+			
+			// aapt resource value: 0x7f0d0408
+			public const int tvLegend = 2131559432;
+			
+			// aapt resource value: 0x7f0d0409
+			public const int tvLibelle = 2131559433;
+			
+			// aapt resource value: 0x7f0d040a
+			public const int tvTitle = 2131559434;
+			
+			// aapt resource value: 0x7f0d040b
+			public const int tv_editoParagraphe = 2131559435;
+			
+			// aapt resource value: 0x7f0d040c
+			public const int tv_edito_subTitle = 2131559436;
+			
+			// aapt resource value: 0x7f0d040d
+			public const int tv_edito_title = 2131559437;
+			
+			// aapt resource value: 0x7f0d040e
+			public const int twitterBtn = 2131559438;
+			
+			// aapt resource value: 0x7f0d040f
+			public const int txtAscent = 2131559439;
+			
+			// aapt resource value: 0x7f0d0410
+			public const int txtAuthorStatus = 2131559440;
+			
+			// aapt resource value: 0x7f0d0411
+			public const int txtByAuthor = 2131559441;
+			
+			// aapt resource value: 0x7f0d0412
+			public const int txtChooseCityTitle = 2131559442;
+			
+			// aapt resource value: 0x7f0d0413
+			public const int txtDescription = 2131559443;
+			
+			// aapt resource value: 0x7f0d0414
+			public const int txtDistance = 2131559444;
+			
+			// aapt resource value: 0x7f0d0415
+			public const int txtEditoBody = 2131559445;
+			
+			// aapt resource value: 0x7f0d0416
+			public const int txtEditoTitle = 2131559446;
+			
+			// aapt resource value: 0x7f0d0417
+			public const int txtMessage = 2131559447;
+			
+			// aapt resource value: 0x7f0d0418
+			public const int txtSpot = 2131559448;
+			
+			// aapt resource value: 0x7f0d0419
+			public const int txtSpotsNbr = 2131559449;
+			
+			// aapt resource value: 0x7f0d041a
+			public const int txtTitle = 2131559450;
+			
+			// aapt resource value: 0x7f0d041b
+			public const int txtTrailAscent = 2131559451;
+			
+			// aapt resource value: 0x7f0d041c
+			public const int txtTrailAscentUnit = 2131559452;
+			
+			// aapt resource value: 0x7f0d041d
+			public const int txtTrailDist = 2131559453;
+			
+			// aapt resource value: 0x7f0d041e
+			public const int txtTrailDistUnit = 2131559454;
+			
+			// aapt resource value: 0x7f0d041f
+			public const int txtTrailName = 2131559455;
+			
+			// aapt resource value: 0x7f0d0420
+			public const int txtTrailsScheduled = 2131559456;
+			
+			// aapt resource value: 0x7f0d0421
+			public const int txt_date = 2131559457;
+			
+			// aapt resource value: 0x7f0d0422
+			public const int txt_day = 2131559458;
+			
+			// aapt resource value: 0x7f0d0423
+			public const int txt_level = 2131559459;
+			
+			// aapt resource value: 0x7f0d0424
+			public const int txt_title = 2131559460;
+			
+			// aapt resource value: 0x7f0d0425
+			public const int unPAuse = 2131559461;
+			
+			// aapt resource value: 0x7f0d0426
+			public const int user_gender_title = 2131559462;
+			
+			// aapt resource value: 0x7f0d0427
+			public const int user_metrics_title = 2131559463;
+			
+			// aapt resource value: 0x7f0d0428
+			public const int v_bullet = 2131559464;
+			
+			// aapt resource value: 0x7f0d0429
+			public const int validateButton = 2131559465;
+			
+			// aapt resource value: 0x7f0d042a
+			public const int validate_back = 2131559466;
+			
+			// aapt resource value: 0x7f0d042b
+			public const int validate_button = 2131559467;
+			
+			// aapt resource value: 0x7f0d042c
+			public const int validate_image = 2131559468;
+			
+			// aapt resource value: 0x7f0d042d
+			public const int validate_next = 2131559469;
+			
+			// aapt resource value: 0x7f0d042e
+			public const int validate_step = 2131559470;
+			
+			// aapt resource value: 0x7f0d042f
+			public const int validate_title = 2131559471;
+			
+			// aapt resource value: 0x7f0d0430
+			public const int viewArea = 2131559472;
+			
+			// aapt resource value: 0x7f0d0431
+			public const int viewPagination = 2131559473;
+			
+			// aapt resource value: 0x7f0d0432
+			public const int web_view = 2131559474;
+			
+			// aapt resource value: 0x7f0d0433
+			public const int weight_spinner = 2131559475;
+			
+			// aapt resource value: 0x7f0d0434
+			public const int welcome_begining = 2131559476;
+			
+			// aapt resource value: 0x7f0d0435
+			public const int welcome_button = 2131559477;
+			
+			// aapt resource value: 0x7f0d0436
+			public const int welcome_cybebex = 2131559478;
+			
+			// aapt resource value: 0x7f0d0437
+			public const int welcome_feedback = 2131559479;
+			
+			// aapt resource value: 0x7f0d0438
+			public const int welcome_missing = 2131559480;
+			
+			// aapt resource value: 0x7f0d0439
+			public const int welcome_thanks = 2131559481;
+			
+			// aapt resource value: 0x7f0d043a
+			public const int welcome_welcome = 2131559482;
+			
+			// aapt resource value: 0x7f0d043b
+			public const int home_edito_media = 2131559483;
+			
+			// aapt resource value: 0x7f0d043c
+			public const int home_edito_picto = 2131559484;
+			
+			// aapt resource value: 0x7f0d043d
+			public const int home_highlighted_media = 2131559485;
+			
+			// aapt resource value: 0x7f0d043e
+			public const int settings_profile_save = 2131559486;
+			
+			// aapt resource value: 0x7f0d043f
+			public const int RunAddSpotButton = 2131559487;
+			
+			// aapt resource value: 0x7f0d0440
+			public const int RunTrailListView = 2131559488;
+			
+			// aapt resource value: 0x7f0d0441
+			public const int Run_Stats_AvgPace_Label = 2131559489;
+			
+			// aapt resource value: 0x7f0d0442
+			public const int Run_Stats_Pace_Label = 2131559490;
+			
+			// aapt resource value: 0x7f0d0443
+			public const int run_loading = 2131559491;
+			
+			// aapt resource value: 0x7f0d0444
+			public const int run_menubar = 2131559492;
+			
 			static Id() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -3667,6 +5275,240 @@ namespace Cybebex {
 			// aapt resource value: 0x7f030089
 			public const int ViewPagerMediaLayout = 2130903177;
 			
+			// aapt resource value: 0x7f03008a
+			public const int About = 2130903178;
+			
+			// aapt resource value: 0x7f03008b
+			public const int AboutItem = 2130903179;
+			
+			// aapt resource value: 0x7f03008c
+			public const int Cell_EditoImage = 2130903180;
+			
+			// aapt resource value: 0x7f03008d
+			public const int Cell_EditoLink = 2130903181;
+			
+			// aapt resource value: 0x7f03008e
+			public const int Cell_EditoParagraph = 2130903182;
+			
+			// aapt resource value: 0x7f03008f
+			public const int Cell_EditoTitle = 2130903183;
+			
+			// aapt resource value: 0x7f030090
+			public const int EditoSlide = 2130903184;
+			
+			// aapt resource value: 0x7f030091
+			public const int EditoSlides = 2130903185;
+			
+			// aapt resource value: 0x7f030092
+			public const int ListTitle = 2130903186;
+			
+			// aapt resource value: 0x7f030093
+			public const int MainActivity = 2130903187;
+			
+			// aapt resource value: 0x7f030094
+			public const int PausePopup = 2130903188;
+			
+			// aapt resource value: 0x7f030095
+			public const int PopupCountDown = 2130903189;
+			
+			// aapt resource value: 0x7f030096
+			public const int PopupLockScreen = 2130903190;
+			
+			// aapt resource value: 0x7f030097
+			public const int Profil_Points = 2130903191;
+			
+			// aapt resource value: 0x7f030098
+			public const int Profil_Stats = 2130903192;
+			
+			// aapt resource value: 0x7f030099
+			public const int Registration_Create_Account = 2130903193;
+			
+			// aapt resource value: 0x7f03009a
+			public const int RunFeedBackMainLayout = 2130903194;
+			
+			// aapt resource value: 0x7f03009b
+			public const int RunningOptionsLayout = 2130903195;
+			
+			// aapt resource value: 0x7f03009c
+			public const int SpotDetailScreen = 2130903196;
+			
+			// aapt resource value: 0x7f03009d
+			public const int SpotListItem = 2130903197;
+			
+			// aapt resource value: 0x7f03009e
+			public const int ThankYouScreen = 2130903198;
+			
+			// aapt resource value: 0x7f03009f
+			public const int TrailMap = 2130903199;
+			
+			// aapt resource value: 0x7f0300a0
+			public const int a_choose_city = 2130903200;
+			
+			// aapt resource value: 0x7f0300a1
+			public const int a_city_trail = 2130903201;
+			
+			// aapt resource value: 0x7f0300a2
+			public const int a_city_trail_list_head = 2130903202;
+			
+			// aapt resource value: 0x7f0300a3
+			public const int add_poi = 2130903203;
+			
+			// aapt resource value: 0x7f0300a4
+			public const int addpoi_image_dialog = 2130903204;
+			
+			// aapt resource value: 0x7f0300a5
+			public const int addpoi_proximity_spots_dialog = 2130903205;
+			
+			// aapt resource value: 0x7f0300a6
+			public const int addpoi_validate = 2130903206;
+			
+			// aapt resource value: 0x7f0300a7
+			public const int cell_city_list = 2130903207;
+			
+			// aapt resource value: 0x7f0300a8
+			public const int cell_filter = 2130903208;
+			
+			// aapt resource value: 0x7f0300a9
+			public const int cell_runcitytrail = 2130903209;
+			
+			// aapt resource value: 0x7f0300aa
+			public const int cell_setting = 2130903210;
+			
+			// aapt resource value: 0x7f0300ab
+			public const int cell_setting_logout = 2130903211;
+			
+			// aapt resource value: 0x7f0300ac
+			public const int cell_setting_profil = 2130903212;
+			
+			// aapt resource value: 0x7f0300ad
+			public const int cell_setting_section = 2130903213;
+			
+			// aapt resource value: 0x7f0300ae
+			public const int cell_setting_switch = 2130903214;
+			
+			// aapt resource value: 0x7f0300af
+			public const int cell_setting_toggle = 2130903215;
+			
+			// aapt resource value: 0x7f0300b0
+			public const int community_run_new_product = 2130903216;
+			
+			// aapt resource value: 0x7f0300b1
+			public const int community_run_new_product_spinner_item = 2130903217;
+			
+			// aapt resource value: 0x7f0300b2
+			public const int defaut_spinner_text = 2130903218;
+			
+			// aapt resource value: 0x7f0300b3
+			public const int fragment_addpoi_describe = 2130903219;
+			
+			// aapt resource value: 0x7f0300b4
+			public const int fragment_addpoi_editposition = 2130903220;
+			
+			// aapt resource value: 0x7f0300b5
+			public const int fragment_addpoi_preview = 2130903221;
+			
+			// aapt resource value: 0x7f0300b6
+			public const int fragment_home_v2 = 2130903222;
+			
+			// aapt resource value: 0x7f0300b7
+			public const int fragment_settings = 2130903223;
+			
+			// aapt resource value: 0x7f0300b8
+			public const int i_run_list_header = 2130903224;
+			
+			// aapt resource value: 0x7f0300b9
+			public const int i_run_list_item = 2130903225;
+			
+			// aapt resource value: 0x7f0300ba
+			public const int itinerary_marker = 2130903226;
+			
+			// aapt resource value: 0x7f0300bb
+			public const int loadingscreen = 2130903227;
+			
+			// aapt resource value: 0x7f0300bc
+			public const int map_filters = 2130903228;
+			
+			// aapt resource value: 0x7f0300bd
+			public const int mapexpand_layout = 2130903229;
+			
+			// aapt resource value: 0x7f0300be
+			public const int marker_view = 2130903230;
+			
+			// aapt resource value: 0x7f0300bf
+			public const int menu_bar = 2130903231;
+			
+			// aapt resource value: 0x7f0300c0
+			public const int menubar_detail_remove = 2130903232;
+			
+			// aapt resource value: 0x7f0300c1
+			public const int page_community_run = 2130903233;
+			
+			// aapt resource value: 0x7f0300c2
+			public const int page_community_run_detail = 2130903234;
+			
+			// aapt resource value: 0x7f0300c3
+			public const int page_community_run_detail_header = 2130903235;
+			
+			// aapt resource value: 0x7f0300c4
+			public const int page_community_run_header = 2130903236;
+			
+			// aapt resource value: 0x7f0300c5
+			public const int point_feedback_transaction_separator = 2130903237;
+			
+			// aapt resource value: 0x7f0300c6
+			public const int preloaderItem = 2130903238;
+			
+			// aapt resource value: 0x7f0300c7
+			public const int profil_activities_cell = 2130903239;
+			
+			// aapt resource value: 0x7f0300c8
+			public const int r_registration_home = 2130903240;
+			
+			// aapt resource value: 0x7f0300c9
+			public const int registration_screen_sign_up = 2130903241;
+			
+			// aapt resource value: 0x7f0300ca
+			public const int resetPreloaderItem = 2130903242;
+			
+			// aapt resource value: 0x7f0300cb
+			public const int runzone_map = 2130903243;
+			
+			// aapt resource value: 0x7f0300cc
+			public const int s_p_activities = 2130903244;
+			
+			// aapt resource value: 0x7f0300cd
+			public const int sal_profil_fragment = 2130903245;
+			
+			// aapt resource value: 0x7f0300ce
+			public const int screenAlertDialog = 2130903246;
+			
+			// aapt resource value: 0x7f0300cf
+			public const int screenRankUpdatedDialog = 2130903247;
+			
+			// aapt resource value: 0x7f0300d0
+			public const int screen_add_poi_choose_a_photo = 2130903248;
+			
+			// aapt resource value: 0x7f0300d1
+			public const int screen_add_poi_type = 2130903249;
+			
+			// aapt resource value: 0x7f0300d2
+			public const int screen_dialog_share = 2130903250;
+			
+			// aapt resource value: 0x7f0300d3
+			public const int screen_edito = 2130903251;
+			
+			// aapt resource value: 0x7f0300d4
+			public const int setting_home = 2130903252;
+			
+			// aapt resource value: 0x7f0300d5
+			public const int splash = 2130903253;
+			
+			// aapt resource value: 0x7f0300d6
+			public const int webview = 2130903254;
+			
+			// aapt resource value: 0x7f0300d7
+			public const int welcome_popup = 2130903255;
+			
 			static Layout() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -3854,6 +5696,12 @@ namespace Cybebex {
 			// aapt resource value: 0x7f070037
 			public const int hello = 2131165239;
 			
+			// aapt resource value: 0x7f07003a
+			public const int FBId = 2131165242;
+			
+			// aapt resource value: 0x7f07003b
+			public const int fb_new_app_id = 2131165243;
+			
 			static String() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();
 			}
@@ -3883,6 +5731,15 @@ namespace Cybebex {
 			
 			// aapt resource value: 0x7f0a0002
 			public const int tooltip_bubble_text = 2131361794;
+			
+			// aapt resource value: 0x7f0a0006
+			public const int CybebexDialogTransparent = 2131361798;
+			
+			// aapt resource value: 0x7f0a0007
+			public const int FullscreenDialog = 2131361799;
+			
+			// aapt resource value: 0x7f0a0008
+			public const int MapExplorer = 2131361800;
 			
 			static Style() {
 				global::Android.Runtime.ResourceIdManager.UpdateIdValues();

@@ -4,8 +4,6 @@ using Android.Views;
 using Android.Widget;
 using Android.App;
 using Cybebex.Utils;
-using Cybebex.Layouts;
-using Cybebex.Dialogs;
 using Android.Content;
 using Cybebex.DAL;
 using Cybebex.BL;

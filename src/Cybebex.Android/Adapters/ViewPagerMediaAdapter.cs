@@ -4,7 +4,6 @@ using Android.Runtime;
 using Android.Util;
 using Android.Views;
 using Android.Widget;
-using Android.Support.V4.Content;
 using System.Collections.Generic;
 using System.Linq;
 using Android.Support.V4.App;

@@ -2,7 +2,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Cybebex.Utils;
-using Cybebex.Exceptions;
 using Android.Locations;
 using Android.Gms.Location;
 using Java.Lang;

@@ -2,7 +2,6 @@ using Android.App;
 using Android.Content;
 using Android.Graphics;
 using Android.OS;
-using Android.Preferences;
 using Cybebex;
 using Cybebex.Utils;
 using Cybebex.BL;

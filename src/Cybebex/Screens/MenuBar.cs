@@ -61,10 +61,12 @@ namespace Cybebex.Screens
             this.AppLogo = view.FindViewById<ImageView>(Resource.Id.app_logo);
             this.PageTitle = view.FindViewById<TextView>(Resource.Id.page_title);
             this.MenuButton = view.FindViewById<ImageButton>(Resource.Id.menu_button);
+            this.MenuButton.Click += this._onMenu;
             this.BackButton = view.FindViewById<ImageButton>(Resource.Id.back_button);
             this.BackButton.Click += this._onBack;
 
             this.CitySelector = view.FindViewById<Button>(Resource.Id.bt_city_selector);
+            this.CitySelector.Click += this._onCity;
             this.ShareButton = view.FindViewById<Button>(Resource.Id.bt_share);
             this.ShareButton.Click += this._onShare;
 
@@ -84,6 +86,19 @@ namespace Cybebex.Screens
         private void _onSettings(object sender, EventArgs e)
         {
             CybebexAndroid.Current.Navigator.SetURL("root/main_activity/settings/s_home", false);
+        }
+
+        private void _onMenu(object sender, EventArgs e)
+        {
+            var activity = this.Context as MainActivity;
+            if (activity != null && activity.menu != null)
+                activity.menu.Toggle();
+        }
+
+        private void _onCity(object sender, EventArgs e)
+        {
+            CybebexAndroid.Current.Navigator.SetCapture();
+            CybebexAndroid.Current.Navigator.SetURL("*/city_selector/city", false);
         }
 
         private void _onShare(object sender, EventArgs e)

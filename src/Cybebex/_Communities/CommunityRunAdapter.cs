@@ -8,7 +8,6 @@ using Android.Widget;
 
 using Cybebex.BL;
 using Cybebex.SAL.Responses;
-using Cybebex.Screens.Community;
 
 namespace Cybebex.communityrun
 {

@@ -6,7 +6,6 @@ using SQLite;
 
 using Cybebex.SAL.Responses;
 using Cybebex.Tools;
-using Cybebex.BL.Managers;
 using Cybebex.DL;
 using Cybebex.DL.Tables;
 using Cybebex.BL;
@@ -41,6 +40,7 @@ namespace Cybebex.DL
 			await this.CreateTablesAsync<TranslationCountryTable,TranslationValueTable> ();
 			await this.CreateTableAsync<RunGpsPointTable> ();
 			await this.CreateTablesAsync<CityTable,SpotTable,GPSPointTable> ();
+			await this.CreateTablesAsync<SpotMediaTable,TrailMediaTable> ();
 			await this.CreateTablesAsync<TrailTable,TrailSpotTable,TrailItineraryTable> ();
 			await this.CreateTablesAsync<CoolAreaTable,CoolAreaPerimeterTable> ();
 			await this.CreateTablesAsync<RunGpsPointTable,RunTable,RunSpotTable> ();

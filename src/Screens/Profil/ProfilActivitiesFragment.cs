@@ -39,7 +39,7 @@ namespace Cybebex
 			_listView.ItemClick += _onItemClick;
 
 			_loadingScreen = view.FindViewById<LoadingScreen>(Resource.Id.activitiesLoadingScreen);
-			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingText).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
 			
 			FontManager.applyFonts(view);
 

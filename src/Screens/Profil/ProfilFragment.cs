@@ -11,7 +11,6 @@ using Cybebex.Screens;
 using Cybebex.SAL.Responses;
 using Cybebex.Utils;
 using Cybebex.Adapters.Run;
-using Cybebex.Adapters.Settings;
 using Cybebex.BL;
 using Cybebex.Tools;
 using Android.Support.V4.View;

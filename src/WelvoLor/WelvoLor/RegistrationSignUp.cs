@@ -11,7 +11,6 @@ using Android.OS;
 using Android.Views;
 using Android.Widget;
 using Android.Text;
-using Android.Text.Style;
 using Android.Graphics;
 using Android.Util;
 
@@ -22,22 +21,15 @@ using Cybebex.BL.Constants;
 using Cybebex.SAL.Responses;
 using Cybebex.Screens;
 using Cybebex.Screens.Dialogs;
-using Cybebex.Screens.Home;
 using Cybebex.Screens.AddPOI;
-using Cybebex.Screens.Home.Dialogs;
 using Cybebex.Screens.Settings;
-using Cybebex.Screens.Utils;
-using Cybebex.Screens.Viewer;
 using Cybebex.Tools;
-using Cybebex.Tools.Popup;
 using Cybebex.Utils;
 using AlertDialog = Android.App.AlertDialog;
-using PopupWindow = Cybebex.Tools.Popup.PopupWindow;
 using Uri = Android.Net.Uri;
 using Android.Support.V4.App;
 using Exception = System.Exception;
 using Object = Java.Lang.Object;
-using Camera = Android.Hardware.Camera;
 
 namespace Cybebex
 {
@@ -97,7 +89,7 @@ namespace Cybebex
 			View root = inflater.Inflate(Resource.Layout.registration_screen_sign_up, null);
 
 			_loadingScreen = root.FindViewById<LoadingScreen>(Resource.Id.loading_screen);
-			_loadingScreen.FindViewById<TextView>(Resource.Id.loading_message).Text =
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text =
 				TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 			_loadingScreen.Offset = 45;
 
@@ -205,7 +197,7 @@ namespace Cybebex
 				TranslationManager.GetTranslation("settings-imperial", "Imperial");
 
 			_loadingScreen = root.FindViewById<LoadingScreen>(Resource.Id.loading_screen);
-			_loadingScreen.FindViewById<TextView>(Resource.Id.loading_message).Text =
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text =
 				TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 			_loadingScreen.Offset = 45;
 
@@ -375,7 +367,7 @@ namespace Cybebex
 
 			WelvoLorEngine.Instance.UserManager.OnUserPictureUploaded += _onImageUploaded;
 			WelvoLorEngine.Instance.UserManager.OnUserPictureUploadingError += _onImageUploadedError;
-			WelvoLorEngine.Instance.UserManager.UploadPicture(byteArray);
+			WelvoLorEngine.Instance.UserManager.UpdateUserPicture(byteArray);
 		}
 
 		private void _onImageUploaded(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using Android.OS;
 using Cybebex.BL;
 using Cybebex.Screens;
-using Cybebex.Screens.Base;
 using Cybebex.Utils;
 
 namespace Cybebex.Screens.CybebexRunning

@@ -1,4 +1,5 @@
 using Android.App;
+using Android.Content;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Android.OS;
@@ -8,8 +9,6 @@ using Android.Views;
 using Android.Views.Animations;
 using Android.Widget;
 using Newtonsoft.Json;
-using cybebex.Screens.Base;
-using cybebex.screens.Dialogs;
 using cybebex.screens.Map;
 using Cybebex.BL;
 using Cybebex.Constants;
@@ -49,7 +48,7 @@ namespace Cybebex.Screens.RunFeedBack
             MenuBar.RightAction("none");
 
             _loadingScreen = FindViewById<LoadingScreen>(Resource.Id.loadingScreen);
-            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingScreenTextView1).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
             _allActivitiesButton = FindViewById<Button>(Resource.Id.text_runfeedback_button);
             _allActivitiesButton.Click += _onAllActivities;
 

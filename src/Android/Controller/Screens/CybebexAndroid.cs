@@ -1,7 +1,6 @@
 using System;
 using Android.App;
 using Cybebex.Screens;
-using Cybebex.Util;
 namespace Cybebex
 {
     using Android.Net;
@@ -10,10 +9,8 @@ namespace Cybebex
     using global::Cybebex;
     using Newtonsoft.Json;
     using Cybebex.BL;
-    using Cybebex.Navigator;
     using Android.Content.PM;
     using Java.Net;
-    using Cybebex.Chat;
     using Android.Text;
     using System.Collections.Generic;
     using Com.Nostra13.Universalimageloader.Core.Display;

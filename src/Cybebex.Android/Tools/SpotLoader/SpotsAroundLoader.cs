@@ -4,7 +4,6 @@ using Cybebex.SAL;
 using Cybebex.BL;
 using Cybebex.SAL.Responses;
 using Android.Locations;
-using Cybebex.Exceptions;
 using System.Globalization;
 
 namespace Cybebex

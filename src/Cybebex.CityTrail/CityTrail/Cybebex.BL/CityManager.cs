@@ -750,7 +750,7 @@ namespace Cybebex.BL
 
 		public void GetCityEdito(int id)
 		{
-			System.Console.WriteLine("id_city", id);
+			System.Console.WriteLine("id_city {0}", id);
 			
 			_killGetCityEditoParser();
 			

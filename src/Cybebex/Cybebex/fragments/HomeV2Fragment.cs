@@ -17,6 +17,7 @@ using Cybebex.Constants;
 using Cybebex.SAL;
 using Cybebex.SAL.Responses;
 using Cybebex.Screens;
+using Cybebex.Screens.Fragments;
 using Cybebex.Tools;
 using Cybebex.Utils;
 using System;
@@ -160,7 +161,7 @@ namespace Cybebex
 				// WE UPDATE ALL THE POSSIBLE CONTENT
 				if (_loadingScreen != null)
 				{
-					_loadingScreen.FindViewById<TextView>(Resource.Id.home_loading_screen_label).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
+					_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
 				}
 				if (_runButton != null)
 				{
@@ -253,7 +254,7 @@ namespace Cybebex
 			{
 				_editoDialog = new EditoSlidesWelcome();
 
-				FragmentTransaction ft = FragmentManager.BeginTransaction();
+				Android.Support.V4.App.FragmentTransaction ft = FragmentManager.BeginTransaction();
 				ft.DisallowAddToBackStack();
 
 				_editoDialog.Close += _onIntroClosed;
@@ -326,7 +327,7 @@ namespace Cybebex
 		}
 
 		#region NAVIGATION
-		protected override void NavigatorUpdate (Cybebex.BL.AppNavigatorData data)
+		protected override void NavigatorUpdate (AppNavigatorData data)
 		{
 			if(!AppSessionData.IS_CONNECTED)
 			{

@@ -15,7 +15,7 @@ using Android.Graphics;
 using Android.Views.Animations;
 using Cybebex.BL;
 using Cybebex.SAL.Responses;
-using Cybebex.SAL.Requests;
+using LatLng = Android.Gms.Maps.Model.LatLng;
 using Android.Runtime;
 
 
@@ -99,8 +99,11 @@ namespace Cybebex
         {
             if (ErrorType.NO_ERROR.CompareTo(e.Error) == 0)
             {
+                using (var h = new Handler(global::Android.OS.Looper.MainLooper))
+                    h.Post(() => {
                 this._updateSpotsOnMap(CybebexLocationManager.Instance.SpotsAroundLocation);
                 this._updateTrailOnMap(CybebexLocationManager.Instance.CityAroundLocation);
+                    });
             }
         }
 
@@ -108,8 +111,11 @@ namespace Cybebex
         {
             if (ErrorType.NO_ERROR.CompareTo(e.Error) == 0)
             {
+                using (var h = new Handler(global::Android.OS.Looper.MainLooper))
+                    h.Post(() => {
                 this._updateSpotsOnMap(CybebexLocationManager.Instance.SpotsAroundMe);
                 this._updateTrailOnMap(CybebexLocationManager.Instance.CityAroundMe);
+                    });
             }
         }
 
@@ -211,14 +217,14 @@ namespace Cybebex
                     ///Adding itinirary filter item
                     FilterItem filterItem = new FilterItem
                     {
-                        Type = Constants.SpotType.Route,
+                        Type = Cybebex.BL.Constants.SpotType.Route,
                         Data = trail.Name,
                         IdCity = city.Id
                     };
                     _sessionData.TrailList.Add(filterItem);
                     _sessionData.FilterList.Add(new FilterItem
                     {
-                        Type = Constants.SpotType.Route,
+                        Type = Cybebex.BL.Constants.SpotType.Route,
                         Data = trail.Name,
                         IdCity = city.Id
                     });

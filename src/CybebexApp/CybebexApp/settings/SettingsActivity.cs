@@ -8,7 +8,6 @@ using Android.Graphics.Drawables;
 using Android.Util;
 using Android.Content;
 using Android.Runtime;
-using Cybebex.menu;
 using Cybebex.Screens;
 using Cybebex.BL;
 using Cybebex.SAL.Responses;

@@ -15,12 +15,10 @@ using Android.Support.V4.App;
 
 
 using Cybebex.BL;
-using Cybebex.menu;
 using Cybebex.Screens;
 using Cybebex.Utils;
 using Cybebex.SAL.Responses;
 using Cybebex.Constants;
-using Cybebex.BL.Event;
 
 using Xamarin.Facebook;
 

@@ -14,7 +14,6 @@ using Xamarin.Media;
 using Android.Locations;
 using Android.Database;
 using Android.Content.PM;
-using com.mobileapptracker;
 using Com.Nostra13.Universalimageloader.Core;
 
 using Cybebex.Utils;
@@ -23,7 +22,6 @@ using Cybebex.BL;
 using Cybebex.Tools;
 using cybebex.screens.Map;
 using cybebex.screens;
-using Android.Hardware;
 using Android.Support.V4.App;
 using Android.Media;
 using Android.Gms.Maps.Model;
@@ -168,7 +166,7 @@ namespace Cybebex.Screens.AddPOI
 			get { return (ImagePath.Contains ("file://") ? ImagePath : "file://" + ImagePath); }
 		}
 
-		public Constants.SpotType Type;
+		public Cybebex.BL.Constants.SpotType Type;
 
 		public double Latitude;
 

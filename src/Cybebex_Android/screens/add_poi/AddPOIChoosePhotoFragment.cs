@@ -24,7 +24,6 @@ using Cybebex.Tools;
 
 using cybebex.screens.Map;
 
-using cybebex.classes.location;
 
 using Com.Nostra13.Universalimageloader.Core;
 using Android.Database;

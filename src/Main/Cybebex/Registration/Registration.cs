@@ -9,8 +9,6 @@ using Android.Views;
 using Android.Support.V4.App;
 using Android.Graphics.Drawables;
 
-using Cybebex.Navigation;
-using Cybebex.SAL.Parsers;
 using Cybebex.Constants;
 using Cybebex.Screens;
 using Cybebex.Utils;

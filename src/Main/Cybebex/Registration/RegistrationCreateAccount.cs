@@ -8,11 +8,9 @@ using Android.OS;
 using Android.Widget;
 using Android.Graphics;
 
-using Cybebex.Navigation;
 using Android.Graphics.Drawables;
 using Cybebex.Screens;
 
-using Cybebex.SAL.Parsers;
 using Cybebex.BL;
 using Cybebex.Utils;
 

@@ -48,7 +48,7 @@ namespace Cybebex.SAL
 		public AParser ()
 		{
 			ServicePointManager.DefaultConnectionLimit = 1000;
-			_client = new RestClient("http://webservice.example/api/");
+			_client = new RestClient(Environment.GetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL") ?? "http://webservice.example/api/");
 			_client.UserAgent = "Cybebex City Trail v" + Cybebex.Tools.SystemInfo.GetAppVersion () + ", lg=" + Cybebex.Tools.SystemInfo.GetSystemLanguage () + ", OS=" + Cybebex.Tools.SystemInfo.GetOS ();
 			_client.Timeout = 30000;
 			this.RequestCacheLevel = RequestCacheLevel.Default;
@@ -131,7 +131,7 @@ namespace Cybebex.SAL
 
 				Logger.debug(this, "OnDataLoaded", response.Content);
 
-				if (response.Data.error == null) {
+				if (response.Data == null || response.Data.error == null) {
 					Logger.error (this, "Wrong JSON Format : error node is missing");
 					if (OnError != null)
 						OnError (this, new OnErrorEventArgs () { Code = ErrorType.CONNECTION_ERROR, Description = "Wrong JSON Format : error node is missing", Data = response.Data});

@@ -1,7 +1,6 @@
 namespace Cybebex.SAL
 {
 	using RestSharp;
-	using Java.Net;
 
 
 	public class CommunityRunParser : AParser<Responses.CommunityRun>

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Cybebex.SAL.Responses;
 using Cybebex.DL.Tables;
-using Cybebex.Managers;
 using SQLite;
 using Cybebex.Tools;
 

@@ -84,7 +84,7 @@ namespace Cybebex.Screens.CommunityRun
             _listView.ItemClick += _onItemClick;
 
             _loadingScreen = FindViewById<LoadingScreen>(Resource.Id.loadingscreen);
-            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingscreen_label).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
             // MENU BAR
             MenuBar = FindViewById<MenuBar>(Resource.Id.page_community_run_detail_menubar);
@@ -255,18 +255,18 @@ namespace Cybebex.Screens.CommunityRun
             {
                 switch (WelvoLorEngine.Instance.UserManager.GetCommunityRunRegistrationStatus(_data.Id))
                 {
-                    case Constants.CommunityRunRegistrationStatus.NotRegistered:
+                    case Cybebex.BL.Constants.CommunityRunRegistrationStatus.NotRegistered:
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-register", "REGISTER");
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Gone;
                         _registerButton.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.communityrun_btn_register));
                         break;
-                    case Constants.CommunityRunRegistrationStatus.Registered:
+                    case Cybebex.BL.Constants.CommunityRunRegistrationStatus.Registered:
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-registered", "REGISTERED");
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Text = TranslationManager.GetTranslation("communityruns-unregister", "CLICK TO UNREGISTER");
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Visible;
                         _registerButton.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.communityrun_btn_registered));
                         break;
-                    case Constants.CommunityRunRegistrationStatus.WaitingList:
+                    case Cybebex.BL.Constants.CommunityRunRegistrationStatus.WaitingList:
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-waitinglist", "WAITING LIST");
                         FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Gone;
                         _registerButton.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.communityrun_btn_register));
@@ -309,7 +309,7 @@ namespace Cybebex.Screens.CommunityRun
 
             switch (WelvoLorEngine.Instance.UserManager.GetCommunityRunRegistrationStatus(_data.Id))
             {
-                case Constants.CommunityRunRegistrationStatus.NotRegistered:
+                case Cybebex.BL.Constants.CommunityRunRegistrationStatus.NotRegistered:
                     if (_data != null && _data.ProductTest == true)
                     {
                         _productDialog = new ProductDialog();
@@ -323,10 +323,10 @@ namespace Cybebex.Screens.CommunityRun
                         _save();
                     }
                     break;
-                case Constants.CommunityRunRegistrationStatus.Registered:
+                case Cybebex.BL.Constants.CommunityRunRegistrationStatus.Registered:
                     _save();
                     break;
-                case Constants.CommunityRunRegistrationStatus.WaitingList:
+                case Cybebex.BL.Constants.CommunityRunRegistrationStatus.WaitingList:
                     break;
             }
         }
@@ -367,19 +367,19 @@ namespace Cybebex.Screens.CommunityRun
 
             RunOnUiThread(() =>
             {
-                Constants.CommunityRunRegistrationStatus _status = WelvoLorEngine.Instance.UserManager.GetCommunityRunRegistrationStatus(_data.Id);
+                Cybebex.BL.Constants.CommunityRunRegistrationStatus _status = WelvoLorEngine.Instance.UserManager.GetCommunityRunRegistrationStatus(_data.Id);
                 Screens.Dialogs.CybebexAlertDialog _alert = new Dialogs.CybebexAlertDialog();
                 _alert.TitleIcon = Resource.Drawable.standardpopin_icon_infos;
                 _alert.AutoClose = true;
                 switch (_status)
                 {
-                    case Constants.CommunityRunRegistrationStatus.NotRegistered:
+                    case Cybebex.BL.Constants.CommunityRunRegistrationStatus.NotRegistered:
                         _alert.Title = TranslationManager.GetTranslation("communityruns-unregistered-ok", "You've been unregistered to the communityrun");
                         break;
-                    case Constants.CommunityRunRegistrationStatus.Registered:
+                    case Cybebex.BL.Constants.CommunityRunRegistrationStatus.Registered:
                         _alert.Title = TranslationManager.GetTranslation("communityruns-registered-ok", "You are now registered for this Community run");
                         break;
-                    case Constants.CommunityRunRegistrationStatus.WaitingList:
+                    case Cybebex.BL.Constants.CommunityRunRegistrationStatus.WaitingList:
                         _alert.Title = TranslationManager.GetTranslation("communityruns-registered-waitinglist", "You'll receive an email as soon as a free space will be available at this community run");
                         break;
                 }

@@ -36,7 +36,7 @@ namespace Cybebex.Screens.CommunityRun
 
             _listView = _contentView.FindViewById<ListView>(Resource.Id.page_community_run_list);
             _loadingScreen = _contentView.FindViewById<LoadingScreen>(Resource.Id.loadingscreen);
-            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingscreen_label).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			View _headerView = inflater.Inflate(Resource.Layout.page_community_run_header, null);
 			_listView.AddHeaderView(_headerView);

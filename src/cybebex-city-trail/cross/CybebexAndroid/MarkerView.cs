@@ -35,7 +35,7 @@ namespace Cybebex.Screens.Map
 			_marker = new WeakReference(marker);
 			_clickAllowed = clickAllowed;
 			if(( _data.Target as MapOverlay).Data as SpotData != null &&
-			((_data.Target as MapOverlay).Data as SpotData).Type.CompareTo(Constants.SpotType.CybebexRetailer) == 0)
+			((_data.Target as MapOverlay).Data as SpotData).Type.CompareTo(Cybebex.BL.Constants.SpotType.CybebexRetailer) == 0)
 			{
 				_clickAllowed = false;
 			}
@@ -63,7 +63,7 @@ namespace Cybebex.Screens.Map
 		protected override void OnAttachedToWindow ()
 		{
 			base.OnAttachedToWindow ();
-			if((_data.Target as MapOverlay).Type == OverlayType.Spot)
+			if((_data.Target as MapOverlay).Type == MapOverlay.OverlayType.Marker)
 			{
 				this.Navigator = CybebexAndroid.Current.Navigator;
 				_media = FindViewById<ImageView>(Resource.Id.marker_img);
@@ -129,7 +129,7 @@ namespace Cybebex.Screens.Map
 		}
 		void _onSpotClick(object sender, System.EventArgs e)
 		{
-			if(((_data.Target as MapOverlay).Data as SpotData).Type.CompareTo(Constants.SpotType.CybebexRetailer) != 0)
+			if(((_data.Target as MapOverlay).Data as SpotData).Type.CompareTo(Cybebex.BL.Constants.SpotType.CybebexRetailer) != 0)
 			{
 				this.Navigator.SetURL("*/spot_detail:" + ((SpotData)(_data.Target as MapOverlay).Data).Id, false);	
 			}

@@ -9,12 +9,8 @@ using Android.Widget;
 using Android.Graphics;
 using Math = System.Math;
 using Uri = Android.Net.Uri;
-using Cybebex.Card_IO;
 using Cybebex.BL;
-using Com.Paypal.Android.MEP;
-using Cybebex.Views;
 using Android.Webkit;
-using UniversalImageLoader.Cache.Memory.Impl;
 using Xamarin;
 namespace Cybebex
 {

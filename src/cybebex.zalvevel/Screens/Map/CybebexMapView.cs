@@ -308,7 +308,7 @@ namespace cybebex.screens.Map
 				options1.InJustDecodeBounds = false;
 				options1.InPreferredConfig = Android.Graphics.Bitmap.Config.Argb8888;
 				options1.InDither = true;
-				if(spot.Type.CompareTo(Constants.SpotType.CybebexRetailer) == 0)
+				if(spot.Type.CompareTo(Cybebex.BL.Constants.SpotType.CybebexRetailer) == 0)
 				{
 					using (var bitmap = BitmapFactory.DecodeResource(Resources, 2130837759))
 					{
@@ -422,15 +422,15 @@ namespace cybebex.screens.Map
 			
 			switch(data.Status)
 			{
-			case Constants.SpotStatus.AddedByUser:
+			case Cybebex.BL.Constants.SpotStatus.AddedByUser:
 				iconName += "_green";
 				break;
 				
-			case Constants.SpotStatus.Approved:
+			case Cybebex.BL.Constants.SpotStatus.Approved:
 				iconName += "_blue";
 				break;
 
-			case Constants.SpotStatus.Regular:
+			case Cybebex.BL.Constants.SpotStatus.Regular:
 				iconName += "_black";
 				break;
 			}
@@ -464,7 +464,7 @@ namespace cybebex.screens.Map
 
 					canvas.DrawBitmap(bitmapSource, 0, 0, paint);
 
-					if (data.IsDiscovered && data.Type == Constants.SpotType.Climb)
+					if (data.IsDiscovered && data.Type == Cybebex.BL.Constants.SpotType.Climb)
 					{
 
 						canvas.DrawBitmap(bitmapSpot, (float) DisplayUtils.DpToPx(Context, 5d), (float) DisplayUtils.DpToPx(Context, 2.5), paint);

@@ -7,7 +7,6 @@ using Android.Views;
 using Android.Graphics.Drawables;
 using Android.Graphics;
 using Android.Text;
-using Android.Graphics.Drawables.Shapes;
 using Android.Runtime;
 using Java.Lang;
 using Android.Util;

@@ -1,10 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Cybebex.Util;
 using Cybebex.BL;
 using Cybebex.Utils;
-using Cybebex.Nav;
 using Cybebex.SAL.Responses;
 using Android.App;
 using Android.OS;
@@ -39,7 +37,7 @@ namespace Cybebex.Screens.CitySelector
             SetContentView(Resource.Layout.a_choose_city);            
 
             _loadingScreen = FindViewById<LoadingScreen>(Resource.Id.loading);
-            _loadingScreen.FindViewById<TextView>(Resource.Id.txtTitle).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
             
             _path = "city_selector";
             _close = FindViewById<Button>(Resource.Id.btnCloseCityChooser);

@@ -2,12 +2,8 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-using Cybebex.Util;
 using Cybebex.BL;
 using Cybebex.Utils;
-using Cybebex.Nav;
-using Cybebex.Responses;
-using Cybebex.Managager;
 using Cybebex.BL.Constants;
 using Cybebex.SAL.Responses;
 

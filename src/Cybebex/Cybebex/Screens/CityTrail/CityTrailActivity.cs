@@ -17,7 +17,6 @@ using Android.Support.V4.View;
 using Cybebex.Adapters.CityTrail;
 using Cybebex.Tools;
 using Cybebex.Utils;
-using Cybebex.Util;
 using Cybebex.Constants;
 using Cybebex.BL;
 using Cybebex.SAL.Responses;
@@ -49,7 +48,7 @@ namespace Cybebex.Screens.CityTrail
             _path = "trail_detail";
 
             _loadingScreen = FindViewById<LoadingScreen>(Resource.Id.loading);
-            _loadingScreen.FindViewById<TextView>(Resource.Id.txtTitle).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+            _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
             if(Navigator.CURRENT_URL.Contains("run_activity"))
             {

@@ -11,9 +11,6 @@ using Android.Widget;
 using Android.Animation;
 using Cybebex.BL;
 using Android.Locations;
-using Cybebex.Model;
-using Cybebex.Interfaces;
-using Android.Gms.Common.Apis;
 using Android.Gms.Location;
 using Android.Gms.Maps.Model;
 using Cybebex.Screens.Run;
@@ -21,7 +18,6 @@ using Android.Gms.Maps;
 using Android.Graphics;
 using Android.Graphics.Drawables;
 using Java.Lang;
-using Cybebex.Backend;
 using Cybebex.Utils;
 
 namespace Cybebex

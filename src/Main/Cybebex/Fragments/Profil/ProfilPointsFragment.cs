@@ -26,7 +26,7 @@ namespace Cybebex
 			var layout = (View) inflater.Inflate(Resource.Layout.Profil_Points, container, false);
 			_loadingScreen = layout.FindViewById<LoadingScreen>(Resource.Id.profil_pts_loadingscreen);
 			// Set loading.
-			TextView t = (TextView) _loadingScreen.FindViewById<TextView>(Resource.Id.screen_loading_txt);
+			TextView t = (TextView) _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
 			t.Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			FontManager.applyFonts (layout);

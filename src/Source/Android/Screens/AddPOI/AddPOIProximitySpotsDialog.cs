@@ -12,7 +12,6 @@ using Android.Graphics;
 using Android.Media;
 using Android.Locations;
 
-using Cybebex.Screens.Account;
 using Cybebex.Adapters;
 
 using Cybebex.Screens.Dialogs;

@@ -10,7 +10,6 @@ using Android.Widget;
 using Android.Graphics;
 using Android.Media;
 
-using Cybebex.Screens.Account;
 using Cybebex.Adapters;
 using Cybebex.BL;
 using Cybebex.Utils;

@@ -9,7 +9,6 @@ using Android.Views;
 using Android.Widget;
 using Android.Graphics;
 
-using Cybebex.Views;
 
 namespace Cybebex.Screens.AddPOI
 {

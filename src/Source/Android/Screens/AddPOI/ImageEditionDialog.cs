@@ -11,7 +11,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 
-using Cybebex.Views;
 using System.Threading.Tasks;
 using Cybebex.BL;
 

@@ -66,7 +66,7 @@ namespace Cybebex
 			}
 			
 			_loadingScreen = FindViewById<LoadingScreen>(Resource.Id.spot_detail_loader);
-			_loadingScreen.FindViewById<TextView>(Resource.Id.loading_screen_text).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading","Loading. Please wait.");
 			_loadingScreen.Offset = 45;
 			
 			FontManager.applyFonts(FindViewById<RelativeLayout>(Resource.Id.spot_detail_root));

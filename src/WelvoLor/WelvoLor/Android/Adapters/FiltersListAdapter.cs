@@ -6,7 +6,6 @@ using Android.Widget;
 using Cybebex.BL.Constants;
 using Cybebex.BL;
 using Cybebex.SAL.Responses;
-using Cybebex.SAL.Requests;
 
 namespace Cybebex
 {

@@ -145,6 +145,7 @@ namespace Cybebex.BL
 			_dataManager.OnGotUser -= _onGotUser;
 			if (e.User != null)
 			{
+				_user = e.User;
 				_checkUserUID(e.User.Uid);
 			}
 			else
@@ -250,6 +251,12 @@ namespace Cybebex.BL
 			else
 			{
 				Logger.warning(this, "webservice error (" + e.Code + ", " + e.Description + ")");
+				if (_state == State.Init)
+				{
+					_state = State.Idle;
+					OnError(System.EventArgs.Empty);
+					return;
+				}
 				OnLoginError(this, System.EventArgs.Empty);	
 			}
 		}

@@ -11,17 +11,13 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Cybebex.Utils;
-using Cybebex.Views;
+using Cybebex.Screens.Fragments;
 using Cybebex.BL;
 using Android.Views.Animations;
 using Com.Nostra13.Universalimageloader.Core;
-using Android.Support.V7.Widget;
 using Android.Locations;
-using WelvoLor.BL.Data;
 using Cybebex.Tools;
-using Cybebex.Descriptors;
 using System.Timers;
-using GoogleAnalytics.Tracking;
 
 namespace Cybebex
 {

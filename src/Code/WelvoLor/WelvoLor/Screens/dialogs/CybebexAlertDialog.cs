@@ -11,7 +11,6 @@ using Cybebex.BL.Constants;
 using Cybebex.BL;
 using Android.Graphics;
 using Cybebex.Utils;
-using Cybebex.InfoFragments;
 
 namespace Cybebex.Screens.Dialogs
 {

@@ -10,7 +10,6 @@ using Cybebex.BL.Constants;
 using Cybebex.BL;
 using Android.Graphics;
 using Cybebex.Utils;
-using Cybebex.InfoFragments;
 
 namespace Cybebex
 {

@@ -1,5 +1,4 @@
 using System;
-using ScreenManagerXamarin;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -10,7 +9,6 @@ using Android.Graphics;
 using Android.Content;
 using Cybebex.Utils;
 using Cybebex.Tools;
-using ScreenManagerXamarin.Screens.Dialogs;
 using cybebex.screens.Map;
 using Android.Locations;
 using Android.Gms.Maps.Model;
@@ -54,7 +52,7 @@ namespace Cybebex.Screens.AddPOI
 			this._backButton.Click += _onBack;
 
 			ImageView icon = view.FindViewById<ImageView>(Resource.Id.spotTypeIcon);
-			icon.SetImageResource(SpotUtils.SpotDrawable (AddPOIActivity.TheNewSpot.Type, Constants.SpotStatus.Approved, Resources));
+			icon.SetImageResource(SpotUtils.SpotDrawable (AddPOIActivity.TheNewSpot.Type, Cybebex.BL.Constants.SpotStatus.Approved, Resources));
 
 			TextView title = view.FindViewById<TextView>(Resource.Id.spotTitle);
 			title.Text = AddPOIActivity.TheNewSpot.Title;
@@ -256,7 +254,7 @@ namespace Cybebex.Screens.AddPOI
 			}
 
 			#pragma warning disable 0168
-			string error = e.Error;
+			string error = e.Error.ToString();
 			#pragma warning restore 0168
 
 			this._displayErrorDialog ();
@@ -378,7 +376,7 @@ namespace Cybebex.Screens.AddPOI
 		{
 			this._map.Clear ();
 
-			Constants.SpotType type = AddPOIActivity.TheNewSpot.Type;
+			Cybebex.BL.Constants.SpotType type = AddPOIActivity.TheNewSpot.Type;
 			double latitude = AddPOIActivity.TheNewSpot.Latitude;
 			double longitude = AddPOIActivity.TheNewSpot.Longitude;
 

@@ -24,7 +24,6 @@ using Android.Util;
 using Android.Views;
 using Android.Widget;
 using Android.Animation;
-using Cybebex.Backend;
 using Cybebex.Screens.Dialogs;
 
 namespace Cybebex

@@ -38,10 +38,10 @@ namespace Cybebex.Adapters.Run
             _dico.Add(typeof(Screens.MapExplorer.MapExplorerFragment), "map_explorer");
             _dico.Add(typeof(Screens.Run.RunSpotsFragment), "r_spots");
             _dico.Add(typeof(Screens.Run.RunStatsFragment), "r_stats");
-            _dico.Add(typeof(Screens.Run.RunTrailsSpotsFragment), "trail_detail");
-            _dico.Add(typeof(Screens.Profil.ProfilActivitiesFragment), "p_activities");
-            _dico.Add(typeof(Screens.Profil.ProfilPointsFragment), "p_points");
-            _dico.Add(typeof(Screens.Profil.ProfilStatsFragment), "p_stats");
+            _dico.Add(typeof(Screens.Run.RunTrailsSpotsFragment), "r_trail");
+            _dico.Add(typeof(ProfilActivitiesFragment), "p_activities");
+            _dico.Add(typeof(ProfilPointsFragment), "p_points");
+            _dico.Add(typeof(ProfilStatsFragment), "p_stats");
 
            
         }

@@ -16,7 +16,6 @@ using Cybebex.BL;
 using Cybebex.Tools;
 using Cybebex.Utils;
 using Cybebex.Screens.Run;
-using Cybebex.Screens.Home;
 
 using cybebex.screens.Map;
 
@@ -122,7 +121,7 @@ namespace Cybebex.Screens.MapExplorer
 			setMenuItems ();
 			
 			_loadingScreen = view.FindViewById<LoadingScreen>(Resource.Id.loadingScreen);
-			_loadingScreen.FindViewById<TextView>(Resource.Id.loading_text).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 			
             ((CybebexMapViewTest)view.FindViewById(Resource.Id.map)).OnCreate (null);
 			
@@ -240,7 +239,7 @@ namespace Cybebex.Screens.MapExplorer
 		private void _onLocationClick (object sender, EventArgs e)
         {
         	_optionsBar.Close ();
-			_map.ShowLocation (Activity);
+			_map.ShowLocation (Activity, true);
         }
 		
 		
@@ -607,7 +606,7 @@ namespace Cybebex.Screens.MapExplorer
         /// </summary>
         public void showCurrentLocation() {
         	if(_map != null)
-				_map.ShowLocation (this.Activity);
+				_map.ShowLocation (this.Activity, true);
 		}
 		
 		/// <summary>

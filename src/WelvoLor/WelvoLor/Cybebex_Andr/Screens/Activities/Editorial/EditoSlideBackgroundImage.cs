@@ -12,6 +12,7 @@ using Com.Nostra13.Universalimageloader.Core;
 using Com.Nostra13.Universalimageloader.Core.Assist;
 using Com.Nostra13.Universalimageloader.Core.Listener;
 using Cybebex.SAL.Responses;
+using Cybebex.Utils;
 
 namespace Cybebex
 {

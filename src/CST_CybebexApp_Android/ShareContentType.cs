@@ -1,0 +1,10 @@
+namespace Cybebex
+{
+	public enum ShareContentType
+	{
+		Run,
+		Trail,
+		Spot,
+		CommunityRun
+	}
+}

@@ -1,0 +1,8 @@
+namespace Cybebex.BL.Constants
+{
+	public enum GenderType
+	{
+		Male = 0,
+		Female = 1
+	}
+}

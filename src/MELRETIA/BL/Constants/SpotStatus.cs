@@ -1,0 +1,9 @@
+namespace Cybebex.BL.Constants
+{
+	public enum SpotStatus
+	{
+		Regular = 0,
+		Approved = 1,
+		AddedByUser = 2
+	}
+}

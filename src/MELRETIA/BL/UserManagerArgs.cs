@@ -1,0 +1,7 @@
+using System;
+
+namespace Cybebex.BL {
+	public class UserManagerArgs<T> : EventArgs {
+		public T Data { get; set; }
+	}
+}

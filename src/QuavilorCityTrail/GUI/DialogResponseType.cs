@@ -1,0 +1,10 @@
+namespace Cybebex
+{
+	public enum DialogResponseType
+	{
+		Positive,
+		Negative,
+		Neutral,
+		Closed
+	}
+}

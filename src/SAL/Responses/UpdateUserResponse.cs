@@ -1,0 +1,6 @@
+namespace Cybebex.SAL.Responses
+{
+	public class UpdateUserResponse : AResponse
+	{
+	}
+}

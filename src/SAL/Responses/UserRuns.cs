@@ -1,0 +1,9 @@
+namespace Cybebex.SAL.Responses
+{
+	using System.Collections.Generic;
+
+	public class UserRuns : AResponse
+	{
+		public List<UserRunShort> Runs { get; set; }
+	}
+}

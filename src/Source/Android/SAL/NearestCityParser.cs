@@ -1,0 +1,12 @@
+namespace Cybebex.SAL
+{
+	using RestSharp;
+
+	public class NearestCityParser : AParser<Responses.NearestCityResponse>
+	{
+		public NearestCityParser () 
+		{
+			_request = new RestRequest("getNearestCity.php", Method.POST);
+		}
+	}
+}

@@ -1,0 +1,7 @@
+namespace Cybebex.SAL.Responses
+{
+	public class AResponse
+	{
+		public ResponseError error { get; set; }
+	}
+}

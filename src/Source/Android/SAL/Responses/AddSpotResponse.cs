@@ -1,0 +1,7 @@
+namespace Cybebex.SAL.Responses
+{
+	public class AddSpotResponse : AResponse
+	{
+		public SpotShort Spot { get; set; }
+	}
+}

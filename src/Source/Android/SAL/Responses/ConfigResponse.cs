@@ -1,0 +1,7 @@
+namespace Cybebex.SAL.Responses
+{
+	public class ConfigResponse : AResponse
+	{
+		public ConfigTimestamps timestamps { get; set; }
+	}
+}

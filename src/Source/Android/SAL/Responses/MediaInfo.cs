@@ -1,0 +1,7 @@
+namespace Cybebex.SAL.Responses
+{
+	public class MediaInfo
+	{
+		public string url { get; set; }
+	}
+}

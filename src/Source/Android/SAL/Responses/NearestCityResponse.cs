@@ -1,0 +1,7 @@
+namespace Cybebex.SAL.Responses
+{
+	public class NearestCityResponse : AResponse
+	{
+		public CityShort city { get; set; }
+	}
+}

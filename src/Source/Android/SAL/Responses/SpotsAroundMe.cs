@@ -1,0 +1,9 @@
+namespace Cybebex.SAL.Responses
+{
+	using System.Collections.Generic;
+
+	public class SpotsAroundMe : AResponse
+	{
+		public List<SpotShort> spots { get; set; }
+	}
+}

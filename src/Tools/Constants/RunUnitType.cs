@@ -1,0 +1,8 @@
+namespace Cybebex.Constants
+{
+	public enum RunUnitType
+	{
+		Pace = 0,
+		Speed = 1
+	}
+}

@@ -1,0 +1,489 @@
+using System;
+using System.Collections.Generic;
+using Android.App;
+using Android.Content;
+using Android.Content.PM;
+using Android.Locations;
+using Android.OS;
+using Android.Support.V4.View;
+using Android.Views;
+using Android.Widget;
+using Cybebex.Adapters.Run;
+using Cybebex.BL;
+using Cybebex.Constants;
+using Cybebex.Screens.Dialogs;
+using Cybebex.Screens.MapExplorer;
+using Cybebex.Tools;
+using Cybebex.Utils;
+using cybebex.Services;
+
+namespace Cybebex.Screens.Run
+{
+	/// <summary>
+	/// The run screen (root/run_activity[:trailId]/page): map, stats and spots pages; starts, pauses,
+	/// locks and finishes the run kept by CybebexRunningService, then opens its feedback.
+	/// </summary>
+	[Activity(Label = "Run", LaunchMode = LaunchMode.SingleTop, Theme = "@android:style/Theme.NoTitleBar", ScreenOrientation = ScreenOrientation.Portrait)]
+	public sealed class RunActivity : ACybebexActivity
+	{
+		const string SERVICE_ACTION = "cybebex.services.CybebexRunningService";
+		static readonly string[] PAGES = { "map_explorer", "r_stats", "r_spots", "r_trail" };
+		static readonly int[] GPS_LEVELS = {
+			Resource.Drawable.gps_value0, Resource.Drawable.gps_value1, Resource.Drawable.gps_value2,
+			Resource.Drawable.gps_value3, Resource.Drawable.gps_value4, Resource.Drawable.gps_value5
+		};
+
+		ViewPager _viewPager;
+		View _beforeRunButtons;
+		View _duringRunButtons;
+		Button _toggleButton;
+		LoadingScreen _loadingScreen;
+		Messenger _service;
+		ServiceConnection _connection;
+		List<ActionReceiver> _receivers = new List<ActionReceiver>();
+		bool _isRunning;
+		bool _isLocked;
+		bool _isPaused;
+		PauseFragment _pauseFragment;
+		LockScreenFragment _lockFragment;
+		CybebexAlertDialog _dialog;
+
+		public RunActivity()
+		{
+			TrailID = -1;
+		}
+
+		/// <summary>The followed trail, -1 when there is none.</summary>
+		public int TrailID { get; private set; }
+
+		protected override void OnCreate(Bundle bundle)
+		{
+			base.OnCreate(bundle);
+			_path = "run_activity";
+			_level = 1;
+
+			var data = Navigator.DataByLevel(_level);
+			int trailId;
+			if (data != null && data.Params.Count > 0 && int.TryParse(data.Params[0].ToString(), out trailId))
+				TrailID = trailId;
+
+			SetContentView(Resource.Layout.Run);
+			MenuBar = FindViewById<MenuBar>(Resource.Id.run_menubar);
+			_loadingScreen = FindViewById<LoadingScreen>(Resource.Id.run_loading);
+			_beforeRunButtons = FindViewById(Resource.Id.beforeRunButtons);
+			_duringRunButtons = FindViewById(Resource.Id.duringRunButtons);
+
+			_click(Resource.Id.RunShowMap, "explore-menu-map", "MAP", (s, e) => _showPage(0));
+			_click(Resource.Id.RunShowStats, "explore-menu-stats", "STATS", (s, e) => _showPage(1));
+			_click(Resource.Id.RunShowSpots, "explore-menu-spots", "SPOTS", (s, e) => _showPage(2));
+			_click(Resource.Id.RunStartButton, "run-start", "START", _onStart);
+			_click(Resource.Id.RunCancelButton, "global-cancel", "CANCEL", _onCancel);
+			_toggleButton = _click(Resource.Id.ToggleRunButton, "run-pause", "PAUSE", (s, e) => _send("togglePause"));
+			_click(Resource.Id.LockRunButton, "run-lock", "LOCK", _onLock);
+			_click(Resource.Id.FinishRunButton, "run-finish", "FINISH", _onFinish);
+			_click(Resource.Id.RunAddSpotButton, "nav-addspot", "ADD A SPOT", _onAddSpot);
+
+			var pages = new List<Type>() { typeof(MapExplorerFragment), typeof(RunStatsFragment), typeof(RunSpotsFragment) };
+			if (TrailID != -1)
+				pages.Add(typeof(RunTrailsSpotsFragment));
+			_viewPager = FindViewById<ViewPager>(Resource.Id.RunViewPager);
+			_viewPager.OffscreenPageLimit = pages.Count;
+			_viewPager.Adapter = new RunAdapter(SupportFragmentManager, pages, AppSessionData, Navigator, _level + 1, MenuBar);
+
+			_receive(CybebexRunningService.TIMER_UPDATED, _onTimerUpdated);
+			_receive(CybebexRunningService.LOCATION_UPDATED, i => _updateStats());
+			_receive(CybebexRunningService.STATUS_CHANGED, _onStatusChanged);
+
+			FontManager.applyFonts(FindViewById(Resource.Id.RunLayout));
+
+			if (CybebexRunningService.isServiceRunning)
+				_startRun();
+			else
+				_setRunning(false);
+		}
+
+		Button _click(int id, string key, string text, EventHandler handler)
+		{
+			var button = FindViewById<Button>(id);
+			button.Text = TranslationManager.GetTranslation(key, text);
+			button.Click += handler;
+			return button;
+		}
+
+		void _receive(string action, Action<Intent> handler)
+		{
+			var receiver = new ActionReceiver(handler);
+			RegisterReceiver(receiver, new IntentFilter(action));
+			_receivers.Add(receiver);
+		}
+
+		void _setMenu()
+		{
+			MenuBar.SetPageTitle(TranslationManager.GetTranslation("nav-start-run", "Start a run"));
+			MenuBar.LeftAction(MenuBar.ACTION_NONE);
+			MenuBar.RightAction(MenuBar.ACTION_NONE);
+		}
+
+		string _url(string page)
+		{
+			return "root/run_activity" + (TrailID != -1 ? ":" + TrailID : string.Empty) + "/" + page;
+		}
+
+		void _showPage(int index)
+		{
+			Navigator.SetURL(_url(PAGES[index]));
+		}
+
+		protected override void NavigatorUpdate(AppNavigatorData data)
+		{
+			int page = Array.IndexOf(PAGES, data.Path);
+			if (page >= 0 && page < _viewPager.Adapter.Count)
+				_viewPager.SetCurrentItem(page, true);
+			_setMenu();
+		}
+
+		protected override void NavigatorEmpty()
+		{
+			base.NavigatorEmpty();
+			Finish();
+		}
+
+		#region run
+
+		void _setRunning(bool running)
+		{
+			_isRunning = running;
+			_beforeRunButtons.Visibility = running ? ViewStates.Gone : ViewStates.Visible;
+			_duringRunButtons.Visibility = running ? ViewStates.Visible : ViewStates.Gone;
+		}
+
+		void _onStart(object sender, EventArgs e)
+		{
+			var locationManager = (LocationManager)GetSystemService(LocationService);
+			if (!locationManager.IsProviderEnabled(LocationManager.GpsProvider))
+			{
+				_alert(TranslationManager.GetTranslation("run-nogps", "YOUR GPS IS OFF. PLEASE TURN IT ON TO START A RUN."), null, null);
+				return;
+			}
+			if (WelvoLorEngine.Instance.UserManager.User.CountdownType == CountdownType.Immediately)
+			{
+				_startRun();
+				return;
+			}
+			var countDown = new CountDownDialog();
+			countDown.OnRunValidatStart += (s, a) => RunOnUiThread(_startRun);
+			countDown.Show(FragmentManager, "countdown_fragment");
+		}
+
+		void _startRun()
+		{
+			var intent = new Intent(SERVICE_ACTION);
+			StartService(intent);
+			if (_connection == null)
+			{
+				_connection = new ServiceConnection(this);
+				BindService(intent, _connection, Bind.AutoCreate);
+			}
+			_setRunning(true);
+			_updateStats();
+		}
+
+		void _stopService()
+		{
+			if (_connection != null)
+			{
+				UnbindService(_connection);
+				_connection = null;
+			}
+			_service = null;
+			StopService(new Intent(SERVICE_ACTION));
+			_isRunning = false;
+		}
+
+		void _send(string status)
+		{
+			if (_service == null)
+				return;
+			Message message = Message.Obtain();
+			message.Data.PutString("RunActivityStatus", status);
+			_service.Send(message);
+		}
+
+		void _onCancel(object sender, EventArgs e)
+		{
+			Navigator.SetURL(Navigator.CAPTURE);
+		}
+
+		void _onLock(object sender, EventArgs e)
+		{
+			_isLocked = true;
+			_send("lockRun");
+			_lockFragment = new LockScreenFragment();
+			_lockFragment.OnUnlock += _onUnlock;
+			_lockFragment.Show(SupportFragmentManager, "lock_fragment");
+		}
+
+		void _onUnlock(object sender, EventArgs e)
+		{
+			_lockFragment.OnUnlock -= _onUnlock;
+			_lockFragment = null;
+			_isLocked = false;
+			_send("unlockRun");
+		}
+
+		void _onUnpause(object sender, EventArgs e)
+		{
+			_pauseFragment.OnUnpause -= _onUnpause;
+			_pauseFragment = null;
+			if (_isPaused)
+				_send("togglePause");
+		}
+
+		void _onAddSpot(object sender, EventArgs e)
+		{
+			if (WelvoLorEngine.Instance.UserManager.User.AutomaticPauseOnAddSpot && !_isPaused)
+				_send("togglePause");
+			Navigator.SetCapture();
+			Navigator.SetURL(_url("add_poi/choose_type"));
+		}
+
+		void _onFinish(object sender, EventArgs e)
+		{
+			_killDialog();
+			_dialog = new CybebexAlertDialog();
+			_dialog.Title = TranslationManager.GetTranslation("run-finish-title", "DO YOU WANT TO FINISH YOUR RUN?");
+			_dialog.AddButton(new CybebexAlertDialog.AlertDialogButton() {
+				Label = TranslationManager.GetTranslation("run-finish-delete", "DELETE THIS RUN"),
+				Type = DialogButtonType.Negative,
+				Picto = Resource.Drawable.common_alert_delete_button_picto
+			});
+			_dialog.AddButton(new CybebexAlertDialog.AlertDialogButton() {
+				Label = TranslationManager.GetTranslation("run-finish-save", "SAVE MY RUN"),
+				Type = DialogButtonType.Positive,
+				Picto = Resource.Drawable.common_alert_save_button_picto
+			});
+			_dialog.OnPositive += _onSaveConfirmed;
+			_dialog.OnNegative += _onDeleteConfirmed;
+			_dialog.Show(SupportFragmentManager, "finish_fragment");
+		}
+
+		void _onDeleteConfirmed(object sender, EventArgs e)
+		{
+			_killDialog();
+			WelvoLorEngine.Instance.RunManager.CancelRun();
+			_stopService();
+			Navigator.ClearBack();
+			Navigator.SetURL(Navigator.CAPTURE);
+		}
+
+		void _onSaveConfirmed(object sender, EventArgs e)
+		{
+			_killDialog();
+			if (WelvoLorEngine.Instance.RunManager.TempRunData.Count == 0)
+			{
+				// no location was recorded: there is nothing to save
+				_onDeleteConfirmed(sender, e);
+				return;
+			}
+			_loadingScreen.Show();
+			var runManager = WelvoLorEngine.Instance.RunManager;
+			runManager.OnLastRunSaved += _onRunSaved;
+			runManager.OnLastRunSavingFailed += _onRunSavingError;
+			runManager.OnLastRunIOError += _onRunSavingError;
+			_send("saveRun");
+		}
+
+		void _stopListeningSave()
+		{
+			var runManager = WelvoLorEngine.Instance.RunManager;
+			runManager.OnLastRunSaved -= _onRunSaved;
+			runManager.OnLastRunSavingFailed -= _onRunSavingError;
+			runManager.OnLastRunIOError -= _onRunSavingError;
+		}
+
+		void _onRunSaved(object sender, RunManager.RunDataManagerEventArgs e)
+		{
+			_stopListeningSave();
+			RunOnUiThread(() => {
+				_stopService();
+				WelvoLorEngine.Instance.UserManager.UpdateUserAfterRun(e.UserStatus);
+				Navigator.ClearBack();
+				Navigator.SetURL("root/run_feedback:" + e.IdRun + ":1");
+			});
+		}
+
+		void _onRunSavingError(object sender, RunManager.RunDataManagerEventArgs e)
+		{
+			_stopListeningSave();
+			RunOnUiThread(() => {
+				_stopService();
+				_loadingScreen.Hide();
+				_alert(TranslationManager.GetTranslation("run-save-error", "YOUR RUN COULD NOT BE SAVED NOW. IT WILL BE SAVED LATER."),
+					TranslationManager.GetTranslation("global-OK", "OK"), _onSaveErrorClosed);
+			});
+		}
+
+		void _onSaveErrorClosed(object sender, EventArgs e)
+		{
+			_killDialog();
+			Navigator.ClearBack();
+			Navigator.SetURL("root/main_activity/home");
+		}
+
+		void _alert(string title, string button, EventHandler onClosed)
+		{
+			_killDialog();
+			_dialog = new CybebexAlertDialog();
+			_dialog.Title = title;
+			_dialog.TitleIcon = Resource.Drawable.status_alert;
+			if (button != null)
+				_dialog.AddButton(new CybebexAlertDialog.AlertDialogButton() { Label = button, Type = DialogButtonType.Positive });
+			if (onClosed != null)
+			{
+				_dialog.OnPositive += onClosed;
+				_dialog.OnClosed += onClosed;
+			}
+			_dialog.Show(SupportFragmentManager, "run_alert_fragment");
+		}
+
+		void _killDialog()
+		{
+			if (_dialog != null)
+			{
+				_dialog.OnPositive -= _onSaveConfirmed;
+				_dialog.OnNegative -= _onDeleteConfirmed;
+				_dialog.OnPositive -= _onSaveErrorClosed;
+				_dialog.OnClosed -= _onSaveErrorClosed;
+				_dialog = null;
+			}
+		}
+
+		#endregion
+
+		#region service broadcasts
+
+		void _onTimerUpdated(Intent intent)
+		{
+			var time = TimeSpan.FromTicks(intent.GetLongExtra("time", 0));
+			FindViewById<TextView>(Resource.Id.RunStatsHours).Text = ((int)time.TotalHours).ToString("00");
+			FindViewById<TextView>(Resource.Id.RunStatsMinutes).Text = time.Minutes.ToString("00");
+			FindViewById<TextView>(Resource.Id.RunStatsSeconds).Text = time.Seconds.ToString("00");
+			if (_viewPager.Adapter is RunAdapter)
+			{
+				var stats = ((RunAdapter)_viewPager.Adapter).GetFragment(1) as RunStatsFragment;
+				if (stats != null)
+					stats.SetElapsedTime(time);
+			}
+		}
+
+		void _onStatusChanged(Intent intent)
+		{
+			_isPaused = intent.GetBooleanExtra("paused", false);
+			_toggleButton.Text = _isPaused ? TranslationManager.GetTranslation("run-resume", "RESUME") : TranslationManager.GetTranslation("run-pause", "PAUSE");
+			if (_isPaused && !_isLocked && _pauseFragment == null)
+			{
+				_pauseFragment = new PauseFragment();
+				_pauseFragment.OnUnpause += _onUnpause;
+				_pauseFragment.Show(SupportFragmentManager, "pause_fragment");
+			}
+		}
+
+		void _updateStats()
+		{
+			var stats = WelvoLorEngine.Instance.RunManager.StatsData;
+			if (stats != null)
+			{
+				_setValue(Resource.Id.RunDistanceValue, Resource.Id.RunDistanceUnit, UUnits.GetValueInLocalSystem((float)stats.Distance, UnitType.Distance, 2));
+				bool speed = WelvoLorEngine.Instance.UserManager.User.RunUnitType == RunUnitType.Speed;
+				_setValue(Resource.Id.RunPaceValue, Resource.Id.RunPaceUnit, speed
+					? UUnits.GetValueInLocalSystem((float)stats.Speed, UnitType.Speed, 1)
+					: UUnits.GetValueInLocalSystem((float)stats.Pace, UnitType.Pace, 1));
+				_setValue(Resource.Id.RunAvgPaceValue, Resource.Id.RunAvgPaceUnit, speed
+					? UUnits.GetValueInLocalSystem((float)stats.AvgSpeed, UnitType.Speed, 1)
+					: UUnits.GetValueInLocalSystem((float)stats.AvgPace, UnitType.Pace, 1));
+			}
+
+			// GPS accuracy: 5 bars under 10 m, none over 60 m
+			float accuracy = CybebexLocationManager.Instance.GPSAccuracy;
+			int level = accuracy <= 0 ? 0 : Math.Max(0, Math.Min(5, 6 - (int)Math.Ceiling(accuracy / 10f)));
+			FindViewById<ImageView>(Resource.Id.Run_GPSAccuracy).SetImageResource(GPS_LEVELS[level]);
+			FindViewById<TextView>(Resource.Id.Run_GPSText).Text = TranslationManager.GetTranslation("run-gps", "GPS");
+
+			if (_viewPager.Adapter is RunAdapter)
+			{
+				var page = ((RunAdapter)_viewPager.Adapter).GetFragment(1) as RunStatsFragment;
+				if (page != null)
+					page.UpdateStats();
+				var map = ((RunAdapter)_viewPager.Adapter).GetFragment(0) as MapExplorerFragment;
+				if (map != null)
+					map.OnRunUpdated();
+			}
+		}
+
+		void _setValue(int valueId, int unitId, UnitValue value)
+		{
+			FindViewById<TextView>(valueId).Text = value.Value;
+			FindViewById<TextView>(unitId).Text = value.Unit;
+		}
+
+		#endregion
+
+		public override void OnBackPressed()
+		{
+			if (_isRunning)
+				_onFinish(this, EventArgs.Empty);
+			else
+				base.OnBackPressed();
+		}
+
+		protected override void OnDestroy()
+		{
+			_stopListeningSave();
+			foreach (var receiver in _receivers)
+				UnregisterReceiver(receiver);
+			_receivers.Clear();
+			if (_connection != null)
+			{
+				UnbindService(_connection);
+				_connection = null;
+			}
+			_killDialog();
+			base.OnDestroy();
+		}
+
+		class ActionReceiver : BroadcastReceiver
+		{
+			readonly Action<Intent> _handler;
+
+			public ActionReceiver(Action<Intent> handler)
+			{
+				_handler = handler;
+			}
+
+			public override void OnReceive(Context context, Intent intent)
+			{
+				_handler(intent);
+			}
+		}
+
+		class ServiceConnection : Java.Lang.Object, IServiceConnection
+		{
+			readonly RunActivity _activity;
+
+			public ServiceConnection(RunActivity activity)
+			{
+				_activity = activity;
+			}
+
+			public void OnServiceConnected(ComponentName name, IBinder service)
+			{
+				_activity._service = new Messenger(service);
+			}
+
+			public void OnServiceDisconnected(ComponentName name)
+			{
+				_activity._service = null;
+			}
+		}
+	}
+}

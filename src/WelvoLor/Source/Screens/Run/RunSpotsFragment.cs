@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using Android.OS;
+using Android.Views;
+using Android.Widget;
+using Cybebex.Adapters;
+using Cybebex.BL;
+using Cybebex.Utils;
+
+namespace Cybebex.Screens.Run
+{
+	/// <summary>r_spots: the spots around the runner, nearest first; with a trail, a button shows the trail's spots.</summary>
+	public class RunSpotsFragment : ACybebexScreen
+	{
+		ListView _list;
+		SpotAdapter _adapter;
+		Button _aroundButton;
+		Button _trailButton;
+
+		public RunSpotsFragment()
+		{
+		}
+
+		int _trailId
+		{
+			get { return Activity is RunActivity ? ((RunActivity)Activity).TrailID : -1; }
+		}
+
+		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
+		{
+			var view = inflater.Inflate(Resource.Layout.RunSpotsLayout, container, false);
+			_list = view.FindViewById<ListView>(Resource.Id.RunListView);
+			_list.ItemClick += _onItemClick;
+			_aroundButton = view.FindViewById<Button>(Resource.Id.RunSpotAroundButton);
+			_aroundButton.Click += _onAround;
+			_trailButton = view.FindViewById<Button>(Resource.Id.RunSpotOnTrailButton);
+			_trailButton.Click += _onTrail;
+			_trailButton.Visibility = _trailId != -1 ? ViewStates.Visible : ViewStates.Gone;
+
+			CybebexLocationManager.Instance.OnDataAroundMeResponse += _onSpotsChanged;
+			CybebexLocationManager.Instance.OnSpotDiscovered += _onSpotsChanged;
+			FontManager.applyFonts(view);
+			return view;
+		}
+
+		protected override void NavigatorUpdate(AppNavigatorData data)
+		{
+			_fill();
+		}
+
+		protected override void _updateTranslations()
+		{
+			_aroundButton.Text = TranslationManager.GetTranslation("run-spotsaround", "AROUND ME");
+			_trailButton.Text = TranslationManager.GetTranslation("run-spotsontrail", "ON THE ROUTE");
+			_languageChanged = false;
+		}
+
+		void _fill()
+		{
+			var spots = CybebexLocationManager.Instance.SpotsAroundMe ?? new List<SpotData>();
+			var position = CybebexLocationManager.Instance.MyLastLocation ?? AppSessionData.LastKownLocation;
+			_adapter = new SpotAdapter(Activity, spots, position);
+			_list.Adapter = _adapter;
+		}
+
+		void _onSpotsChanged(object sender, CybebexLocationManager.CybebexLocationManagerArgs e)
+		{
+			var activity = Activity;
+			if (activity != null)
+				activity.RunOnUiThread(() => {
+					if (View != null)
+						_fill();
+				});
+		}
+
+		void _onItemClick(object sender, AdapterView.ItemClickEventArgs e)
+		{
+			Navigator.SetURL("*/spot_detail:" + _adapter[e.Position].Id);
+		}
+
+		void _onAround(object sender, EventArgs e)
+		{
+			_fill();
+		}
+
+		void _onTrail(object sender, EventArgs e)
+		{
+			Navigator.SetURL("root/run_activity:" + _trailId + "/r_trail");
+		}
+
+		public override void OnDestroyView()
+		{
+			CybebexLocationManager.Instance.OnDataAroundMeResponse -= _onSpotsChanged;
+			CybebexLocationManager.Instance.OnSpotDiscovered -= _onSpotsChanged;
+			if (_list != null)
+			{
+				_list.ItemClick -= _onItemClick;
+				_aroundButton.Click -= _onAround;
+				_trailButton.Click -= _onTrail;
+				_list = null;
+			}
+			base.OnDestroyView();
+		}
+	}
+}

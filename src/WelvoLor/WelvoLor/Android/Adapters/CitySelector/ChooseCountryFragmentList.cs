@@ -1,0 +1,30 @@
+namespace Cybebex.Adapters.CitySelector
+{
+	/// <summary>The countries; choosing one shows its cities.</summary>
+	public class ChooseCountryFragmentList : ACityListFragment
+	{
+		CountrySelectorListAdapter _adapter;
+
+		public ChooseCountryFragmentList() : base()
+		{
+			_path = "country";
+		}
+
+		protected override int ListId
+		{
+			get { return Resource.Id.chooseCountry_country; }
+		}
+
+		protected override void _fill()
+		{
+			_adapter = new CountrySelectorListAdapter(Activity, Countries, AppSessionData);
+			_listView.Adapter = _adapter;
+		}
+
+		protected override void _onItemClick(int position)
+		{
+			AppSessionData.CURRENT_COUNTRY = _adapter[position].Id;
+			Navigator.SetURL("*/city_selector/city");
+		}
+	}
+}
