@@ -7,15 +7,21 @@ Directory.CreateDirectory(dataDir);
 var url = await WebServiceHost.StartAsync();
 Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
 Console.WriteLine($"web service: {url}   app data: {dataDir}");
-Phone.Boot(typeof(Cybebex.Resource).Assembly, dataDir);
+// `gps` lines typed before any other command are fixes the phone already had when the app starts.
+bool booted = false;
 string line;
 while ((line = Console.ReadLine()) != null)
 {
 	line = line.Trim();
 	if (line.Length == 0 || line.StartsWith("#")) continue;
+	if (!booted && !line.StartsWith("gps "))
+	{
+		Phone.Boot(typeof(Cybebex.Resource).Assembly, dataDir);
+		booted = true;
+	}
 	if (line == "quit") break;
 	Console.WriteLine("> " + line);
 	Console.WriteLine(Phone.Run(line));
 }
-Phone.Shutdown();
+if (booted) Phone.Shutdown();
 await WebServiceHost.StopAsync();

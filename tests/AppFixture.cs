@@ -1,23 +1,53 @@
 using Android.Device;
+using Cybebex.BL;
 using Xunit;
 
-// Starts the web-service stand-in and the app on the device stand-in once for all tests, as the launcher does.
+// Starts the web-service stand-in and the app on the device stand-in once for all tests, as the launcher
+// does: the phone already has a fix in Paris when the app starts.
 public sealed class AppFixture : IDisposable
 {
+	public const double Lat = 48.8566, Lng = 2.3522;
 	public string DataDir { get; } = Path.Combine(Path.GetTempPath(), "cybebex-tests-" + Guid.NewGuid().ToString("N"));
 
 	public AppFixture()
 	{
 		var url = WebServiceHost.StartAsync().GetAwaiter().GetResult();
 		Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
+		Phone.Run("gps " + Lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + Lng.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Phone.Boot(typeof(Cybebex.Resource).Assembly, DataDir);
+		Phone.Run("tap editoWelcomeClose");
 	}
 
+	// Runs the typed commands; returns what the last one printed.
 	public string Run(params string[] commands)
 	{
 		string last = "";
 		foreach (var c in commands) last = Phone.Run(c);
 		return last;
+	}
+
+	public string Screen() => Phone.Run("screen");
+
+	// Goes to an app URL through the app's navigator, as its buttons do; returns the screen.
+	public string Go(string url)
+	{
+		Phone.Ui(() => Cybebex.CybebexAndroid.Current.Navigator.SetURL(url));
+		return Screen();
+	}
+
+	public UserManager Users => WelvoLorEngine.Instance.UserManager;
+
+	// Logs a seeded user in through the app's UserManager (the login screens have tests of their own).
+	public void LogIn(string email = "lucas.bernard@example.com", string password = "montmartre")
+	{
+		Phone.Ui(() => Users.Log(email, password));
+		Phone.WaitIdle();
+	}
+
+	public void LogOut()
+	{
+		Phone.Ui(() => Users.LogOut());
+		Phone.WaitIdle();
 	}
 
 	public void Dispose()

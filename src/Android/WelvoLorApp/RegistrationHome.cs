@@ -200,6 +200,7 @@ namespace Cybebex
 				if(_session == null || _session.IsClosed)
 				{
 					_session = new Session(Activity);
+					Session.ActiveSession = _session;
 				}
 				_session.OpenForPublish(request);
 

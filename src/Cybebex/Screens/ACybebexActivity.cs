@@ -82,7 +82,7 @@ namespace Cybebex
 			if (lastStartedPathID != data.PathID)
 			{
 				lastStartedPathID = data.PathID;
-				var intent = new Intent(context, type); System.Console.WriteLine("DBG start " + type.Name + " level " + (level + 1) + " url " + CybebexAndroid.Current.Navigator.CURRENT_URL);
+				var intent = new Intent(context, type);
 				intent.PutExtra(EXTRA_LEVEL, level + 1);
 				intent.PutExtra(EXTRA_PATH, data.Path);
 				context.StartActivity(intent);
@@ -100,7 +100,6 @@ namespace Cybebex
 				_level = Intent.GetIntExtra(EXTRA_LEVEL, 1);
 				_path = Intent.GetStringExtra(EXTRA_PATH);
 			}
-			System.Console.WriteLine("DBG create " + GetType().Name + " level " + _level + " path " + _path);
 			if (_navigator == null && CybebexAndroid.Current != null)
 				Navigator = CybebexAndroid.Current.Navigator;
 		}

@@ -496,7 +496,6 @@ namespace Cybebex
 		private void 
 		_onLastSavingError( object sender, RunManager.RunDataManagerEventArgs e )
 		{
-			WelvoLorEngine.Instance.RunManager.LastUnsavedRunId  = -1;
 			WelvoLorEngine.Instance.RunManager.OnLastRunSaved    -= _onLastRunSaved;
 			WelvoLorEngine.Instance.RunManager.OnLastRunSavingFailed -= _onLastSavingError;
 			WelvoLorEngine.Instance.RunManager.OnLastRunIOError   -= _onLastRunIOError;
@@ -514,7 +513,6 @@ namespace Cybebex
 		_onLastRunIOError( object sender, RunManager.RunDataManagerEventArgs e )
 		{
 			
-			WelvoLorEngine.Instance.RunManager.LastUnsavedRunId  = -1;
 			WelvoLorEngine.Instance.RunManager.OnLastRunSaved    -= _onLastRunSaved;
 			WelvoLorEngine.Instance.RunManager.OnLastRunSavingFailed -= _onLastSavingError;
 			WelvoLorEngine.Instance.RunManager.OnLastRunIOError   -= _onLastRunIOError;
@@ -563,6 +561,7 @@ namespace Cybebex
 		_onDelete( object sender, EventArgs e )
 		{
 			WelvoLorEngine.Instance.RunManager.DeleteLocalRun( WelvoLorEngine.Instance.RunManager.LastUnsavedRunId );
+			WelvoLorEngine.Instance.RunManager.LastUnsavedRunId  = -1;
 		}
 		
 		protected override void

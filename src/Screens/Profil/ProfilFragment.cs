@@ -117,6 +117,8 @@ namespace Cybebex
 				// Profil image
 				this.View.FindViewById<ImageView>(Resource.Id.profil_image).SetImageBitmap(null);
 				ImageLoader.Instance.DisplayImage(MediaPath.GetPath(user.Media, 190, 176), this.View.FindViewById<ImageView>(Resource.Id.profil_image));
+				this.View.FindViewById<ImageView>(Resource.Id.profil_status_stamp).SetImageDrawable(Resources.GetDrawable(UserUtils.UserStatusDrawable(user.Status)));
+				_updateTranslations();
 
 				// Verify if we need to show the expert button
 				if(user.CanBeExpert && user.Status.CompareTo(Cybebex.BL.Constants.UserStatus.Beginner) == 0) {

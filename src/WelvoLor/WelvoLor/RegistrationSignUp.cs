@@ -313,7 +313,7 @@ namespace Cybebex
 						{
 							for (int i = 0; i < statesName.Count; i++)
 							{
-								if (statesName[i] == WelvoLorEngine.Instance.UserManager.User.States)
+								if (i < FormUtils.StatesList.Count && FormUtils.StatesList[i].Value == WelvoLorEngine.Instance.UserManager.User.States)
 								{
 									_spinnerStates.SetSelection(i);
 								}

@@ -241,6 +241,7 @@ namespace Android.Device
         internal void Do(Op op, IHostedFragment f, int containerId = 0, string tag = null)
         {
             _steps.Add(new Step { Op = op, Fragment = f, ContainerId = containerId, Tag = tag });
+            if (op == Op.Add) f.Record.Engine = _engine;   // its manager is known from the add on (a dismiss may come first)
         }
 
         internal int Commit()

@@ -46,12 +46,14 @@ namespace Android.Device
             if (!Looper.MainLooper.IsIdle(100)) return false;
             if (Volatile.Read(ref _http) > 0 || System.Environment.TickCount64 - Volatile.Read(ref _lastHttp) < 100) return false;
             if (ThreadPool.PendingWorkItemCount > 0) return false;
-            int available, maxWorkers, io;
-            ThreadPool.GetAvailableThreads(out available, out io);
-            ThreadPool.GetMaxThreads(out maxWorkers, out io);
-            int busy = maxWorkers - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
-            return busy <= 0;
+            // Work that completed since the last check means background work is still going on.
+            long done = ThreadPool.CompletedWorkItemCount;
+            bool calm = done == _lastDone;
+            _lastDone = done;
+            return calm;
         }
+
+        static long _lastDone;
 
         internal static void Wait(int maxMs)
         {

@@ -101,9 +101,11 @@ namespace Android.Device
             if (!list.PerformItemClick(n)) Phone.Print("note: " + id + " does not react to item taps");
         }
 
-        // page ID N: the pager shows page N.
+        // page ID N: the pager shows page N; a horizontal scroll view paged by screens is swiped to screen N.
         internal static void Page(string id, int n)
         {
+            var scroll = FindOne<View>(id) as HorizontalScrollView;
+            if (scroll != null) { scroll.ScrollTo(n * scroll.Width, 0); return; }
             FindOne<global::Android.Support.V4.View.ViewPager>(id).CurrentItem = n;
         }
 

@@ -94,7 +94,7 @@ namespace Android.Gms.Maps.Model
     public sealed class MarkerOptions : Java.Lang.Object
     {
         public LatLng Position { get; private set; }
-        internal string Title { get; private set; }
+        public string Title { get; private set; }
         internal bool IsDraggable { get; private set; }
         internal BitmapDescriptor Icon { get; private set; }
 

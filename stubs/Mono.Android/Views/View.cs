@@ -173,6 +173,9 @@ namespace Android.Views
 				if (!root.IsAttachedToWindow) return;
 				root.Measure(MeasureSpec.MakeMeasureSpec(ScreenWidth, MeasureSpecMode.Exactly), MeasureSpec.MakeMeasureSpec(ScreenHeight, MeasureSpecMode.Exactly));
 				root.Layout(0, 0, root._measuredWidth, root._measuredHeight);
+				// then the window is drawn (views that size themselves in OnDraw need it)
+				using (var frame = global::Android.Graphics.Bitmap.CreateBitmap(root._measuredWidth, root._measuredHeight, global::Android.Graphics.Bitmap.Config.Argb8888))
+				using (var canvas = new global::Android.Graphics.Canvas(frame)) root.Draw(canvas);
 			});
 		}
 

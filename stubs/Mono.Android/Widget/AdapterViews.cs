@@ -64,6 +64,7 @@ namespace Android.Widget
 		{
 			global::Android.OS.Looper.CheckMainThread();
 			var view = ViewAt(position);
+			if (view != null && view.Clickable) return view.PerformClick(); // a clickable row takes the tap itself, as on Android
 			var h = ItemClick;
 			if (h == null) return false;
 			h(this, new ItemClickEventArgs(this, view, position, ItemIdAt(position)));

@@ -37,7 +37,8 @@ namespace Android.Widget
 		public global::Android.Graphics.Typeface Typeface { get; set; }
 		public global::Android.Graphics.PaintFlags PaintFlags { get; set; }
 		public void SetTextSize(ComplexUnitType unit, float size) { }
-		public void SetTextColor(global::Android.Graphics.Color color) { CheckThread(); }
+		string _color; // the text colour the app set, shown in the dump
+		public void SetTextColor(global::Android.Graphics.Color color) { CheckThread(); _color = color.ToString(); }
 		public void SetAllCaps(bool allCaps) { AllCaps = allCaps; }
 		internal bool AllCaps;
 		public void SetSingleLine(bool singleLine) { }
@@ -56,6 +57,7 @@ namespace Android.Widget
 			var s = new StringBuilder(base.DumpState());
 			if (_text.Length == 0 && _hint != null) s.Append(" hint=\"").Append(_hint).Append('"');
 			if (_error != null) s.Append(" error=\"").Append(_error).Append('"');
+			if (_color != null) s.Append(" color=").Append(_color);
 			return s.ToString();
 		}
 	}

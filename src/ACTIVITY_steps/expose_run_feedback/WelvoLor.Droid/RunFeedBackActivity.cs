@@ -377,7 +377,6 @@ namespace Cybebex.Screens.RunFeedBack
             WelvoLorEngine.Instance.RunManager.OnRunDeleted += _onRunDeleted;
             WelvoLorEngine.Instance.RunManager.OnRunDeletedError += _onRunDeletedError;
             WelvoLorEngine.Instance.RunManager.DeleteRun(_runData.Id);
-            WelvoLorEngine.Instance.RunManager.DeleteLocalRun(_runData.Id);
         }
 
         private void _onRunDeleted(object sender, EventArgs e)

@@ -75,6 +75,8 @@ namespace Cybebex
 			Button wcchooseButton = v.FindViewById<Button>(Resource.Id.home_default_city_seletor);
 			wcchooseButton.Click += _changeCity;
 
+			v.FindViewById<Button>(Resource.Id.home_no_content_city_selector).Click += _changeCity;
+
 			ImageView edito = v.FindViewById<ImageView>(Resource.Id.home_user_status_edito);
 			edito.Click += _onStatusInfos;
 
@@ -468,6 +470,7 @@ namespace Cybebex
 			Activity.RunOnUiThread(() => {
 				
 				LinearLayout bloc = View.FindViewById<LinearLayout>(Resource.Id.home_content_ize);
+				if (bloc.FindViewById(9999) != null) return; // already shown
 
 				List<HomeItem> items = new List<HomeItem>();
 
@@ -615,8 +618,8 @@ namespace Cybebex
 				WelvoLorEngine.Instance.CityManager.CancelGetCityEdito();
 				WelvoLorEngine.Instance.CityManager.OnCityEditoError        += _onEditoError;
 				WelvoLorEngine.Instance.CityManager.OnCityEditoLoaded       += _onCityLoaded;
-				WelvoLorEngine.Instance.CityManager.GetCityEdito(cityID);
 				CurrentCityID = cityID;
+				WelvoLorEngine.Instance.CityManager.GetCityEdito(cityID);
 			}
 			else
 			{
@@ -628,6 +631,11 @@ namespace Cybebex
 			WelvoLorEngine.Instance.CityManager.CancelGetCityEdito();
 			WelvoLorEngine.Instance.CityManager.OnCityEditoError     -= _onEditoError;
 			WelvoLorEngine.Instance.CityManager.OnCityEditoLoaded       -= _onCityLoaded;
+
+			// no content for this city: show the state (no connection / no data) instead of the last city's, and load it again next time
+			CurrentCityID = -1;
+			_currentCityEdito = null;
+			_buildCityEdito();
 		}
 
 		private void _onCityLoaded(object sender, CityEditoEventArgs e)
@@ -647,9 +655,10 @@ namespace Cybebex
 				LinearLayout bloc = View.FindViewById<LinearLayout>(Resource.Id.home_content_ize);
 
 				View v = null;
-				while (bloc.ChildCount > 1)
+				int first = bloc.FindViewById(9999) != null ? 2 : 1; // the highlighted cities stay above the city's content
+				while (bloc.ChildCount > first)
 				{
-					v = bloc.GetChildAt(1);
+					v = bloc.GetChildAt(first);
 
 					if(v is HomeViewPager)
 					{

@@ -130,7 +130,7 @@ namespace Cybebex
                 return;
 
             //If the spot is already there
-            MapOverlay spot = _displayList.Find(r => r != null && r.Type == MapOverlay.OverlayType.Marker && (r.Data as SpotData).Id == e.SpotData.Id);
+            MapOverlay spot = _displayList.Find(r => r != null && r.Type == MapOverlay.OverlayType.Marker && (r.Data as SpotData).Id == e.SpotData.Id && !_customSpotDataList.Contains(r.Data as SpotData));
             if (spot != null)
             {
                 _addedOverlay.Remove("spot_" + (spot.Data as SpotData).Id);
@@ -184,7 +184,7 @@ namespace Cybebex
                     }                    
                     else
                     {
-                        overlay = _displayList.Find(r => r != null && r.Type == MapOverlay.OverlayType.Marker && (r.Data as SpotData).Id == spot.Id);                      
+                        overlay = _displayList.Find(r => r != null && r.Type == MapOverlay.OverlayType.Marker && (r.Data as SpotData).Id == spot.Id && !_customSpotDataList.Contains(r.Data as SpotData));                      
                     }
 
                     if (overlay != null && trail != null)
@@ -504,6 +504,7 @@ namespace Cybebex
                                 }
                             }
                         });
+                        this.UpdateMarkerVisibility(); // back to the markers of this zoom level and place
                     });
                 }
             }

@@ -63,12 +63,6 @@ namespace Cybebex.settings
 			return spinner;
 		}
 
-		protected override void NavigatorUpdate(AppNavigatorData data)
-		{
-			if (Menu != null)
-				Menu.SetPageTitle(TranslationManager.GetTranslation("settings-profiledetails", "PROFILE DETAILS"));
-		}
-
 		protected override void _updateTranslations()
 		{
 			View.FindViewById<TextView>(Resource.Id.SettingsProfilTitle).Text = TranslationManager.GetTranslation("settings-profiledetails", "PROFILE DETAILS");

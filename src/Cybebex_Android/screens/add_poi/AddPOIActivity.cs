@@ -127,7 +127,6 @@ namespace Cybebex.Screens.AddPOI
 		protected override void NavigatorEmpty ()
 		{
 			base.NavigatorEmpty ();
-			Navigator.SetURL(Navigator.CAPTURE, false);
 			_screenManager.Clear();
 			Finish();
 		}

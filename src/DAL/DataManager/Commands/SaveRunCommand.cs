@@ -31,7 +31,7 @@ namespace Cybebex.DAL.Commands
 			await _waitTurn ();
 			Error = new ResponseError () { codeError = ErrorType.INTERNAL_ERROR, description = "no run to save" };
 			try {
-				RunTable run = IdRun > 0
+				RunTable run = IdRun != 0
 					? await Database.Table<RunTable> ().Where (r => r.idRun == IdRun).FirstOrDefaultAsync ()
 					: await Database.Table<RunTable> ().OrderByDescending (r => r.idRun).FirstOrDefaultAsync ();
 				if (run != null && await _post (run)) {

@@ -65,7 +65,8 @@ namespace Cybebex
 
 		void _alert(string key, string text, Action<DialogResponseType> callback = null)
 		{
-			Activity.RunOnUiThread(() => _dm.ShowAlert(TranslationManager.GetTranslation(key, text), string.Empty, string.Empty, callback, true));
+			// a success closes itself, an error stays until the user closes it
+			Activity.RunOnUiThread(() => _dm.ShowAlert(TranslationManager.GetTranslation(key, text), string.Empty, string.Empty, callback, callback != null));
 		}
 
 		#region email login

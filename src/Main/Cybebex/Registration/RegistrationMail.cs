@@ -147,7 +147,7 @@ namespace Cybebex
 			string error = _check();
 			if (error != null)
 			{
-				_dm.ShowAlert(error, string.Empty, string.Empty, null, true);
+				_dm.ShowAlert(error, string.Empty, string.Empty, null, false);
 				return;
 			}
 
@@ -185,7 +185,7 @@ namespace Cybebex
 			string message = e.Error == ErrorType.FACEBOOK_ID_ALREADY_REGISTERED
 				? TranslationManager.GetTranslation("registration-alreadyregistered", "ALREADY REGISTERED")
 				: TranslationManager.GetTranslation("home-error-title", "AN ERROR OCCURED");
-			Activity.RunOnUiThread(() => _dm.ShowAlert(message, string.Empty, string.Empty, null, true));
+			Activity.RunOnUiThread(() => _dm.ShowAlert(message, string.Empty, string.Empty, null, false));
 		}
 
 		void _onBack(object sender, EventArgs e)

@@ -243,13 +243,13 @@ namespace Cybebex.Screens.MapExplorer
                     prefix += "route";
                     break;
                 case SpotType.IHavedAdded:
-                    prefix += "cm";
+                    prefix += "own";
                     break;
                 case SpotType.ApprouvedByCybebex:
                     prefix += "official";
                     break;
                 case SpotType.AddedByUsers:
-                    prefix += "own";
+                    prefix += "cm";
                     break;
                 default:
                     prefix += "other";
@@ -296,6 +296,7 @@ namespace Cybebex.Screens.MapExplorer
         private void _resetFilter(object sender, EventArgs e)
         {
             SessionData.ResetFilters();
+            SessionData.FilterList.AddRange(SessionData.TrailList); // the routes are filters too
             filteredList = SessionData.TrailList.Where(f => f.Data != string.Empty && f.Data != null && f.Type == SpotType.Route && f.IdCity == SessionData.CURRENT_CITY.Id).ToList();
             foreach (var item in buttonsList)
             {
@@ -310,7 +311,7 @@ namespace Cybebex.Screens.MapExplorer
 
         private void _onSave(object sender, EventArgs e)
         {
-			SessionData.Filters = filterList.ToList();
+			SessionData.Filters = filterList.Concat(SessionData.FilterList.Where(f => f.Type == SpotType.Route && !filteredList.Exists(t => t.Data == f.Data))).ToList(); // keep the routes this dialog does not show
             Dismiss();
         }
 	}

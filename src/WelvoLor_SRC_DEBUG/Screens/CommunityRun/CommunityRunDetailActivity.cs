@@ -315,7 +315,6 @@ namespace Cybebex.Screens.CommunityRun
                         _productDialog = new ProductDialog();
                         _productDialog.NeedSize = true;
                         _productDialog.OnPositive += _onPositive;
-                        _productDialog.OnClosed += _onClosed;
                         _productDialog.Show(base.SupportFragmentManager, "product_fragment");
                     }
                     else
@@ -346,6 +345,7 @@ namespace Cybebex.Screens.CommunityRun
             {
                 WelvoLorEngine.Instance.UserManager.AddUserPhone(_productDialog.PHONE);
             }
+            _save();
         }
 
         private void _save()

@@ -354,8 +354,8 @@ namespace cybebex.screens.Map
 			
 			if(_mapOverlayDictionary != null && spot != null)
 			{
-				_mapOverlayDictionary.Remove("spot_" + spot.Id);
-				_mapOverlayDictionary.Add("spot_" + spot.Id, overlay);
+				_mapOverlayDictionary.Remove(options.Title);
+				_mapOverlayDictionary.Add(options.Title, overlay);
 			}
 			
 			return overlay;

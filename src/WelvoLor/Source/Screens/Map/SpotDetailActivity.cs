@@ -250,6 +250,7 @@ namespace Cybebex
 				Medias    = _spot.medias
 			};
 			
+			_map.RemoveInteraction();
 			_map.AddSpot(spot, -1, null, false);
 			
 			var list           = new List<GPSPointData>();
@@ -269,7 +270,6 @@ namespace Cybebex
 			list.Add(sud);
 			
 			_map.Bounds(list);
-			_map.RemoveInteraction();
 			
 			list   = null;
 			latlng = null;

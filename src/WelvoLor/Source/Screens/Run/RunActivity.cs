@@ -88,7 +88,8 @@ namespace Cybebex.Screens.Run
 				pages.Add(typeof(RunTrailsSpotsFragment));
 			_viewPager = FindViewById<ViewPager>(Resource.Id.RunViewPager);
 			_viewPager.OffscreenPageLimit = pages.Count;
-			_viewPager.Adapter = new RunAdapter(SupportFragmentManager, pages, AppSessionData, Navigator, _level + 1, MenuBar);
+			// the pages get no MenuBar: the map page would set its own items on the run's bar
+			_viewPager.Adapter = new RunAdapter(SupportFragmentManager, pages, AppSessionData, Navigator, _level + 1, null);
 
 			_receive(CybebexRunningService.TIMER_UPDATED, _onTimerUpdated);
 			_receive(CybebexRunningService.LOCATION_UPDATED, i => _updateStats());
@@ -307,14 +308,30 @@ namespace Cybebex.Screens.Run
 			RunOnUiThread(() => {
 				_stopService();
 				WelvoLorEngine.Instance.UserManager.UpdateUserAfterRun(e.UserStatus);
-				Navigator.ClearBack();
-				Navigator.SetURL("root/run_feedback:" + e.IdRun + ":1");
+				if (!e.CanBeExpert)
+				{
+					_showFeedback(e.IdRun);
+					return;
+				}
+				// the user can become expert: the rank dialog first, then the feedback
+				_loadingScreen.Hide();
+				var rank = new RankUpdatedDialog();
+				rank.OnClosed += (s, a) => RunOnUiThread(() => _showFeedback(e.IdRun));
+				rank.Show(SupportFragmentManager, "expert_fragment");
 			});
+		}
+
+		void _showFeedback(int idRun)
+		{
+			Navigator.ClearBack();
+			Navigator.SetURL("root/run_feedback:" + idRun + ":1");
 		}
 
 		void _onRunSavingError(object sender, RunManager.RunDataManagerEventArgs e)
 		{
 			_stopListeningSave();
+			// the run stays on the phone: MainActivity offers it again at its next start
+			WelvoLorEngine.Instance.RunManager.Init();
 			RunOnUiThread(() => {
 				_stopService();
 				_loadingScreen.Hide();
@@ -417,6 +434,9 @@ namespace Cybebex.Screens.Run
 				var map = ((RunAdapter)_viewPager.Adapter).GetFragment(0) as MapExplorerFragment;
 				if (map != null)
 					map.OnRunUpdated();
+				var spots = ((RunAdapter)_viewPager.Adapter).GetFragment(2) as RunSpotsFragment;
+				if (spots != null)
+					spots.UpdateSpots();
 			}
 		}
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using Android.Locations;
 using Android.OS;
 using Android.Views;
 using Android.Widget;
@@ -57,10 +58,22 @@ namespace Cybebex.Screens.Run
 
 		void _fill()
 		{
-			var spots = CybebexLocationManager.Instance.SpotsAroundMe ?? new List<SpotData>();
+			var spots = new List<SpotData>(CybebexLocationManager.Instance.SpotsAroundMe ?? new List<SpotData>());
 			var position = CybebexLocationManager.Instance.MyLastLocation ?? AppSessionData.LastKownLocation;
-			_adapter = new SpotAdapter(Activity, spots, position);
+			// during a run, distances are from the runner's last recorded point
+			var points = WelvoLorEngine.Instance.RunManager.TempRunData;
+			if (points != null && points.Count > 0)
+				position = new Location(string.Empty) { Latitude = points[points.Count - 1].Latitude, Longitude = points[points.Count - 1].Longitude };
+			_adapter = new SpotAdapter(Activity, spots, null);
+			_adapter.Position = position;
 			_list.Adapter = _adapter;
+		}
+
+		/// <summary>Refreshes the distances after a new location of the runner.</summary>
+		public void UpdateSpots()
+		{
+			if (View != null && _list != null && !IsHidden)
+				_fill();
 		}
 
 		void _onSpotsChanged(object sender, CybebexLocationManager.CybebexLocationManagerArgs e)

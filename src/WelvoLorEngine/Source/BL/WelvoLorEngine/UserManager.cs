@@ -820,9 +820,11 @@ namespace Cybebex.BL
 			CancelRegisterAsExpert();
 			// update user status locally
 			_user.SetAsExpert();
+			_dataManager.SetUser(_user); // store locally
 
 			// notify
 			OnExpertRegistrationComplete(this, System.EventArgs.Empty);
+			OnUpdated(this, System.EventArgs.Empty);
 		}
 
 		#endregion

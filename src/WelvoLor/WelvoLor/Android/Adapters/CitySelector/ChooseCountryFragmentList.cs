@@ -24,7 +24,8 @@ namespace Cybebex.Adapters.CitySelector
 		protected override void _onItemClick(int position)
 		{
 			AppSessionData.CURRENT_COUNTRY = _adapter[position].Id;
-			Navigator.SetURL("*/city_selector/city");
+			// a swipe to this page leaves the URL on ".../city": re-apply it so that the city page shows
+			Navigator.SetURL("*/city_selector/city", true);
 		}
 	}
 }

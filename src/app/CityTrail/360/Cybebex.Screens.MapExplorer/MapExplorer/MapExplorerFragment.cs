@@ -228,6 +228,7 @@ namespace Cybebex.Screens.MapExplorer
 		private void _addSpotClick (object sender, EventArgs e)
 	    {
 	    	_optionsBar.Close ();
+			Navigator.SetCapture();
 			Navigator.SetURL("root/main_activity/add_poi/choose_type", false);
 	    }
 	    
@@ -268,6 +269,7 @@ namespace Cybebex.Screens.MapExplorer
 			_overlayManager = new OverlayManager ();
 			_overlayManager.AppSessionData = this.AppSessionData;
 			_overlayManager.init(_map, true);
+			_overlayManager.OnCameraChange(_map.Map.CameraPosition); // the first camera change came before the manager
 
 
 		}
