@@ -4,7 +4,7 @@ using Android.Device;
 
 var dataDir = Path.GetFullPath(Environment.GetEnvironmentVariable("CYBEBEX_DATA") ?? Path.Combine(AppContext.BaseDirectory, "data"));
 Directory.CreateDirectory(dataDir);
-var url = await WebServiceHost.StartAsync();
+var url = await WebServiceHost.StartAsync(storeFile: Path.Combine(dataDir, "webservice-store.json"));
 Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
 Console.WriteLine($"web service: {url}   app data: {dataDir}");
 // `gps` lines typed before any other command are fixes the phone already had when the app starts.

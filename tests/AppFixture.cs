@@ -28,9 +28,16 @@ public sealed class AppFixture : IDisposable
 
 	public string Screen() => Phone.Run("screen");
 
-	// Goes to an app URL through the app's navigator, as its buttons do; returns the screen.
+	// Backs out of what other tests may have left open (dialogs, popups, another app), then goes to an app
+	// URL through the app's navigator, as its buttons do; returns the screen.
 	public string Go(string url)
 	{
+		for (int i = 0; i < 5; i++)
+		{
+			var s = Screen();
+			if (!s.Contains("\ndialog: ") && !s.Contains("\npopup:") && !s.Contains("another app is on screen")) break;
+			Run("back");
+		}
 		Phone.Ui(() => Cybebex.CybebexAndroid.Current.Navigator.SetURL(url));
 		return Screen();
 	}

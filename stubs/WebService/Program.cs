@@ -10,7 +10,8 @@ public static class WebServiceHost
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNamingPolicy = null, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 	/// <summary>Starts the service; returns the base address the app's parsers use, e.g. "http://127.0.0.1:43123/api/".</summary>
-	public static async Task<string> StartAsync(string url = "http://127.0.0.1:0")
+	/// <param name="storeFile">where the store is kept between starts (null: seeded anew, kept in memory only).</param>
+	public static async Task<string> StartAsync(string url = "http://127.0.0.1:0", string storeFile = null)
 	{
 		await StopAsync();
 		var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { Args = Array.Empty<string>(), ContentRootPath = AppContext.BaseDirectory });
@@ -18,7 +19,7 @@ public static class WebServiceHost
 		builder.Logging.ClearProviders();
 		builder.Services.AddSingleton<IHostLifetime, QuietLifetime>(); // the caller, not Ctrl+C / SIGTERM handlers, decides when it stops
 		var app = builder.Build();
-		var store = new WebService.Store();
+		var store = new WebService.Store(storeFile);
 		app.Map("/api/{name}.php", async (HttpContext ctx, string name) =>
 		{
 			var req = await WebService.Req.ReadAsync(ctx);

@@ -45,6 +45,7 @@ namespace WebService
 		public Dictionary<string, Dictionary<string, List<EditoItem>>> Editos, Events;
 		public Dictionary<string, Dictionary<string, List<SlideRec>>> Slides;
 		public Dictionary<string, string> Files;
+		public List<RunRec> Runs;
 	}
 	public class Rules { public double SpotsRadius, CrossRadius; public int PerNewSpot, PerSpot, PerKm, ExpertPoints, AbuseLimit; public string EditorUid; }
 	public class Lang { public string Name; public int Tms; public Dictionary<string, string> Values; }
@@ -85,13 +86,17 @@ namespace WebService
 		readonly object _lock = new object();
 		readonly Seed _s;
 		readonly Dictionary<string, byte[]> _files = new Dictionary<string, byte[]>();
-		readonly List<RunRec> _runs = new List<RunRec>();
+		readonly List<RunRec> _runs;
+		readonly string _path;
 		readonly Dictionary<string, Func<Req, object>> _endpoints;
 
-		public Store()
+		/// <summary>The store seeded from seed.json, or, when <paramref name="path"/> names a file it saved, as it was left.</summary>
+		public Store(string path = null)
 		{
-			using (var stream = typeof(Store).Assembly.GetManifestResourceStream("seed.json"))
+			_path = path;
+			using (var stream = path != null && System.IO.File.Exists(path) ? System.IO.File.OpenRead(path) : typeof(Store).Assembly.GetManifestResourceStream("seed.json"))
 				_s = JsonSerializer.Deserialize<Seed>(stream, SeedJson);
+			_runs = _s.Runs = _s.Runs ?? new List<RunRec>();
 			foreach (var f in _s.Files) _files[f.Key] = Convert.FromBase64String(f.Value);
 			_endpoints = new Dictionary<string, Func<Req, object>>(StringComparer.OrdinalIgnoreCase)
 			{
@@ -111,7 +116,16 @@ namespace WebService
 		public object Handle(string name, Req r)
 		{
 			if (!_endpoints.TryGetValue(name, out var endpoint)) return null;
-			lock (_lock) return endpoint(r);
+			lock (_lock)
+			{
+				var answer = endpoint(r);
+				if (_path != null)
+				{
+					_s.Files = _files.ToDictionary(f => f.Key, f => Convert.ToBase64String(f.Value));
+					System.IO.File.WriteAllText(_path, JsonSerializer.Serialize(_s, SeedJson));
+				}
+				return answer;
+			}
 		}
 
 		public byte[] File(string name) { lock (_lock) return _files.TryGetValue(name, out var b) ? b : null; }

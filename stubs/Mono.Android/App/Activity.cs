@@ -100,7 +100,16 @@ namespace Android.App
 
         public FragmentManager FragmentManager
         {
-            get { return _fragments ?? (_fragments = new FragmentManager(this)); }
+            get
+            {
+                if (_fragments == null)
+                {
+                    // asked for first after the activity was created: its fragments start from the activity's state
+                    _fragments = new FragmentManager(this);
+                    _fragments.Engine.MoveHost(FragmentStateOf(State));
+                }
+                return _fragments;
+            }
         }
 
         internal static int FragmentStateOf(LifeState state)

@@ -25,6 +25,7 @@ namespace Android.Device
 
         internal static void Start()
         {
+            _baseline = Busy();
             if (_subscription != null) return;
             _subscription = DiagnosticListener.AllListeners.Subscribe(new Observer<DiagnosticListener>(listener =>
             {
@@ -46,7 +47,11 @@ namespace Android.Device
             if (!Looper.MainLooper.IsIdle(100)) return false;
             if (Volatile.Read(ref _http) > 0 || System.Environment.TickCount64 - Volatile.Read(ref _lastHttp) < 100) return false;
             if (ThreadPool.PendingWorkItemCount > 0) return false;
-            // Work that completed since the last check means background work is still going on.
+            // Pool threads busy beyond those the host keeps busy (a test runner's), or work that completed
+            // since the last check, mean background work is still going on.
+            int busy = Busy();
+            if (busy < _baseline) _baseline = busy;
+            if (busy > _baseline) return false;
             long done = ThreadPool.CompletedWorkItemCount;
             bool calm = done == _lastDone;
             _lastDone = done;
@@ -54,6 +59,15 @@ namespace Android.Device
         }
 
         static long _lastDone;
+        static int _baseline = int.MaxValue;
+
+        static int Busy()
+        {
+            int available, maxWorkers, io;
+            ThreadPool.GetAvailableThreads(out available, out io);
+            ThreadPool.GetMaxThreads(out maxWorkers, out io);
+            return maxWorkers - available - (Thread.CurrentThread.IsThreadPoolThread ? 1 : 0);
+        }
 
         internal static void Wait(int maxMs)
         {

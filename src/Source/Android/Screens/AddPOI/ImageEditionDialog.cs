@@ -236,8 +236,8 @@ namespace Cybebex.Screens.AddPOI
                             _path = Android.OS.Environment.ExternalStorageDirectory +
                                                                Java.IO.File.Separator +
                                                                "poi" + fileName + ".png";
-                            _onPositive(this, EventArgs.Empty);
                             fileStream.Close();
+                            _onPositive(this, EventArgs.Empty);
                         }
                         originalBitmap.Recycle();
                     }

@@ -1,0 +1,242 @@
+using System.Text.Json;
+using Android.Device;
+using Cybebex.BL.Constants;
+using Cybebex.Constants;
+using Xunit;
+
+// Issue 11: registration, login, Facebook sign-in, profile, expert rank, settings and logout, through the app's screens.
+[Collection("app")]
+public class AccountTests
+{
+	readonly AppFixture _app;
+	public AccountTests(AppFixture app) { _app = app; }
+
+	static readonly HttpClient Http = new HttpClient();
+
+	static string Unique(string name) => name + "." + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.com";
+
+	// Calls the web-service stand-in directly (to give a test user a past run); returns its JSON answer.
+	static JsonElement Service(string endpoint, params (string, string)[] fields)
+	{
+		var url = Environment.GetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL") + endpoint + ".php";
+		var answer = Http.PostAsync(url, new FormUrlEncodedContent(fields.Select(f => new KeyValuePair<string, string>(f.Item1, f.Item2)))).Result;
+		return JsonDocument.Parse(answer.Content.ReadAsStringAsync().Result).RootElement;
+	}
+
+	// Re-reads the screen until it shows the text (alerts close themselves after a delay).
+	string Until(string text)
+	{
+		string screen = _app.Screen();
+		for (int i = 0; i < 40 && !screen.Contains(text); i++)
+			screen = _app.Run("wait 250", "screen");
+		Assert.Contains(text, screen);
+		return screen;
+	}
+
+	string Menu()
+	{
+		var screen = _app.Run("menukey", "screen");
+		_app.Run("menukey");
+		return screen;
+	}
+
+	// Logs in on the login screen (the main screen, left for the registration, is made anew as on a phone).
+	void LogInOnTheScreen(string email)
+	{
+		_app.LogOut();
+		Phone.Ui(() => Cybebex.CybebexAndroid.Current.Navigator.MEMORY = string.Empty);
+		_app.Go("root/registration/r_login");
+		_app.Run("type Registration_email " + email, "type Registration_pwd pw", "tap RegistrationLogin");
+		Until("fragment: HomeV2Fragment");
+	}
+
+	// A user in the store, with one past run across the spots 1-6 of Paris (>= 300 points: may become an expert).
+	(string email, string uid) RunnerWithARun(bool imperial)
+	{
+		string email = Unique("runner");
+		string uid = Service("registerUser", ("email", email), ("password", "pw"), ("firstname", "Rita"), ("lastname", "Runner"),
+			("language", "en"), ("id_country", "1"), ("unit_system", imperial ? "1" : "0")).GetProperty("Uid").GetString();
+		var spots = new[] { (48.8616, 2.2893), (48.8583, 2.3375), (48.8848, 2.3422), (48.8443, 2.3495), (48.8462, 2.3372), (48.8487, 2.376) };
+		var start = DateTime.UtcNow.AddHours(-2);
+		var points = spots.Select((s, i) => new { Lat = s.Item1, Lng = s.Item2, Altitude = 35.0, Speed = 3.0, Time = start.AddMinutes(12 * i).ToString("s") + "Z" });
+		Service("saveRun", ("uid", uid), ("points", JsonSerializer.Serialize(points)));
+		return (email, uid);
+	}
+
+	[Fact]
+	public void RegistrationHomeFromTheMenuShowsItsSlidesTermsAndCloses()
+	{
+		_app.LogOut();
+		_app.Go("root/main_activity/home");
+		var screen = _app.Run("menukey", "tap menu_nav_user_block", "screen");
+		Assert.Contains("fragment: RegistrationHome", screen);
+		Assert.Contains("#txtEditoTitle TextView \"JOIN CITY TRAIL\"", screen);
+		Assert.Contains("#registration_home_button_mail Button \"SIGNUP WITH EMAIL\"", screen);
+		Assert.Contains("TERMS AND CONDITIONS", _app.Run("tap registration_home_button_terms", "screen"));
+		screen = _app.Run("back", "tap registration_home_button_close", "screen");
+		Assert.Contains("fragment: HomeV2Fragment", screen);
+		Assert.DoesNotContain("Registration", screen);
+	}
+
+	[Fact]
+	public void SignUpWithEmailThenCompleteTheProfileWithAPicture()
+	{
+		_app.LogOut();
+		string email = Unique("ada"), picture = Path.Combine(_app.DataDir, "ada.png");
+		using (var bitmap = Android.Graphics.Bitmap.CreateBitmap(400, 300, Android.Graphics.Bitmap.Config.Argb8888))
+		using (var file = File.Create(picture))
+			bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+
+		_app.Go("root/registration/r_home");
+		_app.Run("tap registration_home_button_mail", "type Registration_email " + email, "type Registration_pwd secret", "type Registration_pwd_confirm secret",
+			"type Registration_firstname Ada", "type Registration_lastname Byron", "item Registration_login_country_spinner 3", "item Registration_login_states_spinner 4");
+		var screen = _app.Run("tap Registration_signin_validate", "screen");
+		Assert.Contains("fragment: RegistrationThanks", screen);
+
+		screen = _app.Run("tap buttonCompleteProfile", "screen");
+		Assert.Contains("#input_firstname EditText \"Ada\"", screen);
+		Assert.Contains("#countryName TextView \"USA\"", screen);
+		_app.Run("tap picture", "result " + picture, "tap save_button", "tap input_birthday", "type date 1990-05-17", "tap alert_positive",
+			"tap gender_female", "tap imperial_button", "item states_spinner 4", "tap validate_button");
+
+		var user = _app.Users.User;
+		Assert.Equal(email, user.Email);
+		Assert.Equal("1990-05-17", user.Birthdate);
+		Assert.Equal(UnitSystem.Imperial, user.DistanceUnit);
+		Assert.Equal("CA", user.States);
+		screen = Menu();
+		Assert.Contains("#menu_nav_logged_title TextView \"Ada Byron\"", screen);
+		Assert.Contains("#menu_nav_logged_picto ImageView src=bitmap", screen);
+
+		// the stored state is selected again when the form is opened anew
+		screen = _app.Go("root/registration/r_citytrail");
+		Assert.Contains("#states_spinner Spinner selected=4 of", screen);
+		Assert.Contains("#countryName TextView \"California\"", screen);
+		_app.Go("root/main_activity/home");
+	}
+
+	[Fact]
+	public void LogInWithEmailAfterAWrongPasswordReturnsToTheFeatureAsked()
+	{
+		_app.LogOut();
+		Assert.Contains("fragment: RegistrationHome", _app.Go("root/main_activity/settings/s_home"));
+		_app.Run("tap registration_home_button_already", "type Registration_email jordi.puig@example.com", "type Registration_pwd wrong", "tap RegistrationLogin");
+		Until("WRONG EMAIL OR PASSWORD");
+		Assert.False(_app.Users.IsUserLogged);
+
+		_app.Run("tap close", "tap LoginForgotPwd");
+		Until("A new password has been sent to your email.");
+
+		_app.Run("tap close", "type Registration_pwd gracia", "tap RegistrationLogin");
+		Until("Successfully logged");
+		Until("fragment: SettingsHomeFragment");
+		Assert.Equal("jordi.puig@example.com", _app.Users.User.Email);
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void FacebookSignInAfterACancelLogsAKnownAccountInAndFillsTheFormForANewOne()
+	{
+		_app.LogOut();
+		Phone.Ui(() => Xamarin.Facebook.Session.ActiveSession = null);
+		_app.Go("root/registration/r_home");
+		// a cancelled sign-in closes the session: the next one must open a new active session
+		var screen = _app.Run("tap registration_home_button_fb", "cancel", "tap registration_home_button_fb", "result 100000000000777 zoe.durand@example.com Zoe Durand", "screen");
+		Assert.Contains("fragment: RegistrationMail", screen);
+		Assert.Contains("#Registration_email EditText \"zoe.durand@example.com\"", screen);
+		Assert.Contains("#Registration_lastname EditText \"Durand\"", screen);
+		Assert.False(_app.Users.IsUserLogged);
+
+		Phone.Ui(() => Xamarin.Facebook.Session.ActiveSession = null);
+		_app.Go("root/registration/r_home");
+		_app.Run("tap registration_home_button_fb", "result 100004567890123 lucas.bernard@example.com Lucas Bernard");
+		Until("fragment: HomeV2Fragment");
+		Assert.Equal("lucas.bernard@example.com", _app.Users.User.Email);
+		Assert.Contains("#menu_nav_logged_title TextView \"Lucas Bernard\"", Menu());
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void ProfileShowsTheUserAndHisPagesInHisUnitsAndAnActivityOpensItsFeedback()
+	{
+		var (email, uid) = RunnerWithARun(imperial: true);
+		var stats = Service("getUserStats", ("uid", uid), ("language", "en"));
+		float meters = stats.GetProperty("TotalDistance").GetSingle();
+		LogInOnTheScreen(email);
+
+		var screen = _app.Go("root/main_activity/profil/p_stats");
+		Assert.Contains("#profil_heading TextView \"Rita Runner\"", screen);
+		Assert.Contains("#profil_status_text TextView \"CITYTRAIL™ BEGINNER\"", screen);
+		Assert.Contains("#profil_number_of_points TextView \"" + stats.GetProperty("TotalPoints").GetInt32() + "\"", screen);
+		int spots = stats.GetProperty("SpotsExplored").GetInt32(); // 6, or more if other tests added spots on the way
+		Assert.Contains("#stat_num_spotexplored TextView \"" + spots + "\"", screen);
+		Assert.Contains("#stat_num_total_dist TextView \"" + (meters / 1609.344).ToString("F0") + "\"", screen);
+		Assert.Contains("#stat_num_avg_dist TextView \"" + (meters / 1609.344).ToString("F1") + "\"", screen);
+		Assert.Contains("#stat_num_total_dist_sign TextView \"mi\"", screen);
+		Assert.Contains("#pts_num_points TextView \"" + stats.GetProperty("TotalPoints").GetInt32() + "\"", _app.Go("root/main_activity/profil/p_points"));
+
+		screen = _app.Go("root/main_activity/profil/p_activities");
+		Assert.Contains("#activity_distance TextView \"" + (Math.Round(meters) / 1609.344).ToString("F0") + " mi\"", screen);
+		Assert.Contains("#activity_spot TextView \"x " + spots + "\"", screen);
+		Assert.Contains("activity: Cybebex.Screens.RunFeedBack.RunFeedBackActivity", _app.Run("item activitiesList 1", "screen"));
+		_app.Run("back");
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void BecomingAnExpertShowsTheNewStatusInTheProfileAndTheMenu()
+	{
+		var (email, _) = RunnerWithARun(imperial: false);
+		LogInOnTheScreen(email);
+		var screen = _app.Go("root/main_activity/profil/p_stats");
+		Assert.Contains("#profil_rank_updated_btn ImageButton", screen);
+		Assert.DoesNotContain("#main_nav_addspots_button", Menu());
+
+		screen = _app.Run("tap profil_rank_updated_btn", "tap RankUpdatedDialog_ButtonOk", "screen");
+		Assert.Equal(UserStatus.Expert, _app.Users.User.Status);
+		Assert.Contains("#profil_status_text TextView \"CITYTRAIL™ EXPERT\"", screen);
+		Assert.Contains("#profil_status_stamp ImageView src=picto_expert", screen);
+		Assert.DoesNotContain("#profil_rank_updated_btn", screen);
+		Assert.Contains("#main_nav_addspots_button Button \"ADD A SPOT\"", Menu());
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void SettingsAreSavedThroughTheServiceAndTheLanguageRelabelsTheMenu()
+	{
+		var (email, _) = RunnerWithARun(imperial: false);
+		LogInOnTheScreen(email);
+		_app.Go("root/main_activity/settings/s_home");
+		// the rows are, in order: language, units, countdown, pace or speed
+		_app.Run("tap cell_setting_toggle_title 1", "item alert 1", "tap cell_setting_toggle_title 2", "item alert 2",
+			"tap cell_setting_toggle_title 3", "item alert 1", "tap cell_setting_switch");
+		_app.Run("tap cell_setting_login_title", "type settings_firstname_text Rosa", "tap settings_profile_save");
+		var screen = _app.Run("tap cell_setting_toggle_title 0", "item alert 1", "screen");
+		Assert.Contains("#cell_setting_toggle_subtitle TextView \"Français\"", screen);
+		_app.Go("root/main_activity/home");
+		Assert.Contains("#main_nav_home_button Button \"Accueil\"", Menu());
+
+		// what the service kept comes back at the next login
+		LogInOnTheScreen(email);
+		var user = _app.Users.User;
+		Assert.Equal(("fr", "Rosa Runner"), (user.Language, user.Name));
+		Assert.Equal((UnitSystem.Imperial, CountdownType.FiveSecs, RunUnitType.Speed, true), (user.DistanceUnit, user.CountdownType, user.RunUnitType, user.AutomaticPauseOnAddSpot));
+		_app.Go("root/main_activity/settings/s_home");
+		_app.Run("tap cell_setting_toggle_title 0", "item alert 0");
+		_app.Go("root/main_activity/home");
+		Assert.Contains("#main_nav_home_button Button \"Home\"", Menu());
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void LogOutShowsTheLoggedOutMenuAndForgetsTheStoredUser()
+	{
+		_app.LogIn();
+		_app.Go("root/main_activity/settings/s_home");
+		_app.Run("tap cell_setting_logout_button");
+		Until("fragment: HomeV2Fragment");
+		Assert.Contains("#menu_nav_logged_title TextView \"SIGN IN OR REGISTER\"", Menu());
+		using var db = new SQLite.SQLiteConnection(Path.Combine(_app.DataDir, "WelvoLor.db3"));
+		Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM UserTable"));
+	}
+}
