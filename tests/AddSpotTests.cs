@@ -51,12 +51,7 @@ public class AddSpotTests
 		return _app.Run("tap btn_validate", "wait 1000", "screen");
 	}
 
-	// The home screen with no dialog over it (the welcome slides may come after the fixture closed them).
-	string Home()
-	{
-		var s = _app.Go("root/main_activity/home");
-		return s.Contains("#editoWelcomeClose") ? _app.Run("tap editoWelcomeClose", "screen") : s;
-	}
+	string Home() => _app.Go("root/main_activity/home");
 
 	string OpenMenu() => Home().Contains("#main_nav_home_button") ? _app.Screen() : _app.Run("menukey", "screen");
 
