@@ -6,6 +6,7 @@ var dataDir = Path.GetFullPath(Environment.GetEnvironmentVariable("CYBEBEX_DATA"
 Directory.CreateDirectory(dataDir);
 var url = await WebServiceHost.StartAsync(storeFile: Path.Combine(dataDir, "webservice-store.json"));
 Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
+Environment.SetEnvironmentVariable("CYBEBEX_MEDIA_URL", url.Replace("/api/", "/uploads"));
 Console.WriteLine($"web service: {url}   app data: {dataDir}");
 // `gps` lines typed before any other command are fixes the phone already had when the app starts.
 bool booted = false;

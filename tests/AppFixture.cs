@@ -13,6 +13,7 @@ public sealed class AppFixture : IDisposable
 	{
 		var url = WebServiceHost.StartAsync().GetAwaiter().GetResult();
 		Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
+		Environment.SetEnvironmentVariable("CYBEBEX_MEDIA_URL", url.Replace("/api/", "/uploads"));
 		Phone.Run("gps " + Lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + Lng.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Phone.Boot(typeof(Cybebex.Resource).Assembly, DataDir);
 		Phone.Run("tap editoWelcomeClose");

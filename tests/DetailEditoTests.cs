@@ -133,7 +133,7 @@ public class DetailEditoTests
 		Open("root/main_activity/community_run");
 		var runs = _app.Go("root/main_activity/community_run/edito:1");
 		Assert.Contains("#page_title TextView \"COMMUNITY RUNS\"", runs);
-		Assert.Contains("#iv_image ImageView", runs);
+		Assert.Contains("#iv_image ImageView src=bitmap", runs);
 		Assert.Contains("#tv_edito_subTitle TextView \"Run together\"", runs);
 
 		_app.Go(About);

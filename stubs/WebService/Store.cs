@@ -647,7 +647,7 @@ namespace WebService
 			return new
 			{
 				error = Ok,
-				Items = Pick(byLang, Lang(r)).Select(i => new { Type = i.Type, Title = i.Title ?? "", Subtitle = i.Subtitle ?? "", Text = i.Text ?? "", Url = Url(r, i.Url) ?? "" }).ToList(),
+				Items = Pick(byLang, Lang(r)).Select(i => new { Type = i.Type, Title = i.Title ?? "", Subtitle = i.Subtitle ?? "", Text = i.Text ?? "", Url = i.Type == 0 ? "/" + i.Url : Url(r, i.Url) ?? "" }).ToList(),
 			};
 		}
 

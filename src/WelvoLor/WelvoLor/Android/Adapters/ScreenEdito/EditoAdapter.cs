@@ -128,7 +128,7 @@ namespace Cybebex.Adapters.ScreenEdito
                 switch ((ScreenEditoItemType)GetItemViewType(position))
                 {     
                     case ScreenEditoItemType.Image :
-                        ImageLoader.Instance.DisplayImage("http://citytrail.example/medias" + this._data[position].Url, holder.Media);
+                        ImageLoader.Instance.DisplayImage((Environment.GetEnvironmentVariable("CYBEBEX_MEDIA_URL") ?? "http://citytrail.example/medias") + this._data[position].Url, holder.Media);
                         break;
 
                     case ScreenEditoItemType.Link :
