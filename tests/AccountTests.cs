@@ -23,12 +23,9 @@ public class AccountTests
 		return JsonDocument.Parse(answer.Content.ReadAsStringAsync().Result).RootElement;
 	}
 
-	// Re-reads the screen until it shows the text (alerts close themselves after a delay).
 	string Until(string text)
 	{
-		string screen = _app.Screen();
-		for (int i = 0; i < 40 && !screen.Contains(text); i++)
-			screen = _app.Run("wait 250", "screen");
+		string screen = _app.Until(text);
 		Assert.Contains(text, screen);
 		return screen;
 	}

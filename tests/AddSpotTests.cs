@@ -28,14 +28,6 @@ public class AddSpotTests
 
 	static string F(double v) => v.ToString("0.00000", CultureInfo.InvariantCulture);
 
-	// Re-reads the screen until it shows the text (photos are loaded in the background).
-	string Until(string text)
-	{
-		var s = _app.Screen();
-		for (int i = 0; i < 30 && !s.Contains(text); i++) s = _app.Run("wait 200", "screen");
-		return s;
-	}
-
 	// Step 1 to the end of step 2: a type, a photo (camera or gallery) cropped in the editor, the position moved on
 	// the map, then CONTINUE; returns the screen that follows.
 	string TypePhotoPosition(string type, string source, double lat, double lng)
@@ -43,7 +35,7 @@ public class AddSpotTests
 		_app.Run("tap " + type, "wait 300", "tap " + source, "result " + Photo, "wait 300");
 		Assert.Contains("dialog: ImageEditionDialog", _app.Screen());
 		_app.Run("tap save_button");
-		var photo = Until("#imgPhotoSpotPreview ImageView src=bitmap");
+		var photo = _app.Until("#imgPhotoSpotPreview ImageView src=bitmap");
 		Assert.Contains("#imgPhotoSpotPreview ImageView src=bitmap", photo);
 		Assert.Contains("#btn_validate Button \"CONTINUE\"\n", photo);
 		var moved = _app.Run("tap btn_edit_position", "maplongclick " + F(lat) + " " + F(lng), "tap saveButton", "screen");
@@ -80,7 +72,7 @@ public class AddSpotTests
 		var describe = _app.Run("tap b_positive", "wait 300", "screen");
 		Assert.Contains("#nextButton Button \"CONTINUE\" [disabled]", describe);
 		_app.Run("type editText Bench on the quay", "tap nextButton");
-		var preview = Until("#background ImageView src=bitmap");
+		var preview = _app.Until("#background ImageView src=bitmap");
 		Assert.Contains("#author TextView \"BY Lucas Bernard\"", preview);
 		Assert.Contains("#spotTitle TextView \"Bench on the quay\"", preview);
 		Assert.Contains("#spotTypeIcon ImageView src=secret_blue", preview);   // a hidden path has the secret pictogram
@@ -168,7 +160,7 @@ public class AddSpotTests
 		Home();
 		var run = _app.Go("root/run_activity/map_explorer");
 		if (!run.Contains("#RunAddSpotButton")) _app.Run("tap RunStartButton");
-		Until("#RunAddSpotButton");
+		_app.Until("#RunAddSpotButton");
 		_app.Run("tap RunAddSpotButton", "wait 300");
 		TypePhotoPosition("bench", "btn_take_pic", 48.8650, 2.3200);
 		_app.Run("type editText Bench of the run", "tap nextButton", "wait 500", "tap validateButton", "wait 1500");

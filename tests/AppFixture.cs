@@ -29,6 +29,17 @@ public sealed class AppFixture : IDisposable
 
 	public string Screen() => Phone.Run("screen");
 
+	// Re-reads the screen until it shows what is awaited (data and photos load in the background,
+	// alerts close themselves after a delay); returns the last screen.
+	public string Until(Func<string, bool> ok)
+	{
+		string s = Screen();
+		for (int i = 0; i < 40 && !ok(s); i++) s = Run("wait 300", "screen");
+		return s;
+	}
+
+	public string Until(string text) => Until(s => s.Contains(text));
+
 	// Backs out of what other tests may have left open (dialogs, popups, another app), then goes to an app
 	// URL through the app's navigator, as its buttons do; returns the screen.
 	public string Go(string url)

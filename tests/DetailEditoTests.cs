@@ -15,18 +15,6 @@ public class DetailEditoTests
 
 	static string Url => Phone.Ui(() => CybebexAndroid.Current.Navigator.CURRENT_URL);
 
-	// Backs out of what other tests may have left open (dialogs, popups, another app), then goes to the URL.
-	string Open(string url)
-	{
-		for (int i = 0; i < 5; i++)
-		{
-			var s = _app.Screen();
-			if (!s.Contains("\ndialog: ") && !s.Contains("\npopup:") && !s.Contains("another app is on screen")) break;
-			_app.Run("back");
-		}
-		return _app.Go(url);
-	}
-
 	// Asks the web service itself to count one more abuse report of a spot; returns the count it then holds.
 	static int ReportsAfterOneMore(int spot)
 	{
@@ -38,7 +26,7 @@ public class DetailEditoTests
 	[Fact]
 	public void SpotDetailShowsTheSpotReportsItOnceSharesItAndExploresAroundIt()
 	{
-		Open(Home);
+		_app.Go(Home);
 		var spot = _app.Go(Home + "/spot_detail:2");
 		Assert.Contains("#spot_detail_title TextView \"Pont des Arts\"", spot);
 		Assert.Contains("#spot_detail_icon ImageView src=historical_blue", spot);
@@ -71,7 +59,7 @@ public class DetailEditoTests
 	public void StartRunFromASpotAsksAGuestToRegisterFirst()
 	{
 		_app.LogOut();
-		Open(Home);
+		_app.Go(Home);
 		_app.Go(Home + "/spot_detail:5");
 		Assert.Contains("activity: Cybebex.registration.Registration", _app.Run("tap spot_detail_run", "screen"));
 		Assert.Equal("root/registration/r_home/r_need_feature", Url);
@@ -82,7 +70,7 @@ public class DetailEditoTests
 	public void TrailDetailShowsItsFiguresInTheUsersUnitsItsPagesAndSpotsAndRunsIt()
 	{
 		_app.LogIn();
-		Open(Home);
+		_app.Go(Home);
 		var trail = _app.Go(Home + "/trail_detail:1");
 		Assert.Contains("#txtTrailName TextView \"Left Bank loop\"", trail);
 		Assert.Contains("#txtTrailDist TextView \"4.3\"", trail);
@@ -130,7 +118,7 @@ public class DetailEditoTests
 	[Fact]
 	public void EditorialPagesAndEventsShowTheirItemsAndLinksOpenTheBrowserOrTheActivities()
 	{
-		Open("root/main_activity/community_run");
+		_app.Go("root/main_activity/community_run");
 		var runs = _app.Go("root/main_activity/community_run/edito:1");
 		Assert.Contains("#page_title TextView \"COMMUNITY RUNS\"", runs);
 		Assert.Contains("#iv_image ImageView src=bitmap", runs);
@@ -162,7 +150,7 @@ public class DetailEditoTests
 	[Fact]
 	public void AboutRowsOpenHelpSlidesAboutTheAppAndTerms()
 	{
-		Open(About);
+		_app.Go(About);
 		var help = _app.Run("tap HELP", "screen");
 		Assert.Contains("activity: Cybebex.EditoSlidesActivity", help);
 		Assert.Equal(About + "/editoSlide:1", Url);
@@ -183,7 +171,7 @@ public class DetailEditoTests
 	[Fact]
 	public void SlidesSwipeAndCloseBackToWhereTheUserWas()
 	{
-		Open(About);
+		_app.Go(About);
 		var slides = _app.Run("tap HELP", "page editoScrollView 2", "screen");
 		Assert.Contains("#txtEditoTitle TextView \"SHARE\"", slides);
 		Assert.Contains("ImageView src=bullet_default\n    ImageView src=bullet_default\n    ImageView src=bullet_selected", slides);
@@ -204,7 +192,7 @@ public class DetailEditoTests
 	[Fact]
 	public void UnknownSpotAndUnknownSlidesFailQuietlyOrOfferRetryAndCancel()
 	{
-		Open(Home);
+		_app.Go(Home);
 		var spot = _app.Go(Home + "/spot_detail:9999");
 		Assert.Contains("activity: Cybebex.SpotDetailActivity", spot);
 		Assert.DoesNotContain("#spot_detail_title", spot);

@@ -12,22 +12,13 @@ public class MapTests
 	readonly AppFixture _app;
 	public MapTests(AppFixture app) { _app = app; }
 
-	// Re-reads the screen until it shows what is awaited (data loads 1.5 s after a camera move, markers follow 0.5 s later).
-	string Until(Func<string, bool> ok)
-	{
-		string s = _app.Screen();
-		for (int i = 0; i < 40 && !ok(s); i++) s = _app.Run("wait 300", "screen");
-		return s;
-	}
-
-	string Until(string text) => Until(s => s.Contains(text));
 	// The explore map (default filters, plan view) moved by the user to a place and zoom.
 	string Explore(double lat, double lng, int zoom, string awaited)
 	{
 		_app.Go("root/main_activity/map_explorer");
 		_app.Run("tap filterButton1", "tap Reset", "tap PlanButton", "tap ValidateButton");
 		_app.Run(FormattableString.Invariant($"camera {lat} {lng} {zoom}"));
-		return Until(awaited);
+		return _app.Until(awaited);
 	}
 
 	// Index of the filter switch on the row labelled `label` (counting the switches shown before it).
@@ -46,29 +37,29 @@ public class MapTests
 	{
 		_app.Go("root/main_activity/home");
 		_app.Run("tap home_explore_button", "camera 48.8566 2.3522 11");
-		var screen = Until("marker \"city_marker_1\"");
+		var screen = _app.Until("marker \"city_marker_1\"");
 		Assert.DoesNotContain("marker \"spot_", screen);
 
 		_app.Run("marker city_marker_1");   // a city zooms in: its trails' markers and itineraries
-		screen = Until("marker \"citytrail_marker_");
+		screen = _app.Until("marker \"citytrail_marker_");
 		Assert.Contains("polyline 11 points", screen);
 		Assert.DoesNotContain("marker \"city_marker_1\"", screen);
 		_app.Run("marker " + Regex.Match(screen, "marker \"(citytrail_marker_\\d+)\" 48.85130,2.34390").Groups[1].Value);
-		Assert.Contains("camera=48.85130,2.34390 zoom=14.0", Until("camera=48.85130,2.34390"));   // a trail zooms in on it
+		Assert.Contains("camera=48.85130,2.34390 zoom=14.0", _app.Until("camera=48.85130,2.34390"));   // a trail zooms in on it
 
 		_app.Run("camera 48.8616 2.2893 15");
-		Until("marker \"spot_1\"");
+		_app.Until("marker \"spot_1\"");
 		Assert.Contains("#subtitle TextView \"Trocadéro esplanade\"", _app.Run("marker spot_1", "screen"));
 		_app.Run("tap marker_button");
-		screen = Until("#spot_detail_title TextView \"Trocadéro esplanade\"");
+		screen = _app.Until("#spot_detail_title TextView \"Trocadéro esplanade\"");
 		Assert.Contains("activity: Cybebex.SpotDetailActivity", screen);
 
 		_app.Run("back", "wait 300", "camera 41.4145 2.1527 15");   // Barcelona, 830 km away: its data is loaded
-		screen = Until("marker \"spot_13\"");
+		screen = _app.Until("marker \"spot_13\"");
 		Assert.Contains("marker \"spot_12\"", screen);
 		Assert.Contains("polyline 6 points", screen);
 		_app.Run("gps 48.8718 2.3655", "tap locationButton");
-		screen = Until("camera=48.87180,2.36550 zoom=14.0");
+		screen = _app.Until("camera=48.87180,2.36550 zoom=14.0");
 		_app.Run(FormattableString.Invariant($"gps {AppFixture.Lat} {AppFixture.Lng}"));
 		Assert.Contains("camera=48.87180,2.36550 zoom=14.0", screen);
 	}
@@ -79,14 +70,14 @@ public class MapTests
 		// city 1 (Paris), trails 1 and 2, and city 2 (Lyon) share their ids with spots 1 and 2
 		Explore(48.8566, 2.3522, 9, "marker \"city_marker_1\"");
 		_app.Run("camera 48.8566 2.3522 13");
-		Until("marker \"citytrail_marker_");
+		_app.Until("marker \"citytrail_marker_");
 		_app.Run("camera 48.8616 2.2893 15");
-		Until("marker \"spot_1\"");
+		_app.Until("marker \"spot_1\"");
 		var screen = _app.Run("marker spot_1", "screen");
 		Assert.Contains("#subtitle TextView \"Trocadéro esplanade\"", screen);
 
 		_app.Run("camera 48.8583 2.3375 15");
-		Until("marker \"spot_2\"");
+		_app.Until("marker \"spot_2\"");
 		screen = _app.Run("marker spot_2", "screen");
 		Assert.Contains("#subtitle TextView \"Pont des Arts\"", screen);
 		Assert.Contains("#marker_trailname TextView \"Left Bank loop\"", screen);   // spot 2 is on trail 1
@@ -103,14 +94,14 @@ public class MapTests
 		// the Luxembourg garden (spot 5) is an official park: both switches hide it
 		int route = SwitchOf(screen, "Left Bank loop"), official = SwitchOf(screen, "OFFICIAL SPOTS"), park = SwitchOf(screen, "Park");
 		_app.Run("tap SatelliteButton", $"tap Switch {route}", $"tap Switch {official}", $"tap Switch {park}", "tap ValidateButton");
-		screen = Until(s => !s.Contains("marker \"spot_5\"") && !s.Contains("marker \"city_marker_"));
+		screen = _app.Until(s => !s.Contains("marker \"spot_5\"") && !s.Contains("marker \"city_marker_"));
 		Assert.Contains("type=satellite", screen);
 		Assert.DoesNotContain("marker \"spot_5\"", screen);
 		Assert.DoesNotContain("polyline 11 points", screen);
 		Assert.Contains("marker \"spot_2\"", screen);           // an official historic site stays
 
 		_app.Run("tap filterButton1", "tap Reset", "tap PlanButton", "tap ValidateButton");
-		screen = Until(s => s.Contains("marker \"spot_5\"") && !s.Contains("marker \"city_marker_"));
+		screen = _app.Until(s => s.Contains("marker \"spot_5\"") && !s.Contains("marker \"city_marker_"));
 		Assert.DoesNotContain("marker \"city_marker_", screen);                  // only the markers of this zoom level
 		Assert.Contains("type=normal", screen);
 		Assert.Contains("polyline 11 points", screen);
@@ -121,13 +112,13 @@ public class MapTests
 	{
 		Explore(41.4145, 2.1527, 15, "polyline 6 points");             // Barcelona's route is known
 		_app.Run("camera 48.8583 2.3375 15");
-		Until("polyline 11 points");
+		_app.Until("polyline 11 points");
 		_app.Run("tap filterButton1", "tap ValidateButton");          // Paris is the current city: its routes only are listed
 		_app.Run("camera 41.4145 2.1527 15");
-		Assert.Contains("polyline 6 points", Until("polyline 6 points"));
+		Assert.Contains("polyline 6 points", _app.Until("polyline 6 points"));
 
 		_app.Run("tap filterButton1", "tap Reset", "tap AbortButton", "camera 41.4146 2.1527 15", "wait 800");
-		Assert.Contains("polyline 6 points", Until("polyline 6 points"));
+		Assert.Contains("polyline 6 points", _app.Until("polyline 6 points"));
 	}
 
 	[Fact]
@@ -146,12 +137,12 @@ public class MapTests
 	public void TappingTheStillMapOfATrailOpensTheEnlargedMapWithTheSameMarkersAndLines()
 	{
 		_app.Go("root/main_activity/home/trail_detail:1");
-		var screen = Until("#txtTrailName TextView \"Left Bank loop\"");
+		var screen = _app.Until("#txtTrailName TextView \"Left Bank loop\"");
 		var still = Overlays(screen.Substring(screen.IndexOf("map (no id)")));
 		Assert.Contains("polyline 11 points", still);
 
 		_app.Run("mapclick 48.85 2.34");
-		screen = Until("dialog: MapExplorerDialog");
+		screen = _app.Until("dialog: MapExplorerDialog");
 		Assert.Equal(still, Overlays(screen.Substring(screen.LastIndexOf("map map "))));
 
 		screen = _app.Run("marker spot_5", "screen");            // its popups have no link

@@ -25,13 +25,6 @@ public class RunTests
 	static void Has(string needle, string hay) => Assert.True(hay.Contains(needle), "missing: " + needle + "\n" + hay);
 	static string Value(string screen, string id) => screen.Split('\n').First(l => l.Contains("#" + id + " ")).Split('"')[1];
 
-	string Until(string text)
-	{
-		string s = _app.Screen();
-		for (int i = 0; i < 40 && !s.Contains(text); i++) s = _app.Run("wait 250", "screen");
-		return s;
-	}
-
 	string CloseDialogs(string s)
 	{
 		for (int i = 0; i < 3 && s.Contains("\ndialog: "); i++) s = _app.Run("back", "screen");
@@ -101,7 +94,7 @@ public class RunTests
 		_app.Go("root/main_activity/home");
 		Has("fragment: RegistrationHome", _app.Run("tap home_start_run_button", "screen"));
 		_app.Run("tap registration_home_button_already", "type Registration_email lucas.bernard@example.com", "type Registration_pwd montmartre", "tap RegistrationLogin");
-		var run = Until("activity: Cybebex.Screens.Run.RunActivity");
+		var run = _app.Until("activity: Cybebex.Screens.Run.RunActivity");
 		Has("#RunStartButton Button \"START\"", run);
 		Has("page 0 of 3:", run);
 		Has("fragment: HomeV2Fragment", _app.Run("tap RunCancelButton", "screen"));
@@ -126,7 +119,7 @@ public class RunTests
 		var atTap = ScreenRightAfter("tap RunStartButton");
 		Has("#countDown TextView \"3\"", atTap);
 		Has("#beforeRunButtons", atTap);
-		Has("services running: CybebexRunningService", Until("#duringRunButtons"));
+		Has("services running: CybebexRunningService", _app.Until("#duringRunButtons"));
 		DeleteRun();
 
 		Settings("tap cell_setting_toggle_title 2", "item alert 0"); // immediately
@@ -203,7 +196,7 @@ public class RunTests
 		var rank = _app.Run("tap SAVE MY RUN", "wait 1000", "screen");
 		Has("#RankUpdatedDialog_TextLabel_Line3 TextView \"EXPERT STATUS\"", rank);
 		_app.Run("tap RankUpdatedDialog_ButtonOk");
-		var feedback = Until("#textView_runfeedback_value_final_points");
+		var feedback = _app.Until("#textView_runfeedback_value_final_points");
 		Assert.Equal(UserStatus.Expert, _app.Users.User.Status);
 		Has("#textView_runfeedback_value_exploration_points TextView \"1\"", feedback); // one new spot
 		Has("#textView_runfeedback_value_points_exploration TextView \"50\"", feedback);
@@ -244,7 +237,7 @@ public class RunTests
 		Start();
 		Stay(Lat + 0.002, Lng, 4);
 		_app.Run("tap FinishRunButton", "tap SAVE MY RUN");
-		Until("#textView_runfeedback_value_final_points");
+		_app.Until("#textView_runfeedback_value_final_points");
 		int saved = Runs.LastRunId;
 
 		Start();
