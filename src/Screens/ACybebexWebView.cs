@@ -12,7 +12,7 @@ namespace Cybebex.Screens
 		protected string _url;
 		protected string _title;
 
-		WebView _webView;
+		private WebView _webView;
 
 		protected ACybebexWebView() : base()
 		{
@@ -52,7 +52,7 @@ namespace Cybebex.Screens
 			}
 		}
 
-		class PageClient : WebViewClient
+		private class PageClient : WebViewClient
 		{
 			ProgressBar _progress;
 

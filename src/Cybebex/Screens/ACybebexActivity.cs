@@ -20,10 +20,10 @@ namespace Cybebex
 		protected AppNavigator _navigator;
 		protected AppSessionData _appSessionData;
 
-		bool _resumed;
-		bool _subscribed;
-		AppNavigatorData _lastApplied;
-		string _lastStartedPathID;
+		private bool _resumed;
+		private bool _subscribed;
+		private AppNavigatorData _lastApplied;
+		private string _lastStartedPathID;
 
 		public AppNavigator Navigator
 		{
@@ -157,7 +157,7 @@ namespace Cybebex
 			new ShareDialog(type, run).Show(SupportFragmentManager, "share_dialog");
 		}
 
-		void _subscribe()
+		private void _subscribe()
 		{
 			if (_navigator != null && !_subscribed)
 			{
@@ -166,21 +166,21 @@ namespace Cybebex
 			}
 		}
 
-		void _unsubscribe()
+		private void _unsubscribe()
 		{
 			if (_navigator != null && _subscribed)
 				_navigator.OnNavigatorChange -= _onNavigatorChange;
 			_subscribed = false;
 		}
 
-		void _onNavigatorChange(object sender, AppNavigator.NavigatorChangeArgs e)
+		private void _onNavigatorChange(object sender, AppNavigator.NavigatorChangeArgs e)
 		{
 			RunOnUiThread(_apply);
 		}
 
 		// Applies the navigator's state at this level: at once when it leaves this activity,
 		// otherwise once the activity is resumed (its views and fragments ready).
-		void _apply()
+		private void _apply()
 		{
 			if (_navigator == null || IsFinishing)
 				return;

@@ -20,10 +20,10 @@ namespace Cybebex
 		protected string _path;
 		protected bool _languageChanged = true;
 
-		bool _subscribed;
-		bool _resumed;
-		AppNavigatorData _lastApplied;
-		string _lastStartedPathID;
+		private bool _subscribed;
+		private bool _resumed;
+		private AppNavigatorData _lastApplied;
+		private string _lastStartedPathID;
 
 		public event EventHandler<OnPageChangeArgs> OnPageChange;
 
@@ -128,12 +128,12 @@ namespace Cybebex
 
 		#endregion
 
-		bool _isShown
+		private bool _isShown
 		{
 			get { return _resumed && View != null && !IsHidden && Activity != null; }
 		}
 
-		void _subscribe()
+		private void _subscribe()
 		{
 			if (_navigator != null && !_subscribed)
 			{
@@ -142,21 +142,21 @@ namespace Cybebex
 			}
 		}
 
-		void _unsubscribe()
+		private void _unsubscribe()
 		{
 			if (_navigator != null && _subscribed)
 				_navigator.OnNavigatorChange -= _onNavigatorChange;
 			_subscribed = false;
 		}
 
-		void _onNavigatorChange(object sender, AppNavigator.NavigatorChangeArgs e)
+		private void _onNavigatorChange(object sender, AppNavigator.NavigatorChangeArgs e)
 		{
 			var activity = Activity;
 			if (activity != null)
 				activity.RunOnUiThread(_apply);
 		}
 
-		void _onTranslationsUpdated(object sender, EventArgs e)
+		private void _onTranslationsUpdated(object sender, EventArgs e)
 		{
 			_languageChanged = true;
 			var activity = Activity;
@@ -167,7 +167,7 @@ namespace Cybebex
 				});
 		}
 
-		void _refresh()
+		private void _refresh()
 		{
 			if (!_isShown)
 				return;
@@ -178,7 +178,7 @@ namespace Cybebex
 
 		// Applies the navigator's state at this level once the view is shown. The first time, a page
 		// whose path is not the current one (a pager page) gets its own path, so that it loads.
-		void _apply()
+		private void _apply()
 		{
 			if (!_isShown || _navigator == null)
 				return;

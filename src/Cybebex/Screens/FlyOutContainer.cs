@@ -12,9 +12,9 @@ namespace Cybebex
 	/// </summary>
 	public class FlyOutContainer : FrameLayout
 	{
-		const float MENU_RATIO = 0.8f;
+		private const float MENU_RATIO = 0.8f;
 
-		bool _opened;
+		private bool _opened;
 
 		public event Action OnAnimationOpenComplete;
 		public event Action OnAnimationCloseComplete;
@@ -36,12 +36,12 @@ namespace Cybebex
 			get { return _opened; }
 		}
 
-		View MenuView
+		private View MenuView
 		{
 			get { return ChildCount > 0 ? GetChildAt(0) : null; }
 		}
 
-		View ContentView
+		private View ContentView
 		{
 			get { return ChildCount > 1 ? GetChildAt(1) : null; }
 		}
@@ -76,7 +76,7 @@ namespace Cybebex
 				OnAnimationCloseComplete();
 		}
 
-		void _apply()
+		private void _apply()
 		{
 			if (MenuView != null)
 				MenuView.Visibility = _opened ? ViewStates.Visible : ViewStates.Gone;

@@ -33,7 +33,7 @@ namespace Cybebex.Utils
 		}
 
 		// Blurs 'count' lines of 'length' pixels: pixel i of line j is at j*lineStep + i*step.
-		static void _blurLines(int[] src, int[] dst, int length, int count, int step, int lineStep, int radius)
+		private static void _blurLines(int[] src, int[] dst, int length, int count, int step, int lineStep, int radius)
 		{
 			for (int line = 0; line < count; line++)
 			{
@@ -58,7 +58,7 @@ namespace Cybebex.Utils
 			}
 		}
 
-		static int _clamp(int i, int length)
+		private static int _clamp(int i, int length)
 		{
 			return i < 0 ? 0 : (i >= length ? length - 1 : i);
 		}

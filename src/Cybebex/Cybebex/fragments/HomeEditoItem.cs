@@ -16,8 +16,8 @@ namespace Cybebex.Screens.Fragments
 	{
 		public event EventHandler<HomeHighlightedFragment.EditoEventArgs> OnItemSelected;
 
-		HomeItem _item;
-		HomeEditoType _type;
+		private HomeItem _item;
+		private HomeEditoType _type;
 
 		public HomeEditoItem()
 		{
@@ -49,7 +49,7 @@ namespace Cybebex.Screens.Fragments
 			return view;
 		}
 
-		string _subTitle()
+		private string _subTitle()
 		{
 			switch (_type)
 			{
@@ -70,7 +70,7 @@ namespace Cybebex.Screens.Fragments
 			return string.Empty;
 		}
 
-		void _onClick(object sender, EventArgs e)
+		private void _onClick(object sender, EventArgs e)
 		{
 			if (OnItemSelected != null && _item != null)
 				OnItemSelected(this, new HomeHighlightedFragment.EditoEventArgs() { Id = _item.Id, Type = _type });

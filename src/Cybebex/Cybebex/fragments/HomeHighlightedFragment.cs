@@ -18,7 +18,7 @@ namespace Cybebex.Screens.Fragments
 
 		public event EventHandler<EditoEventArgs> OnItemSelected;
 
-		HomeItem _item;
+		private HomeItem _item;
 
 		public HomeHighlightedFragment()
 		{
@@ -43,7 +43,7 @@ namespace Cybebex.Screens.Fragments
 			return view;
 		}
 
-		void _onClick(object sender, EventArgs e)
+		private void _onClick(object sender, EventArgs e)
 		{
 			if (OnItemSelected != null && _item != null)
 				OnItemSelected(this, new EditoEventArgs() { Id = _item.Id, Type = HomeEditoType.HIGHLIGHTED });

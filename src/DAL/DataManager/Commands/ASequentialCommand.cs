@@ -10,8 +10,8 @@ namespace Cybebex.DAL.Commands
 	/// </summary>
 	public abstract class ASequentialCommand
 	{
-		static readonly SemaphoreSlim _turn = new SemaphoreSlim (1, 1);
-		bool _hasTurn;
+		private static readonly SemaphoreSlim _turn = new SemaphoreSlim (1, 1);
+		private bool _hasTurn;
 
 		public event EventHandler OnExecuted;
 

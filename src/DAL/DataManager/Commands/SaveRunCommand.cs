@@ -44,7 +44,7 @@ namespace Cybebex.DAL.Commands
 			_dispExecuted ();
 		}
 
-		async Task<bool> _post (RunTable run)
+		private async Task<bool> _post (RunTable run)
 		{
 			int idRun = run.idRun;
 			List<RunGpsPointTable> points = await Database.Table<RunGpsPointTable> ().Where (p => p.idRun == idRun).OrderBy (p => p.idRunGpsPoint).ToListAsync ();

@@ -118,7 +118,7 @@ namespace Cybebex.DAL
 				OnGotCity (this, new OnGotCityArgs { City = city });
 		}
 
-		void _insertSpot(SQLiteConnection conn, SpotShort spot, int idCity)
+		private void _insertSpot(SQLiteConnection conn, SpotShort spot, int idCity)
 		{
 			string url = spot.Medias != null && spot.Medias.Count > 0 ? spot.Medias [0].url : null;
 			conn.InsertOrReplace (new SpotTable { idSpot = spot.Id, type = spot.Type, lat = spot.Lat, lng = spot.Lng, title = spot.Title, mediaURL = url, approved = spot.Approved, idCity = idCity });
@@ -127,14 +127,14 @@ namespace Cybebex.DAL
 				conn.Insert (new SpotMediaTable { idSpot = spot.Id, url = media.url });
 		}
 
-		int _insertPoint(SQLiteConnection conn, LatLng point)
+		private int _insertPoint(SQLiteConnection conn, LatLng point)
 		{
 			GPSPointTable row = new GPSPointTable { lat = (float)point.lat, lng = (float)point.lng };
 			conn.Insert (row);
 			return row.idGPSPoint;
 		}
 
-		void _deleteCity(SQLiteConnection conn, int idCity)
+		private void _deleteCity(SQLiteConnection conn, int idCity)
 		{
 			string trails = "SELECT idTrail FROM TrailTable WHERE idCity = " + idCity;
 			string areas = "SELECT idCoolArea FROM CoolAreaTable WHERE idCity = " + idCity;

@@ -9,11 +9,11 @@ namespace Cybebex
 	/// <summary>The registration's slide background, shown sharp or blurred.</summary>
 	public class RegistrationBackgroundImage : EditoSlideBackgroundImage
 	{
-		const int BLUR_RADIUS = 12;
+		private const int BLUR_RADIUS = 12;
 
-		bool _isBlurred;
-		Bitmap _bitmap;
-		Bitmap _blurred;
+		private bool _isBlurred;
+		private Bitmap _bitmap;
+		private Bitmap _blurred;
 
 		public RegistrationBackgroundImage(Context context) : base(context)
 		{
@@ -43,7 +43,7 @@ namespace Cybebex
 			_show(bitmap);
 		}
 
-		async void _show(Bitmap bitmap)
+		private async void _show(Bitmap bitmap)
 		{
 			if (!_isBlurred)
 			{

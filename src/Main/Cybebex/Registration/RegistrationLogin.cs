@@ -16,13 +16,13 @@ namespace Cybebex
 	{
 		public const int FACEBOOK_REQUEST_CODE = 5678;
 
-		DialogManager _dm;
-		EditText _email;
-		EditText _password;
-		Button _login;
-		Button _forgot;
-		Button _facebook;
-		bool _facebookLogin;
+		private DialogManager _dm;
+		private EditText _email;
+		private EditText _password;
+		private Button _login;
+		private Button _forgot;
+		private Button _facebook;
+		private bool _facebookLogin;
 
 		public RegistrationLogin()
 		{
@@ -63,7 +63,7 @@ namespace Cybebex
 			return !string.IsNullOrEmpty(text) && Regex.IsMatch(text.Trim(), @"^[^@\s]+@[^@\s]+\.[^@\s]+$");
 		}
 
-		void _alert(string key, string text, Action<DialogResponseType> callback = null)
+		private void _alert(string key, string text, Action<DialogResponseType> callback = null)
 		{
 			// a success closes itself, an error stays until the user closes it
 			Activity.RunOnUiThread(() => _dm.ShowAlert(TranslationManager.GetTranslation(key, text), string.Empty, string.Empty, callback, callback != null));
@@ -71,7 +71,7 @@ namespace Cybebex
 
 		#region email login
 
-		void _onLogin(object sender, EventArgs e)
+		private void _onLogin(object sender, EventArgs e)
 		{
 			if (!IsEmail(_email.Text) || string.IsNullOrEmpty(_password.Text))
 			{
@@ -83,26 +83,26 @@ namespace Cybebex
 			WelvoLorEngine.Instance.UserManager.Log(_email.Text.Trim(), _password.Text);
 		}
 
-		void _listen()
+		private void _listen()
 		{
 			WelvoLorEngine.Instance.UserManager.OnLogged += _onLogged;
 			WelvoLorEngine.Instance.UserManager.OnLoginError += _onLoginError;
 		}
 
-		void _stopListening()
+		private void _stopListening()
 		{
 			WelvoLorEngine.Instance.UserManager.OnLogged -= _onLogged;
 			WelvoLorEngine.Instance.UserManager.OnLoginError -= _onLoginError;
 			WelvoLorEngine.Instance.UserManager.CancelLogin();
 		}
 
-		void _onLogged(object sender, EventArgs e)
+		private void _onLogged(object sender, EventArgs e)
 		{
 			_stopListening();
 			_alert("registration-login-success", "Successfully logged", _onSuccessClosed);
 		}
 
-		void _onLoginError(object sender, EventArgs e)
+		private void _onLoginError(object sender, EventArgs e)
 		{
 			_stopListening();
 			if (_facebookLogin)
@@ -111,7 +111,7 @@ namespace Cybebex
 				_alert("registration-error-incorrectuser", "WRONG EMAIL OR PASSWORD");
 		}
 
-		void _onSuccessClosed(DialogResponseType obj)
+		private void _onSuccessClosed(DialogResponseType obj)
 		{
 			string url = Navigator.MEMORY;
 			Navigator.MEMORY = string.Empty;
@@ -122,7 +122,7 @@ namespace Cybebex
 
 		#region password
 
-		void _onForgotPassword(object sender, EventArgs e)
+		private void _onForgotPassword(object sender, EventArgs e)
 		{
 			if (!IsEmail(_email.Text))
 			{
@@ -134,19 +134,19 @@ namespace Cybebex
 			WelvoLorEngine.Instance.UserManager.ResetPassword(_email.Text.Trim());
 		}
 
-		void _onPasswordComplete(object sender, EventArgs e)
+		private void _onPasswordComplete(object sender, EventArgs e)
 		{
 			_stopPassword();
 			_alert("registration-password-sent", "A new password has been sent to your email.");
 		}
 
-		void _onPasswordError(object sender, EventArgs e)
+		private void _onPasswordError(object sender, EventArgs e)
 		{
 			_stopPassword();
 			_alert("home-error-title", "AN ERROR OCCURED");
 		}
 
-		void _stopPassword()
+		private void _stopPassword()
 		{
 			WelvoLorEngine.Instance.UserManager.OnPasswordComplete -= _onPasswordComplete;
 			WelvoLorEngine.Instance.UserManager.OnPasswordError -= _onPasswordError;
@@ -156,7 +156,7 @@ namespace Cybebex
 
 		#region facebook
 
-		void _onFacebook(object sender, EventArgs e)
+		private void _onFacebook(object sender, EventArgs e)
 		{
 			MobileAppTracker.Instance.MeasureAction(MATEventsIds.FACEBOOK_INSCRIPTION);
 			if (Session.ActiveSession == null || Session.ActiveSession.IsClosed)

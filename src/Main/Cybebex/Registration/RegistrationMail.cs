@@ -14,18 +14,18 @@ namespace Cybebex
 	/// <summary>r_mail: create an account (prefilled from Facebook when signing up with it).</summary>
 	public class RegistrationMail : ARegistrationScreen
 	{
-		DialogManager _dm;
-		EditText _email;
-		EditText _password;
-		EditText _passwordConfirm;
-		EditText _firstname;
-		EditText _lastname;
-		Spinner _countries;
-		Spinner _states;
-		View _statesContainer;
-		CheckBox _optin;
-		Button _validate;
-		ImageButton _back;
+		private DialogManager _dm;
+		private EditText _email;
+		private EditText _password;
+		private EditText _passwordConfirm;
+		private EditText _firstname;
+		private EditText _lastname;
+		private Spinner _countries;
+		private Spinner _states;
+		private View _statesContainer;
+		private CheckBox _optin;
+		private Button _validate;
+		private ImageButton _back;
 
 		public RegistrationMail()
 		{
@@ -91,14 +91,14 @@ namespace Cybebex
 			_languageChanged = false;
 		}
 
-		void _onAllCountriesLoaded(object sender, AppSessionData.AppSessionArgs e)
+		private void _onAllCountriesLoaded(object sender, AppSessionData.AppSessionArgs e)
 		{
 			AppSessionData.OnAllCountriesResponse -= _onAllCountriesLoaded;
 			if (AppSessionData.AllCountries != null && Activity != null)
 				Activity.RunOnUiThread(_fillCountries);
 		}
 
-		void _fillCountries()
+		private void _fillCountries()
 		{
 			if (_countries == null)
 				return;
@@ -110,7 +110,7 @@ namespace Cybebex
 			_countries.SetSelection(names.Count - 1);
 		}
 
-		Country _selectedCountry
+		private Country _selectedCountry
 		{
 			get
 			{
@@ -120,13 +120,13 @@ namespace Cybebex
 			}
 		}
 
-		void _onCountrySelected(object sender, AdapterView.ItemSelectedEventArgs e)
+		private void _onCountrySelected(object sender, AdapterView.ItemSelectedEventArgs e)
 		{
 			var country = _selectedCountry;
 			_statesContainer.Visibility = country != null && country.Title == "USA" ? ViewStates.Visible : ViewStates.Gone;
 		}
 
-		string _check()
+		private string _check()
 		{
 			if (!RegistrationLogin.IsEmail(_email.Text))
 				return TranslationManager.GetTranslation("registration-error-email", "Please enter a valid email.");
@@ -142,7 +142,7 @@ namespace Cybebex
 			return null;
 		}
 
-		void _onValidate(object sender, EventArgs e)
+		private void _onValidate(object sender, EventArgs e)
 		{
 			string error = _check();
 			if (error != null)
@@ -167,19 +167,19 @@ namespace Cybebex
 			WelvoLorEngine.Instance.UserManager.RegisterUser(user);
 		}
 
-		void _stopListening()
+		private void _stopListening()
 		{
 			WelvoLorEngine.Instance.UserManager.OnRegistrationComplete -= _onRegistrationComplete;
 			WelvoLorEngine.Instance.UserManager.OnRegistrationError -= _onRegistrationError;
 		}
 
-		void _onRegistrationComplete(object sender, UserManagerArgs<User> e)
+		private void _onRegistrationComplete(object sender, UserManagerArgs<User> e)
 		{
 			_stopListening();
 			Activity.RunOnUiThread(() => Navigator.SetURL("root/registration/r_thanks"));
 		}
 
-		void _onRegistrationError(object sender, UserEventArgs e)
+		private void _onRegistrationError(object sender, UserEventArgs e)
 		{
 			_stopListening();
 			string message = e.Error == ErrorType.FACEBOOK_ID_ALREADY_REGISTERED
@@ -188,7 +188,7 @@ namespace Cybebex
 			Activity.RunOnUiThread(() => _dm.ShowAlert(message, string.Empty, string.Empty, null, false));
 		}
 
-		void _onBack(object sender, EventArgs e)
+		private void _onBack(object sender, EventArgs e)
 		{
 			Back();
 		}

@@ -6,7 +6,7 @@ namespace Cybebex.SAL
 
 	public class EditoSlidesParser : AParser<Responses.EditoSlidesResponse>
 	{
-		EditoSlidesType _type;
+		private EditoSlidesType _type;
 
 		public EditoSlidesParser () 
 		{

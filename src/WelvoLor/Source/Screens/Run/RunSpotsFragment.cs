@@ -13,16 +13,16 @@ namespace Cybebex.Screens.Run
 	/// <summary>r_spots: the spots around the runner, nearest first; with a trail, a button shows the trail's spots.</summary>
 	public class RunSpotsFragment : ACybebexScreen
 	{
-		ListView _list;
-		SpotAdapter _adapter;
-		Button _aroundButton;
-		Button _trailButton;
+		private ListView _list;
+		private SpotAdapter _adapter;
+		private Button _aroundButton;
+		private Button _trailButton;
 
 		public RunSpotsFragment()
 		{
 		}
 
-		int _trailId
+		private int _trailId
 		{
 			get { return Activity is RunActivity ? ((RunActivity)Activity).TrailID : -1; }
 		}
@@ -56,7 +56,7 @@ namespace Cybebex.Screens.Run
 			_languageChanged = false;
 		}
 
-		void _fill()
+		private void _fill()
 		{
 			var spots = new List<SpotData>(CybebexLocationManager.Instance.SpotsAroundMe ?? new List<SpotData>());
 			var position = CybebexLocationManager.Instance.MyLastLocation ?? AppSessionData.LastKownLocation;
@@ -76,7 +76,7 @@ namespace Cybebex.Screens.Run
 				_fill();
 		}
 
-		void _onSpotsChanged(object sender, CybebexLocationManager.CybebexLocationManagerArgs e)
+		private void _onSpotsChanged(object sender, CybebexLocationManager.CybebexLocationManagerArgs e)
 		{
 			var activity = Activity;
 			if (activity != null)
@@ -86,17 +86,17 @@ namespace Cybebex.Screens.Run
 				});
 		}
 
-		void _onItemClick(object sender, AdapterView.ItemClickEventArgs e)
+		private void _onItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
 			Navigator.SetURL("*/spot_detail:" + _adapter[e.Position].Id);
 		}
 
-		void _onAround(object sender, EventArgs e)
+		private void _onAround(object sender, EventArgs e)
 		{
 			_fill();
 		}
 
-		void _onTrail(object sender, EventArgs e)
+		private void _onTrail(object sender, EventArgs e)
 		{
 			Navigator.SetURL("root/run_activity:" + _trailId + "/r_trail");
 		}

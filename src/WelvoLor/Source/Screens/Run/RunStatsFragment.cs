@@ -12,7 +12,7 @@ namespace Cybebex.Screens.Run
 	/// <summary>r_stats: the live figures of the run (time, distance, pace or speed, spots found).</summary>
 	public class RunStatsFragment : ACybebexScreen
 	{
-		TimeSpan _elapsed;
+		private TimeSpan _elapsed;
 
 		public RunStatsFragment()
 		{
@@ -39,7 +39,7 @@ namespace Cybebex.Screens.Run
 			_languageChanged = false;
 		}
 
-		void _label(int id, string key, string text)
+		private void _label(int id, string key, string text)
 		{
 			View.FindViewById<TextView>(id).Text = TranslationManager.GetTranslation(key, text);
 		}
@@ -68,7 +68,7 @@ namespace Cybebex.Screens.Run
 			View.FindViewById<TextView>(Resource.Id.Run_Stats_SpotsFoundCount).Text = runManager.SpotDiscovered.ToString();
 		}
 
-		void _value(int id, UnitValue value)
+		private void _value(int id, UnitValue value)
 		{
 			View.FindViewById<TextView>(id).Text = value.Value + " " + value.Unit;
 		}

@@ -10,8 +10,8 @@ namespace Cybebex.Screens.Run
 	/// <summary>r_trail: the spots of the followed trail, in their order on the route.</summary>
 	public class RunTrailsSpotsFragment : ACybebexScreen
 	{
-		ListView _list;
-		TrailData _trail;
+		private ListView _list;
+		private TrailData _trail;
 
 		public RunTrailsSpotsFragment()
 		{
@@ -36,7 +36,7 @@ namespace Cybebex.Screens.Run
 			}
 		}
 
-		void _onTrailResponse(object sender, AppSessionData.AppSessionArgs e)
+		private void _onTrailResponse(object sender, AppSessionData.AppSessionArgs e)
 		{
 			var run = Activity as RunActivity;
 			if (e.Trail == null || run == null || e.Trail.Id != run.TrailID)
@@ -49,7 +49,7 @@ namespace Cybebex.Screens.Run
 			});
 		}
 
-		void _onItemClick(object sender, AdapterView.ItemClickEventArgs e)
+		private void _onItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
 			Navigator.SetURL("*/spot_detail:" + _trail.Spots[e.Position].Id);
 		}

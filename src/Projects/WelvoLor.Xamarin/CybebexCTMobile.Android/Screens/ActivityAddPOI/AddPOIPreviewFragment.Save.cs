@@ -6,13 +6,13 @@ namespace Cybebex.Screens.AddPOI
 {
 	public partial class AddPOIPreviewFragment
 	{
-		ImageLoaderListener _imageListener;
+		private ImageLoaderListener _imageListener;
 
 		/// <summary>
 		/// Uploads the new spot: reads the photo's bytes (from its file, else through the image
 		/// loader, which calls back _onBitmapResponse), shows the progress dialog and sends the spot.
 		/// </summary>
-		void _save()
+		private void _save()
 		{
 			var spot = AddPOIActivity.TheNewSpot;
 
@@ -47,7 +47,7 @@ namespace Cybebex.Screens.AddPOI
 			}, _bitmapData);
 		}
 
-		void _onImageLoaded(object sender, ImageLoaderListener.ImageLoaderListenerArgs e)
+		private void _onImageLoaded(object sender, ImageLoaderListener.ImageLoaderListenerArgs e)
 		{
 			_imageListener.OnBitmapResponse -= _onImageLoaded;
 			_imageListener = null;
@@ -55,7 +55,7 @@ namespace Cybebex.Screens.AddPOI
 		}
 
 		// The upload answers on a web-service thread: the dialogs are shown on the UI thread.
-		void _onSpotUploadedOnUi(object sender, AddSpotEventArgs e)
+		private void _onSpotUploadedOnUi(object sender, AddSpotEventArgs e)
 		{
 			_stopUploadListening();
 			Activity.RunOnUiThread(() => {
@@ -65,13 +65,13 @@ namespace Cybebex.Screens.AddPOI
 			});
 		}
 
-		void _onSpotErrorOnUi(object sender, AddSpotEventArgs e)
+		private void _onSpotErrorOnUi(object sender, AddSpotEventArgs e)
 		{
 			_stopUploadListening();
 			Activity.RunOnUiThread(() => _onSpotError(sender, e));
 		}
 
-		void _stopUploadListening()
+		private void _stopUploadListening()
 		{
 			WelvoLorEngine.Instance.CityManager.OnSpotUploaded -= _onSpotUploadedOnUi;
 			WelvoLorEngine.Instance.CityManager.OnSpotUploadError -= _onSpotErrorOnUi;

@@ -10,9 +10,9 @@ namespace Cybebex
 	/// <summary>Slide to unlock: a seek bar that raises OnUnlocked once pushed to its end.</summary>
 	public class SliderUnlock : RelativeLayout
 	{
-		const int UNLOCK_AT = 95;
+		private const int UNLOCK_AT = 95;
 
-		SeekBar _seekBar;
+		private SeekBar _seekBar;
 
 		public event EventHandler OnUnlocked;
 
@@ -26,7 +26,7 @@ namespace Cybebex
 			Initialize(context);
 		}
 
-		void Initialize(Context context)
+		private void Initialize(Context context)
 		{
 			LayoutInflater li = (LayoutInflater)context.GetSystemService(Context.LayoutInflaterService);
 			var view = li.Inflate(Resource.Layout.SliderUnlockLayout, this);
@@ -37,7 +37,7 @@ namespace Cybebex
 			_seekBar.StopTrackingTouch += _onStopTracking;
 		}
 
-		void _onProgressChanged(object sender, SeekBar.ProgressChangedEventArgs e)
+		private void _onProgressChanged(object sender, SeekBar.ProgressChangedEventArgs e)
 		{
 			if (e.Progress >= UNLOCK_AT)
 			{
@@ -47,7 +47,7 @@ namespace Cybebex
 			}
 		}
 
-		void _onStopTracking(object sender, SeekBar.StopTrackingTouchEventArgs e)
+		private void _onStopTracking(object sender, SeekBar.StopTrackingTouchEventArgs e)
 		{
 			if (_seekBar.Progress < UNLOCK_AT)
 				_seekBar.Progress = 0;

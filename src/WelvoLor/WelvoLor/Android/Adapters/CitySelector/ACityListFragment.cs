@@ -37,7 +37,7 @@ namespace Cybebex.Adapters.CitySelector
 				_fill();
 		}
 
-		void _onListItemClick(object sender, AdapterView.ItemClickEventArgs e)
+		private void _onListItemClick(object sender, AdapterView.ItemClickEventArgs e)
 		{
 			_onItemClick(e.Position);
 		}

@@ -3,7 +3,7 @@ namespace Cybebex.Adapters.CitySelector
 	/// <summary>The countries; choosing one shows its cities.</summary>
 	public class ChooseCountryFragmentList : ACityListFragment
 	{
-		CountrySelectorListAdapter _adapter;
+		private CountrySelectorListAdapter _adapter;
 
 		public ChooseCountryFragmentList() : base()
 		{
