@@ -100,10 +100,13 @@ namespace Cybebex
             if (ErrorType.NO_ERROR.CompareTo(e.Error) == 0)
             {
                 using (var h = new Handler(global::Android.OS.Looper.MainLooper))
-                    h.Post(() => {
-                this._updateSpotsOnMap(CybebexLocationManager.Instance.SpotsAroundLocation);
-                this._updateTrailOnMap(CybebexLocationManager.Instance.CityAroundLocation);
+                {
+                    h.Post(() =>
+                    {
+                        this._updateSpotsOnMap(CybebexLocationManager.Instance.SpotsAroundLocation);
+                        this._updateTrailOnMap(CybebexLocationManager.Instance.CityAroundLocation);
                     });
+                }
             }
         }
 
@@ -112,10 +115,13 @@ namespace Cybebex
             if (ErrorType.NO_ERROR.CompareTo(e.Error) == 0)
             {
                 using (var h = new Handler(global::Android.OS.Looper.MainLooper))
-                    h.Post(() => {
-                this._updateSpotsOnMap(CybebexLocationManager.Instance.SpotsAroundMe);
-                this._updateTrailOnMap(CybebexLocationManager.Instance.CityAroundMe);
+                {
+                    h.Post(() =>
+                    {
+                        this._updateSpotsOnMap(CybebexLocationManager.Instance.SpotsAroundMe);
+                        this._updateTrailOnMap(CybebexLocationManager.Instance.CityAroundMe);
                     });
+                }
             }
         }
 

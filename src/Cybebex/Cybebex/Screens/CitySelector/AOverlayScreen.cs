@@ -1,10 +1,10 @@
 namespace Cybebex.Screens
 {
-	/// <summary>A screen shown over the current one (the city selector).</summary>
-	public abstract class AOverlayScreen : ACybebexScreen
-	{
-		protected AOverlayScreen() : base()
-		{
-		}
-	}
+    /// <summary>A screen shown over the current one (the city selector).</summary>
+    public abstract class AOverlayScreen : ACybebexScreen
+    {
+        protected AOverlayScreen() : base()
+        {
+        }
+    }
 }
