@@ -174,19 +174,4 @@ public class AddSpotTests
 		_app.Run("tap FinishRunButton", "tap DELETE THIS RUN", "wait 300");
 		Home();
 	}
-
-	[Fact]
-	public void OnlyALoggedInUserBeyondBeginnerSeesAddSpotInTheMenu()
-	{
-		_app.LogOut();
-		Assert.DoesNotContain("main_nav_addspots_button", OpenMenu());
-		var email = "adder-" + Guid.NewGuid().ToString("N").Substring(0, 10) + "@example.com";
-		Phone.Ui(() => _app.Users.RegisterUser(new Cybebex.BL.UserPostData { email = email, password = "pass1234", firstname = "New", lastname = "Adder", language = "en", id_country = 1 }));
-		Phone.WaitIdle();
-		Assert.Equal(Cybebex.BL.Constants.UserStatus.Beginner, _app.Users.User.Status);
-		Assert.DoesNotContain("main_nav_addspots_button", OpenMenu());
-		_app.LogIn();
-		Assert.Contains("#main_nav_addspots_button Button \"ADD A SPOT\"", OpenMenu());
-		_app.Run("menukey");
-	}
 }

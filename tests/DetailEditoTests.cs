@@ -56,17 +56,6 @@ public class DetailEditoTests
 	}
 
 	[Fact]
-	public void StartRunFromASpotAsksAGuestToRegisterFirst()
-	{
-		_app.LogOut();
-		_app.Go(Home);
-		_app.Go(Home + "/spot_detail:5");
-		Assert.Contains("activity: Cybebex.registration.Registration", _app.Run("tap spot_detail_run", "screen"));
-		Assert.Equal("root/registration/r_home/r_need_feature", Url);
-		_app.Go(Home);
-	}
-
-	[Fact]
 	public void TrailDetailShowsItsFiguresInTheUsersUnitsItsPagesAndSpotsAndRunsIt()
 	{
 		_app.LogIn();

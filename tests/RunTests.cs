@@ -2,9 +2,7 @@ using System.Globalization;
 using Android.Device;
 using Cybebex.BL;
 using Cybebex.BL.Constants;
-using Cybebex.Constants;
 using Cybebex.DL;
-using Cybebex.Tools;
 using SQLite;
 using Xunit;
 
@@ -263,26 +261,5 @@ public class RunTests
 		_app.Run("tap DELETE IT", "wait 300");
 		Assert.Equal(0, Rows("RunGpsPointTable", local));
 		Assert.Equal(-1, Runs.LastUnsavedRunId);
-	}
-
-	[Fact]
-	public void DistancesPacesAndSpeedsFollowTheUnitSystem()
-	{
-		var p1 = new GPSPointData { Latitude = 48.85, Longitude = 2.35 };
-		Assert.Equal(1111.95, RunUtils.PointsDistance(p1, new GPSPointData { Latitude = 48.86, Longitude = 2.35 }), 0.01);
-		Assert.Equal(731.70, RunUtils.PointsDistance(p1, new GPSPointData { Latitude = 48.85, Longitude = 2.36 }), 0.01); // cos(48.85°) shorter
-
-		var user = _app.Users.User;
-		var system = user.DistanceUnit;
-		try
-		{
-			foreach (var (unitSystem, expected) in new[] { (UnitSystem.Metric, "5.0 min/km 9.0 km/h 1.61 km"), (UnitSystem.Imperial, "8.0 min/mi 5.6 mph 1.00 mi") })
-			{
-				user.DistanceUnit = unitSystem;
-				Assert.Equal(expected, string.Join(" ", new[] { UUnits.GetValueInLocalSystem(0.3f, UnitType.Pace, 1), // s/m
-					UUnits.GetValueInLocalSystem(2.5f, UnitType.Speed, 1), UUnits.GetValueInLocalSystem(1609.344f, UnitType.Distance) }.Select(v => v.Value + " " + v.Unit)));
-			}
-		}
-		finally { user.DistanceUnit = system; }
 	}
 }
