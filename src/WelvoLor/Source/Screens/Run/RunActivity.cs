@@ -24,29 +24,39 @@ namespace Cybebex.Screens.Run
 	/// locks and finishes the run kept by CybebexRunningService, then opens its feedback.
 	/// </summary>
 	[Activity(Label = "Run", LaunchMode = LaunchMode.SingleTop, Theme = "@android:style/Theme.NoTitleBar", ScreenOrientation = ScreenOrientation.Portrait)]
-	public sealed class RunActivity : ACybebexActivity
+	public class RunActivity : ACybebexActivity
 	{
-		const string SERVICE_ACTION = "cybebex.services.CybebexRunningService";
-		static readonly string[] PAGES = { "map_explorer", "r_stats", "r_spots", "r_trail" };
-		static readonly int[] GPS_LEVELS = {
+		private const string SERVICE_ACTION = "cybebex.services.CybebexRunningService";
+
+		private string[] _pages = new string[] { "map_explorer", "r_stats", "r_spots", "r_trail" };
+		private int[] _gpsLevels = new int[] {
 			Resource.Drawable.gps_value0, Resource.Drawable.gps_value1, Resource.Drawable.gps_value2,
 			Resource.Drawable.gps_value3, Resource.Drawable.gps_value4, Resource.Drawable.gps_value5
 		};
 
-		ViewPager _viewPager;
-		View _beforeRunButtons;
-		View _duringRunButtons;
-		Button _toggleButton;
-		LoadingScreen _loadingScreen;
-		Messenger _service;
-		ServiceConnection _connection;
-		List<ActionReceiver> _receivers = new List<ActionReceiver>();
-		bool _isRunning;
-		bool _isLocked;
-		bool _isPaused;
-		PauseFragment _pauseFragment;
-		LockScreenFragment _lockFragment;
-		CybebexAlertDialog _dialog;
+		private ViewPager _viewPager;
+		private View _beforeRunButtons;
+		private View _duringRunButtons;
+		private Button _showMapButton;
+		private Button _showStatsButton;
+		private Button _showSpotsButton;
+		private Button _startButton;
+		private Button _cancelButton;
+		private Button _toggleButton;
+		private Button _lockButton;
+		private Button _finishButton;
+		private Button _addSpotButton;
+		private LoadingScreen _loadingScreen;
+		private Messenger _service;
+		private ServiceConnection _connection;
+		private RunReceiver _receiver;
+		private bool _isRunning;
+		private bool _isLocked;
+		private bool _isPaused;
+		private int _savedRunId;
+		private PauseFragment _pauseFragment;
+		private LockScreenFragment _lockFragment;
+		private CybebexAlertDialog _dialog;
 
 		public RunActivity()
 		{
@@ -73,15 +83,41 @@ namespace Cybebex.Screens.Run
 			_beforeRunButtons = FindViewById(Resource.Id.beforeRunButtons);
 			_duringRunButtons = FindViewById(Resource.Id.duringRunButtons);
 
-			_click(Resource.Id.RunShowMap, "explore-menu-map", "MAP", (s, e) => _showPage(0));
-			_click(Resource.Id.RunShowStats, "explore-menu-stats", "STATS", (s, e) => _showPage(1));
-			_click(Resource.Id.RunShowSpots, "explore-menu-spots", "SPOTS", (s, e) => _showPage(2));
-			_click(Resource.Id.RunStartButton, "run-start", "START", _onStart);
-			_click(Resource.Id.RunCancelButton, "global-cancel", "CANCEL", _onCancel);
-			_toggleButton = _click(Resource.Id.ToggleRunButton, "run-pause", "PAUSE", (s, e) => _send("togglePause"));
-			_click(Resource.Id.LockRunButton, "run-lock", "LOCK", _onLock);
-			_click(Resource.Id.FinishRunButton, "run-finish", "FINISH", _onFinish);
-			_click(Resource.Id.RunAddSpotButton, "nav-addspot", "ADD A SPOT", _onAddSpot);
+			_showMapButton = FindViewById<Button>(Resource.Id.RunShowMap);
+			_showMapButton.Text = TranslationManager.GetTranslation("explore-menu-map", "MAP");
+			_showMapButton.Click += _onShowMap;
+
+			_showStatsButton = FindViewById<Button>(Resource.Id.RunShowStats);
+			_showStatsButton.Text = TranslationManager.GetTranslation("explore-menu-stats", "STATS");
+			_showStatsButton.Click += _onShowStats;
+
+			_showSpotsButton = FindViewById<Button>(Resource.Id.RunShowSpots);
+			_showSpotsButton.Text = TranslationManager.GetTranslation("explore-menu-spots", "SPOTS");
+			_showSpotsButton.Click += _onShowSpots;
+
+			_startButton = FindViewById<Button>(Resource.Id.RunStartButton);
+			_startButton.Text = TranslationManager.GetTranslation("run-start", "START");
+			_startButton.Click += _onStart;
+
+			_cancelButton = FindViewById<Button>(Resource.Id.RunCancelButton);
+			_cancelButton.Text = TranslationManager.GetTranslation("global-cancel", "CANCEL");
+			_cancelButton.Click += _onCancel;
+
+			_toggleButton = FindViewById<Button>(Resource.Id.ToggleRunButton);
+			_toggleButton.Text = TranslationManager.GetTranslation("run-pause", "PAUSE");
+			_toggleButton.Click += _onToggle;
+
+			_lockButton = FindViewById<Button>(Resource.Id.LockRunButton);
+			_lockButton.Text = TranslationManager.GetTranslation("run-lock", "LOCK");
+			_lockButton.Click += _onLock;
+
+			_finishButton = FindViewById<Button>(Resource.Id.FinishRunButton);
+			_finishButton.Text = TranslationManager.GetTranslation("run-finish", "FINISH");
+			_finishButton.Click += _onFinish;
+
+			_addSpotButton = FindViewById<Button>(Resource.Id.RunAddSpotButton);
+			_addSpotButton.Text = TranslationManager.GetTranslation("nav-addspot", "ADD A SPOT");
+			_addSpotButton.Click += _onAddSpot;
 
 			var pages = new List<Type>() { typeof(MapExplorerFragment), typeof(RunStatsFragment), typeof(RunSpotsFragment) };
 			if (TrailID != -1)
@@ -91,9 +127,10 @@ namespace Cybebex.Screens.Run
 			// the pages get no MenuBar: the map page would set its own items on the run's bar
 			_viewPager.Adapter = new RunAdapter(SupportFragmentManager, pages, AppSessionData, Navigator, _level + 1, null);
 
-			_receive(CybebexRunningService.TIMER_UPDATED, _onTimerUpdated);
-			_receive(CybebexRunningService.LOCATION_UPDATED, i => _updateStats());
-			_receive(CybebexRunningService.STATUS_CHANGED, _onStatusChanged);
+			_receiver = new RunReceiver(this);
+			RegisterReceiver(_receiver, new IntentFilter(CybebexRunningService.TIMER_UPDATED));
+			RegisterReceiver(_receiver, new IntentFilter(CybebexRunningService.LOCATION_UPDATED));
+			RegisterReceiver(_receiver, new IntentFilter(CybebexRunningService.STATUS_CHANGED));
 
 			FontManager.applyFonts(FindViewById(Resource.Id.RunLayout));
 
@@ -103,41 +140,41 @@ namespace Cybebex.Screens.Run
 				_setRunning(false);
 		}
 
-		Button _click(int id, string key, string text, EventHandler handler)
-		{
-			var button = FindViewById<Button>(id);
-			button.Text = TranslationManager.GetTranslation(key, text);
-			button.Click += handler;
-			return button;
-		}
-
-		void _receive(string action, Action<Intent> handler)
-		{
-			var receiver = new ActionReceiver(handler);
-			RegisterReceiver(receiver, new IntentFilter(action));
-			_receivers.Add(receiver);
-		}
-
-		void _setMenu()
+		private void _setMenu()
 		{
 			MenuBar.SetPageTitle(TranslationManager.GetTranslation("nav-start-run", "Start a run"));
 			MenuBar.LeftAction(MenuBar.ACTION_NONE);
 			MenuBar.RightAction(MenuBar.ACTION_NONE);
 		}
 
-		string _url(string page)
+		private string _url(string page)
 		{
 			return "root/run_activity" + (TrailID != -1 ? ":" + TrailID : string.Empty) + "/" + page;
 		}
 
-		void _showPage(int index)
+		private void _showPage(int index)
 		{
-			Navigator.SetURL(_url(PAGES[index]));
+			Navigator.SetURL(_url(_pages[index]));
+		}
+
+		private void _onShowMap(object sender, EventArgs e)
+		{
+			_showPage(0);
+		}
+
+		private void _onShowStats(object sender, EventArgs e)
+		{
+			_showPage(1);
+		}
+
+		private void _onShowSpots(object sender, EventArgs e)
+		{
+			_showPage(2);
 		}
 
 		protected override void NavigatorUpdate(AppNavigatorData data)
 		{
-			int page = Array.IndexOf(PAGES, data.Path);
+			int page = Array.IndexOf(_pages, data.Path);
 			if (page >= 0 && page < _viewPager.Adapter.Count)
 				_viewPager.SetCurrentItem(page, true);
 			_setMenu();
@@ -151,14 +188,14 @@ namespace Cybebex.Screens.Run
 
 		#region run
 
-		void _setRunning(bool running)
+		private void _setRunning(bool running)
 		{
 			_isRunning = running;
 			_beforeRunButtons.Visibility = running ? ViewStates.Gone : ViewStates.Visible;
 			_duringRunButtons.Visibility = running ? ViewStates.Visible : ViewStates.Gone;
 		}
 
-		void _onStart(object sender, EventArgs e)
+		private void _onStart(object sender, EventArgs e)
 		{
 			var locationManager = (LocationManager)GetSystemService(LocationService);
 			if (!locationManager.IsProviderEnabled(LocationManager.GpsProvider))
@@ -172,11 +209,16 @@ namespace Cybebex.Screens.Run
 				return;
 			}
 			var countDown = new CountDownDialog();
-			countDown.OnRunValidatStart += (s, a) => RunOnUiThread(_startRun);
+			countDown.OnRunValidatStart += _onCountDownEnd;
 			countDown.Show(FragmentManager, "countdown_fragment");
 		}
 
-		void _startRun()
+		private void _onCountDownEnd(object sender, EventArgs e)
+		{
+			RunOnUiThread(_startRun);
+		}
+
+		private void _startRun()
 		{
 			var intent = new Intent(SERVICE_ACTION);
 			StartService(intent);
@@ -189,7 +231,7 @@ namespace Cybebex.Screens.Run
 			_updateStats();
 		}
 
-		void _stopService()
+		private void _stopService()
 		{
 			if (_connection != null)
 			{
@@ -201,7 +243,7 @@ namespace Cybebex.Screens.Run
 			_isRunning = false;
 		}
 
-		void _send(string status)
+		private void _send(string status)
 		{
 			if (_service == null)
 				return;
@@ -210,12 +252,17 @@ namespace Cybebex.Screens.Run
 			_service.Send(message);
 		}
 
-		void _onCancel(object sender, EventArgs e)
+		private void _onToggle(object sender, EventArgs e)
+		{
+			_send("togglePause");
+		}
+
+		private void _onCancel(object sender, EventArgs e)
 		{
 			Navigator.SetURL(Navigator.CAPTURE);
 		}
 
-		void _onLock(object sender, EventArgs e)
+		private void _onLock(object sender, EventArgs e)
 		{
 			_isLocked = true;
 			_send("lockRun");
@@ -224,7 +271,7 @@ namespace Cybebex.Screens.Run
 			_lockFragment.Show(SupportFragmentManager, "lock_fragment");
 		}
 
-		void _onUnlock(object sender, EventArgs e)
+		private void _onUnlock(object sender, EventArgs e)
 		{
 			_lockFragment.OnUnlock -= _onUnlock;
 			_lockFragment = null;
@@ -232,7 +279,7 @@ namespace Cybebex.Screens.Run
 			_send("unlockRun");
 		}
 
-		void _onUnpause(object sender, EventArgs e)
+		private void _onUnpause(object sender, EventArgs e)
 		{
 			_pauseFragment.OnUnpause -= _onUnpause;
 			_pauseFragment = null;
@@ -240,7 +287,7 @@ namespace Cybebex.Screens.Run
 				_send("togglePause");
 		}
 
-		void _onAddSpot(object sender, EventArgs e)
+		private void _onAddSpot(object sender, EventArgs e)
 		{
 			if (WelvoLorEngine.Instance.UserManager.User.AutomaticPauseOnAddSpot && !_isPaused)
 				_send("togglePause");
@@ -248,7 +295,7 @@ namespace Cybebex.Screens.Run
 			Navigator.SetURL(_url("add_poi/choose_type"));
 		}
 
-		void _onFinish(object sender, EventArgs e)
+		private void _onFinish(object sender, EventArgs e)
 		{
 			_killDialog();
 			_dialog = new CybebexAlertDialog();
@@ -268,7 +315,7 @@ namespace Cybebex.Screens.Run
 			_dialog.Show(SupportFragmentManager, "finish_fragment");
 		}
 
-		void _onDeleteConfirmed(object sender, EventArgs e)
+		private void _onDeleteConfirmed(object sender, EventArgs e)
 		{
 			_killDialog();
 			WelvoLorEngine.Instance.RunManager.CancelRun();
@@ -277,7 +324,7 @@ namespace Cybebex.Screens.Run
 			Navigator.SetURL(Navigator.CAPTURE);
 		}
 
-		void _onSaveConfirmed(object sender, EventArgs e)
+		private void _onSaveConfirmed(object sender, EventArgs e)
 		{
 			_killDialog();
 			if (WelvoLorEngine.Instance.RunManager.TempRunData.Count == 0)
@@ -294,7 +341,7 @@ namespace Cybebex.Screens.Run
 			_send("saveRun");
 		}
 
-		void _stopListeningSave()
+		private void _stopListeningSave()
 		{
 			var runManager = WelvoLorEngine.Instance.RunManager;
 			runManager.OnLastRunSaved -= _onRunSaved;
@@ -302,7 +349,7 @@ namespace Cybebex.Screens.Run
 			runManager.OnLastRunIOError -= _onRunSavingError;
 		}
 
-		void _onRunSaved(object sender, RunManager.RunDataManagerEventArgs e)
+		private void _onRunSaved(object sender, RunManager.RunDataManagerEventArgs e)
 		{
 			_stopListeningSave();
 			RunOnUiThread(() => {
@@ -315,19 +362,25 @@ namespace Cybebex.Screens.Run
 				}
 				// the user can become expert: the rank dialog first, then the feedback
 				_loadingScreen.Hide();
+				_savedRunId = e.IdRun;
 				var rank = new RankUpdatedDialog();
-				rank.OnClosed += (s, a) => RunOnUiThread(() => _showFeedback(e.IdRun));
+				rank.OnClosed += _onRankClosed;
 				rank.Show(SupportFragmentManager, "expert_fragment");
 			});
 		}
 
-		void _showFeedback(int idRun)
+		private void _onRankClosed(object sender, EventArgs e)
+		{
+			RunOnUiThread(() => _showFeedback(_savedRunId));
+		}
+
+		private void _showFeedback(int idRun)
 		{
 			Navigator.ClearBack();
 			Navigator.SetURL("root/run_feedback:" + idRun + ":1");
 		}
 
-		void _onRunSavingError(object sender, RunManager.RunDataManagerEventArgs e)
+		private void _onRunSavingError(object sender, RunManager.RunDataManagerEventArgs e)
 		{
 			_stopListeningSave();
 			// the run stays on the phone: MainActivity offers it again at its next start
@@ -340,14 +393,14 @@ namespace Cybebex.Screens.Run
 			});
 		}
 
-		void _onSaveErrorClosed(object sender, EventArgs e)
+		private void _onSaveErrorClosed(object sender, EventArgs e)
 		{
 			_killDialog();
 			Navigator.ClearBack();
 			Navigator.SetURL("root/main_activity/home");
 		}
 
-		void _alert(string title, string button, EventHandler onClosed)
+		private void _alert(string title, string button, EventHandler onClosed)
 		{
 			_killDialog();
 			_dialog = new CybebexAlertDialog();
@@ -363,7 +416,7 @@ namespace Cybebex.Screens.Run
 			_dialog.Show(SupportFragmentManager, "run_alert_fragment");
 		}
 
-		void _killDialog()
+		private void _killDialog()
 		{
 			if (_dialog != null)
 			{
@@ -379,7 +432,12 @@ namespace Cybebex.Screens.Run
 
 		#region service broadcasts
 
-		void _onTimerUpdated(Intent intent)
+		private void _onLocationUpdated(Intent intent)
+		{
+			_updateStats();
+		}
+
+		private void _onTimerUpdated(Intent intent)
 		{
 			var time = TimeSpan.FromTicks(intent.GetLongExtra("time", 0));
 			FindViewById<TextView>(Resource.Id.RunStatsHours).Text = ((int)time.TotalHours).ToString("00");
@@ -393,7 +451,7 @@ namespace Cybebex.Screens.Run
 			}
 		}
 
-		void _onStatusChanged(Intent intent)
+		private void _onStatusChanged(Intent intent)
 		{
 			_isPaused = intent.GetBooleanExtra("paused", false);
 			_toggleButton.Text = _isPaused ? TranslationManager.GetTranslation("run-resume", "RESUME") : TranslationManager.GetTranslation("run-pause", "PAUSE");
@@ -405,7 +463,7 @@ namespace Cybebex.Screens.Run
 			}
 		}
 
-		void _updateStats()
+		private void _updateStats()
 		{
 			var stats = WelvoLorEngine.Instance.RunManager.StatsData;
 			if (stats != null)
@@ -423,7 +481,7 @@ namespace Cybebex.Screens.Run
 			// GPS accuracy: 5 bars under 10 m, none over 60 m
 			float accuracy = CybebexLocationManager.Instance.GPSAccuracy;
 			int level = accuracy <= 0 ? 0 : Math.Max(0, Math.Min(5, 6 - (int)Math.Ceiling(accuracy / 10f)));
-			FindViewById<ImageView>(Resource.Id.Run_GPSAccuracy).SetImageResource(GPS_LEVELS[level]);
+			FindViewById<ImageView>(Resource.Id.Run_GPSAccuracy).SetImageResource(_gpsLevels[level]);
 			FindViewById<TextView>(Resource.Id.Run_GPSText).Text = TranslationManager.GetTranslation("run-gps", "GPS");
 
 			if (_viewPager.Adapter is RunAdapter)
@@ -440,7 +498,7 @@ namespace Cybebex.Screens.Run
 			}
 		}
 
-		void _setValue(int valueId, int unitId, UnitValue value)
+		private void _setValue(int valueId, int unitId, UnitValue value)
 		{
 			FindViewById<TextView>(valueId).Text = value.Value;
 			FindViewById<TextView>(unitId).Text = value.Unit;
@@ -459,9 +517,23 @@ namespace Cybebex.Screens.Run
 		protected override void OnDestroy()
 		{
 			_stopListeningSave();
-			foreach (var receiver in _receivers)
-				UnregisterReceiver(receiver);
-			_receivers.Clear();
+			if (_receiver != null)
+			{
+				UnregisterReceiver(_receiver);
+				_receiver = null;
+			}
+			if (_showMapButton != null)
+			{
+				_showMapButton.Click -= _onShowMap;
+				_showStatsButton.Click -= _onShowStats;
+				_showSpotsButton.Click -= _onShowSpots;
+				_startButton.Click -= _onStart;
+				_cancelButton.Click -= _onCancel;
+				_toggleButton.Click -= _onToggle;
+				_lockButton.Click -= _onLock;
+				_finishButton.Click -= _onFinish;
+				_addSpotButton.Click -= _onAddSpot;
+			}
 			if (_connection != null)
 			{
 				UnbindService(_connection);
@@ -471,24 +543,35 @@ namespace Cybebex.Screens.Run
 			base.OnDestroy();
 		}
 
-		class ActionReceiver : BroadcastReceiver
+		private class RunReceiver : BroadcastReceiver
 		{
-			readonly Action<Intent> _handler;
+			private RunActivity _activity;
 
-			public ActionReceiver(Action<Intent> handler)
+			public RunReceiver(RunActivity activity)
 			{
-				_handler = handler;
+				_activity = activity;
 			}
 
 			public override void OnReceive(Context context, Intent intent)
 			{
-				_handler(intent);
+				switch (intent.Action)
+				{
+					case CybebexRunningService.TIMER_UPDATED:
+						_activity._onTimerUpdated(intent);
+						break;
+					case CybebexRunningService.LOCATION_UPDATED:
+						_activity._onLocationUpdated(intent);
+						break;
+					case CybebexRunningService.STATUS_CHANGED:
+						_activity._onStatusChanged(intent);
+						break;
+				}
 			}
 		}
 
-		class ServiceConnection : Java.Lang.Object, IServiceConnection
+		private class ServiceConnection : Java.Lang.Object, IServiceConnection
 		{
-			readonly RunActivity _activity;
+			private RunActivity _activity;
 
 			public ServiceConnection(RunActivity activity)
 			{
