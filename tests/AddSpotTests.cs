@@ -98,6 +98,7 @@ public class AddSpotTests
 			var bytes = http.GetByteArrayAsync((string)spot["medias"][0]["url"]).Result;
 			using var picture = BitmapFactory.DecodeByteArray(bytes, 0, bytes.Length);
 			Assert.Equal(4.0 / 3.0, (double)picture.Width / picture.Height, 1);
+			Assert.True(picture.Height >= 299, picture.Height + " px high");   // at the smallest zoom the frame holds the photo's whole height
 			Assert.True(picture.Width <= 1024);
 		}
 

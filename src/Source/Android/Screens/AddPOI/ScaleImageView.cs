@@ -66,7 +66,8 @@ namespace Cybebex.Screens.AddPOI
 		protected override void OnSizeChanged(int w, int h, int oldw, int oldh)
 		{
 			base.OnSizeChanged(w, h, oldw, oldh);
-			_fit();
+			// after this layout, once the clip has been drawn and knows its size
+			Post(_fit);
 		}
 
 		// Smallest scale at which the image covers the clip (or the view), centred.
