@@ -155,11 +155,15 @@ public class MenuHomeTests
 		Assert.True(Shows(map, "MapExplorerFragment"), map);
 		Has(map, "camera=41.38740,2.16860");
 		Assert.Equal("Barcelona", Session.CURRENT_CITY.Name);
+		Assert.True(Shows(_app.Run("back", "screen"), "HomeV2Fragment"));   // Back leaves the map, not back into the selector
 		Has(_app.Go("root/main_activity/home"), "#HomeEditoTitle TextView \"Gràcia heights\"");
 
 		// from the menu
-		Has(_app.Run("menukey", "tap menu_nav_current_city_button", "screen"), "activity: Cybebex.Screens.CitySelector.CitySelectorActivity");
-		_app.Run("page pagerChooseCity 1", "item chooseCountry_country 0", "item chooseCity_city 0", "menukey"); // Paris again
+		// only the current city, then the current country, has the bullet
+		string Marked(string screen) { var l = screen.Split('\n'); Assert.Single(l, x => x.Contains("#v_bullet")); return l[Array.FindIndex(l, x => x.Contains("#v_bullet")) - 1]; }
+		Assert.Contains("\"Barcelona\"", Marked(_app.Run("menukey", "tap menu_nav_current_city_button", "screen")));
+		Assert.Contains("\"Spain\"", Marked(_app.Run("page pagerChooseCity 1", "screen")));
+		_app.Run("item chooseCountry_country 0", "item chooseCity_city 0", "menukey"); // Paris again
 		Assert.Equal("Paris", Session.CURRENT_CITY.Name);
 	}
 

@@ -30,7 +30,8 @@ namespace Cybebex.Adapters.CitySelector
 		protected override void _onItemClick(int position)
 		{
 			AppSessionData.CURRENT_CITY = _adapter[position];
-			Navigator.SetURL(Navigator.CAPTURE);
+			Navigator.ClearBack();
+			Navigator.SetURL(Navigator.CAPTURE, false);
 		}
 	}
 }
