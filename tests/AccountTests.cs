@@ -211,7 +211,9 @@ public class AccountTests
 		var screen = _app.Run("tap cell_setting_toggle_title 0", "item alert 1", "screen");
 		Assert.Contains("#cell_setting_toggle_subtitle TextView \"Français\"", screen);
 		_app.Go("root/main_activity/home");
-		Assert.Contains("#main_nav_home_button Button \"Accueil\"", Menu());
+		var menu = Menu();
+		Assert.Contains("#main_nav_home_button Button \"Accueil\"", menu);
+		Assert.Contains("#menu_nav_logged_title TextView \"Rosa Runner\"", menu);   // the service's new name, at once
 
 		// what the service kept comes back at the next login
 		LogInOnTheScreen(email);

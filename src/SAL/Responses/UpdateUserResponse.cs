@@ -2,5 +2,6 @@ namespace Cybebex.SAL.Responses
 {
 	public class UpdateUserResponse : AResponse
 	{
+		public string Name { get; set; }
 	}
 }

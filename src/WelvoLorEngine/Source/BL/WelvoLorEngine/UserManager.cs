@@ -378,6 +378,7 @@ namespace Cybebex.BL
 
 		private void _onUserUpdatedOnServer(object sender, SAL.AParser<SAL.Responses.UpdateUserResponse>.OnReadyEventArgs e)
 		{
+			_tmpUser.Name = e.Data.Name;
 			if (_user.Language != _tmpUser.Language)
 			{
 				_user = _tmpUser;
