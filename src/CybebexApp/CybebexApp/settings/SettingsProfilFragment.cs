@@ -14,14 +14,14 @@ namespace Cybebex.settings
 	/// <summary>Profile details: names, phone, gender and sizes; Back() saves the changes and goes back.</summary>
 	public class SettingsProfilFragment : ACybebexScreen
 	{
-		EditText _firstname;
-		EditText _lastname;
-		EditText _phone;
-		RadioButton _male;
-		RadioButton _female;
-		Spinner _shoeSize;
-		Spinner _size;
-		Button _save;
+		private EditText _firstname;
+		private EditText _lastname;
+		private EditText _phone;
+		private RadioButton _male;
+		private RadioButton _female;
+		private Spinner _shoeSize;
+		private Spinner _size;
+		private Button _save;
 
 		public SettingsProfilFragment()
 		{
@@ -54,7 +54,7 @@ namespace Cybebex.settings
 			return root;
 		}
 
-		Spinner _spinner(View root, int id, List<string> labels, List<FormUtils.SpinnerItem> items, string value)
+		private Spinner _spinner(View root, int id, List<string> labels, List<FormUtils.SpinnerItem> items, string value)
 		{
 			var spinner = root.FindViewById<Spinner>(id);
 			spinner.Adapter = new SpinnerAdapter(Activity, Resource.Layout.defaut_spinner_text, labels);
@@ -75,7 +75,7 @@ namespace Cybebex.settings
 			_languageChanged = false;
 		}
 
-		void _onSave(object sender, EventArgs e)
+		private void _onSave(object sender, EventArgs e)
 		{
 			Back();
 		}
