@@ -4,23 +4,27 @@ using Android.Device;
 
 var dataDir = Path.GetFullPath(Environment.GetEnvironmentVariable("CYBEBEX_DATA") ?? Path.Combine(AppContext.BaseDirectory, "data"));
 Directory.CreateDirectory(dataDir);
-var url = await WebServiceHost.StartAsync(storeFile: Path.Combine(dataDir, "webservice-store.json"));
+var storeFile = Path.Combine(dataDir, "webservice-store.json");
+var url = await WebServiceHost.StartAsync(storeFile: storeFile);
 Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
 Environment.SetEnvironmentVariable("CYBEBEX_MEDIA_URL", url.Replace("/api/", "/uploads"));
 Console.WriteLine($"web service: {url}   app data: {dataDir}");
-// `gps` lines typed before any other command are fixes the phone already had when the app starts.
-bool booted = false;
+// `gps` and `offline` lines typed before any other command are the phone's state when the app starts.
+// Offline, no request reaches the web service: it is stopped, and started again on its address at `online`.
+bool booted = false, offline = false;
 string line;
 while ((line = Console.ReadLine()) != null)
 {
 	line = line.Trim();
 	if (line.Length == 0 || line.StartsWith("#")) continue;
-	if (!booted && !line.StartsWith("gps "))
+	if (!booted && !line.StartsWith("gps ") && line != "offline")
 	{
 		Phone.Boot(typeof(Cybebex.Resource).Assembly, dataDir);
 		booted = true;
 	}
 	if (line == "quit") break;
+	if (line == "offline" && !offline) { offline = true; await WebServiceHost.StopAsync(); }
+	if (line == "online" && offline) { offline = false; await WebServiceHost.StartAsync(url.Replace("/api/", ""), storeFile); }
 	Console.WriteLine("> " + line);
 	Console.WriteLine(Phone.Run(line));
 }

@@ -89,6 +89,8 @@ public class MenuHomeTests
 
 		_app.LogIn();
 		HomeInParis();
+		Has(_app.Run("tap home_profil_brief", "screen"), "fragment: ProfilFragment tag=profil in #screen_container\n"); // the home's user block
+		HomeInParis();
 		Has(_app.Run("menukey", "screen"), "#main_nav_addspots_button Button \"ADD A SPOT\"");
 		var profile = _app.Run("tap menu_nav_user_block", "screen");
 		Has(profile, "fragment: ProfilFragment tag=profil in #screen_container\n");

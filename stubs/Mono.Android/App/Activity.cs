@@ -1,5 +1,5 @@
 // Stand-in for Android.App.Activity: lifecycle callbacks driven by the device (Android.Device.Ams) on the
-// UI thread, content view through H2's LayoutInflater/Window, results, key events, dialogs it shows.
+// UI thread, content view through LayoutInflater and Window (Views/), results, key events, dialogs it shows.
 using System;
 using System.Collections.Generic;
 using Android.Content;

@@ -61,10 +61,12 @@ namespace Android.Device
                 return;
             }
             var v = FindOne<View>(target, n);
-            // The touch goes to the view, then up to the first parent that takes it, as on a touch screen.
-            for (var t = v; t != null; t = t.Parent as View)
+            // The touch at the view's centre goes to the view, then up to the first parent that takes it (the point
+            // in the parent's coordinates), as on a touch screen.
+            float x = v.Width / 2f, y = v.Height / 2f;
+            for (View c = null, t = v; t != null; c = t, t = t.Parent as View)
             {
-                float x = t.Width / 2f, y = t.Height / 2f;
+                if (c != null) { x += c.GetX() - t.ScrollX; y += c.GetY() - t.ScrollY; }
                 if (!t.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Down, x, y, 0))) continue;
                 t.DispatchTouchEvent(MotionEvent.Obtain(0, 0, MotionEventActions.Up, x, y, 0));
                 return;
@@ -74,7 +76,7 @@ namespace Android.Device
             Phone.Print("note: " + target + " does not react to taps");
         }
 
-        // type ID TEXT, or type date YYYY-MM-DD in a date picker.
+        // type ID TEXT, type ID N on a seek bar (drags it to N), or type date YYYY-MM-DD in a date picker.
         internal static void Type(string id, string text)
         {
             var picker = Screen.TopDialog as DatePickerDialog;
@@ -83,7 +85,8 @@ namespace Android.Device
                 picker.Date = DateTime.ParseExact(text, "yyyy-MM-dd", System.Globalization.CultureInfo.InvariantCulture);
                 return;
             }
-            FindOne<EditText>(id).Text = text;
+            if (FindOne<View>(id) is SeekBar bar) bar.Drag(int.Parse(text));
+            else FindOne<EditText>(id).Text = text;
         }
 
         // item ID N: row N of a list (or `alert` for the list of an AlertDialog), item N of a spinner.

@@ -1,5 +1,5 @@
-// The phone's screen as text: the top activity, its fragments and dialogs, its view tree (H2's View.Dump),
-// the visible maps (H3's GoogleMap.Dump) and what was recorded since the last dump (toasts, alerts, intents...).
+// The phone's screen as text: the top activity, its fragments and dialogs, its view tree (View.Dump, Views/View.cs),
+// the visible maps (GoogleMap.Dump, Gms/MapsDevice.cs) and what was recorded since the last dump (toasts, alerts, intents...).
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -78,7 +78,7 @@ namespace Android.Locations
 
         internal static event Action<Location> Fix;
 
-        // A fix from the typed `gps LAT LNG [ACC]` command.
+        // A fix from the typed `gps LAT LNG [ACC]` command; its speed (m/s) is the distance from the last fix over the time since.
         public static void Deliver(double lat, double lng, float acc)
         {
             var location = new Location(GpsProvider)
@@ -88,7 +88,12 @@ namespace Android.Locations
                 Accuracy = acc,
                 Time = DateTimeOffset.UtcNow.ToUnixTimeMilliseconds()
             };
-            lock (_lock) _last = location;
+            lock (_lock)
+            {
+                if (_last != null && location.Time > _last.Time)
+                    location.Speed = (float)(Location.Distance(_last.Latitude, _last.Longitude, lat, lng) * 1000 / (location.Time - _last.Time));
+                _last = location;
+            }
             var fix = Fix;
             if (fix != null) fix(location.Copy());
         }

@@ -45,12 +45,12 @@ namespace Android.Net
         // Null when there is no network, as on Android.
         public NetworkInfo ActiveNetworkInfo { get { return _connected ? new NetworkInfo() : null; } }
 
-        // Typed `offline`/`online`: change the state and tell the receivers.
+        // Typed `offline`/`online`: change the state and tell the receivers (none before the app starts).
         public static void SetConnected(bool connected)
         {
             if (_connected == connected) return;
             _connected = connected;
-            global::Android.App.Application.Context.SendBroadcast(new global::Android.Content.Intent(ConnectivityAction));
+            global::Android.App.Application.Context?.SendBroadcast(new global::Android.Content.Intent(ConnectivityAction));
         }
     }
 }

@@ -106,6 +106,8 @@ namespace Android.Views
 		public int MeasuredWidth { get { return _measuredWidth; } }
 		public int MeasuredHeight { get { return _measuredHeight; } }
 		int _scrollX, _scrollY;
+		internal int ScrollX { get { return _scrollX; } }
+		internal int ScrollY { get { return _scrollY; } }
 
 		public void SetPadding(int left, int top, int right, int bottom) { CheckThread(); }
 

@@ -135,11 +135,17 @@ namespace Android.Views
 		public override bool DispatchTouchEvent(MotionEvent e)
 		{
 			if (!OnInterceptTouchEvent(e))
-				for (int i = _children.Count - 1; i >= 0; i--)
+			{
+				// the touch goes to the children on screen whose box holds it, topmost first, in their coordinates
+				var children = ChildrenOnScreen();
+				for (int i = children.Count - 1; i >= 0; i--)
 				{
-					var c = _children[i];
-					if (c.Visibility == ViewStates.Visible && c.DispatchTouchEvent(e)) return true;
+					var c = children[i];
+					float x = e.GetX() + ScrollX - c.GetX(), y = e.GetY() + ScrollY - c.GetY();
+					if (c.Visibility == ViewStates.Visible && x >= 0 && y >= 0 && x < c.Width && y < c.Height
+						&& c.DispatchTouchEvent(MotionEvent.Obtain(0, 0, e.Action, x, y, 0))) return true;
 				}
+			}
 			return base.DispatchTouchEvent(e);
 		}
 

@@ -1,4 +1,5 @@
-// Stand-in for Mono.Android's ProgressBar and SeekBar: a tap on a seek bar drags it to its end.
+// Stand-in for Mono.Android's ProgressBar and SeekBar: a tap on a seek bar drags it to its end, typing a number
+// drags it there.
 using System;
 using Android.Content;
 using Android.Util;
@@ -71,11 +72,19 @@ namespace Android.Widget
 		{
 			global::Android.OS.Looper.CheckMainThread();
 			if (!Enabled) return false;
-			// the drag stops where the app moves the thumb itself
-			for (int p = Progress + 1; p <= Max && Progress == p - 1; p++) SetProgress(p, true);
-			StopTrackingTouch?.Invoke(this, new StopTrackingTouchEventArgs());
+			Drag(Max);
 			base.PerformClick();
 			return true;
+		}
+
+		// The user drags the thumb from where it is to `to`, step by step, and lets go; the drag stops where the
+		// app moves the thumb itself.
+		internal void Drag(int to)
+		{
+			to = Math.Max(0, Math.Min(Max, to));
+			int step = to > Progress ? 1 : -1;
+			for (int p = Progress + step; Progress != to && Progress == p - step; p += step) SetProgress(p, true);
+			StopTrackingTouch?.Invoke(this, new StopTrackingTouchEventArgs());
 		}
 	}
 }

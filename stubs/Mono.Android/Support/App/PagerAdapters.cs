@@ -1,5 +1,5 @@
 // Stand-in for Android.Support.V4.App FragmentPagerAdapter / FragmentStatePagerAdapter: pages are fragments
-// added to the ViewPager (H2's PagerAdapter calls these), executed at once in FinishUpdate.
+// added to the ViewPager (Support/View/ViewPager.cs calls these through PagerAdapter), executed at once in FinishUpdate.
 using System.Collections.Generic;
 using Android.Views;
 
