@@ -75,6 +75,8 @@ public class DetailEditoTests
 		Assert.Contains("#spot_detail_title TextView \"Jardin du Luxembourg\"", spot);
 		Assert.Equal(Home + "/spot_detail:5", Url);
 		Assert.Contains("#txtTrailName", _app.Run("back", "screen"));
+		Assert.DoesNotContain("Loading. Please wait.", _app.Run("item listSpots 2", "screen"));
+		_app.Run("back");
 
 		Assert.Contains("SHARE THIS TRAIL", _app.Run("tap bt_share", "screen"));
 		_app.Run("back");
