@@ -1,5 +1,6 @@
 using System.Text.Json;
 using Android.Device;
+using Cybebex.BL;
 using Cybebex.BL.Constants;
 using Cybebex.Constants;
 using Xunit;
@@ -47,16 +48,22 @@ public class AccountTests
 		Until("fragment: HomeV2Fragment");
 	}
 
-	// A user in the store, with one past run across the spots 1-6 of Paris (>= 300 points: may become an expert).
+	// A user in the store, with one past run recorded on the run screen across the spots 1-6 of Paris (>= 300 points: may become an expert).
 	(string email, string uid) RunnerWithARun(bool imperial)
 	{
 		string email = Unique("runner");
 		string uid = Service("registerUser", ("email", email), ("password", "pw"), ("firstname", "Rita"), ("lastname", "Runner"),
 			("language", "en"), ("id_country", "1"), ("unit_system", imperial ? "1" : "0")).GetProperty("Uid").GetString();
 		var spots = new[] { (48.8616, 2.2893), (48.8583, 2.3375), (48.8848, 2.3422), (48.8443, 2.3495), (48.8462, 2.3372), (48.8487, 2.376) };
-		var start = DateTime.UtcNow.AddHours(-2);
-		var points = spots.Select((s, i) => new { Lat = s.Item1, Lng = s.Item2, Altitude = 35.0, Speed = 3.0, Time = start.AddMinutes(12 * i).ToString("s") + "Z" });
-		Service("saveRun", ("uid", uid), ("points", JsonSerializer.Serialize(points)));
+		_app.LogIn(email, "pw");
+		_app.Go("root/run_activity/map_explorer");
+		_app.Run("tap RunStartButton");
+		_app.Until(s => WelvoLorEngine.Instance.RunManager.TempRunData?.Count > 0);
+		foreach (var (lat, lng) in spots)
+			for (int i = 0; i < 10; i++) _app.Run(FormattableString.Invariant($"gps {lat} {lng}"));
+		_app.Run("tap FinishRunButton", "tap SAVE MY RUN");
+		Until("#RankUpdatedDialog_ButtonOk"); // saved with enough points: the rank dialog, left without becoming an expert
+		_app.Run("back");
 		return (email, uid);
 	}
 
@@ -93,6 +100,7 @@ public class AccountTests
 		screen = _app.Run("tap buttonCompleteProfile", "screen");
 		Assert.Contains("#input_firstname EditText \"Ada\"", screen);
 		Assert.Contains("#countryName TextView \"USA\"", screen);
+		Assert.Contains("#countryName TextView \"44\"", _app.Run("item running_shoes_spinner 6", "screen")); // the app's own English set, no raw key
 		_app.Run("tap picture", "result " + picture, "tap save_button", "tap input_birthday", "type date 1990-05-17", "tap alert_positive",
 			"tap gender_female", "tap imperial_button", "item states_spinner 4", "tap validate_button");
 

@@ -83,7 +83,7 @@ public class AddSpotTests
 		var detail = _app.Run("tap OK", "wait 1500", "screen");
 		Assert.Contains("activity: Cybebex.SpotDetailActivity", detail);
 		Assert.Contains("#spot_detail_title TextView \"Bench on the quay\"", detail);
-		Assert.Contains("#spot_detail_name TextView \"By Lucas Bernard\"", detail);
+		Assert.Contains("#spot_detail_name TextView \"BY Lucas Bernard\"", detail);
 
 		// what was sent: the name, the type of the first button (hidden path), the moved position, the user, the cropped photo
 		int id = DetailSpotId();

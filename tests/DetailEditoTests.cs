@@ -32,7 +32,7 @@ public class DetailEditoTests
 		Assert.Contains("#spot_detail_icon ImageView src=historical_blue", spot);
 		Assert.Contains("#spot_detail_approved_label TextView \"Spot approved by CYBEBEX\"", spot);
 		Assert.Contains("Iron footbridge of 1804", spot);
-		Assert.Contains("#spot_detail_name TextView \"By Cybebex City Trail team\"", spot);
+		Assert.Contains("#spot_detail_name TextView \"BY Cybebex City Trail team\"", spot);
 		Assert.Contains("ImageView src=bitmap", spot); // its photo
 		Assert.Contains("marker \"spot_-1\" 48.85830,2.33750", spot); // the still map
 

@@ -190,8 +190,9 @@ public class RunTests
 	{
 		NewUser();
 		Start();
+		Stay(48.8606, 2.347); // past the Cybebex store Rivoli: a retailer is no spot to discover
 		Stay(Cremieux, CremieuxLng);
-		Stay(Lat + 0.13, Lng); // about 16 km in all: 300 points and more make a beginner able to become expert
+		Stay(Lat + 0.13, Lng); // about 18 km in all: 300 points and more make a beginner able to become expert
 		Has("dialog: CybebexAlertDialog", _app.Run("tap FinishRunButton", "screen"));
 		var rank = _app.Run("tap SAVE MY RUN", "wait 1000", "screen");
 		Has("#RankUpdatedDialog_TextLabel_Line3 TextView \"EXPERT STATUS\"", rank);
@@ -201,12 +202,14 @@ public class RunTests
 		Has("#textView_runfeedback_value_exploration_points TextView \"1\"", feedback); // one new spot
 		Has("#textView_runfeedback_value_points_exploration TextView \"50\"", feedback);
 		double km = double.Parse(Value(feedback, "textView_runfeedback_value_exploration_distance"), CultureInfo.InvariantCulture);
-		Assert.InRange(km, 15.5, 17.5);
+		Assert.InRange(km, 17.5, 19.5);
 		int distancePoints = int.Parse(Value(feedback, "textView_runfeedback_value_running_subtotal_points"));
 		Assert.InRange(distancePoints, (int)(km * 20) - 2, (int)(km * 20) + 2);
 		Assert.Equal("+" + (50 + distancePoints), Value(feedback, "textView_runfeedback_value_final_points"));
 		Has("map mapView", feedback);
-		Has("fragment: ProfilActivitiesFragment", _app.Run("tap VIEW ALL MY ACTIVITIES", "wait 1000", "screen"));
+		var profile = _app.Run("tap VIEW ALL MY ACTIVITIES", "wait 1000", "screen");
+		Has("fragment: ProfilActivitiesFragment", profile);
+		Has("#profil_number_of_points TextView \"" + (50 + distancePoints) + "\"", profile); // the new points at once
 	}
 
 	[Fact]
@@ -222,7 +225,7 @@ public class RunTests
 		_app.Run("online", "tap home_start_run_button");
 		Has("A PREVIOUS RUN WASN'T SAVED", _app.Run("tap RunCancelButton", "wait 500", "screen"));
 		Assert.Equal(id, Runs.LastUnsavedRunId);
-		Has("#AlertDialog_Title TextView \"Save Error\"", _app.Run("offline", "tap SAVE IT NOW", "wait 500", "screen"));
+		Has("Button \"RETRY\"", _app.Run("offline", "tap SAVE IT NOW", "wait 500", "screen"));
 		_app.Run("online", "tap RETRY", "wait 1000");
 		Assert.Equal(0, Rows("RunGpsPointTable", id)); // saved, then removed from the phone
 		Assert.Equal(-1, Runs.LastUnsavedRunId);

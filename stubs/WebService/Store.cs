@@ -47,7 +47,7 @@ namespace WebService
 		public Dictionary<string, string> Files;
 		public List<RunRec> Runs;
 	}
-	public class Rules { public double SpotsRadius, CrossRadius; public int PerNewSpot, PerSpot, PerKm, ExpertPoints, AbuseLimit; public string EditorUid; }
+	public class Rules { public double SpotsRadius; public int PerNewSpot, PerSpot, PerKm, ExpertPoints, AbuseLimit; public string EditorUid; }
 	public class Lang { public string Name; public int Tms; public Dictionary<string, string> Values; }
 	public class CountryRec { public int Id; public string Title; }
 	public class CityRec { public int Id, Country, Tms; public string Name; public double Lat, Lng, Radius; public bool Highlighted; public List<string> Medias; }
@@ -74,7 +74,7 @@ namespace WebService
 	public class RunPoint { public double Lat, Lng, Speed, Altitude; public int HeartRate; public string Time, Mark; }
 	public class RunRec
 	{
-		public int Id, City, Trail, NewSpots, SpotPoints, DistancePoints; public string Uid;
+		public int Id, City, NewSpots, SpotPoints, DistancePoints; public string Uid;
 		public DateTime Start, End; public List<RunPoint> Points; public List<int> Spots;
 		public double Distance, Time, MaxSpeed, Ascent, Descent, HighestPoint;
 	}
@@ -96,6 +96,8 @@ namespace WebService
 			_path = path;
 			using (var stream = path != null && System.IO.File.Exists(path) ? System.IO.File.OpenRead(path) : typeof(Store).Assembly.GetManifestResourceStream("seed.json"))
 				_s = JsonSerializer.Deserialize<Seed>(stream, SeedJson);
+			using (var asset = typeof(Store).Assembly.GetManifestResourceStream("getTranslations.json")) // the English set is the app's own asset
+				_s.Languages["en"].Values = JsonSerializer.Deserialize<Dictionary<string, List<Dictionary<string, string>>>>(asset)["translations"].ToDictionary(t => t["k"], t => t["v"]);
 			_runs = _s.Runs = _s.Runs ?? new List<RunRec>();
 			foreach (var f in _s.Files) _files[f.Key] = Convert.FromBase64String(f.Value);
 			_endpoints = new Dictionary<string, Func<Req, object>>(StringComparer.OrdinalIgnoreCase)
@@ -348,12 +350,11 @@ namespace WebService
 			var u = UserByUid(r);
 			if (u == null) return Fail(Codes.UID_UNKNOWN);
 			double lat = r.D("latitude"), lng = r.D("longitude");
-			if (double.IsNaN(lat)) { lat = r.D("lat"); lng = r.D("lng"); }
-			string title = r.S("title", "name");
+			string title = r.S("title");
 			if (double.IsNaN(lat) || double.IsNaN(lng) || string.IsNullOrWhiteSpace(title)) return Fail(Codes.WRONG_DATA_FORMAT);
 			var s = new SpotRec
 			{
-				Id = _s.Spots.Max(x => x.Id) + 1, City = NearestCity(lat, lng)?.Id ?? 0, Type = EnumValue(r.S("type", "spot_type", "id_type"), Codes.Names["Other"]),
+				Id = _s.Spots.Max(x => x.Id) + 1, City = NearestCity(lat, lng)?.Id ?? 0, Type = EnumValue(r.S("type"), Codes.Names["Other"]),
 				Title = title, Description = r.S("description") ?? "", Author = u.Uid, Lat = lat, Lng = lng,
 			};
 			if (r.Files.TryGetValue("spotpicture", out var picture)) s.Medias.Add(SaveFile(picture, "spot"));
@@ -440,8 +441,7 @@ namespace WebService
 
 		static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>
 		{
-			["idcountry"] = "country", ["state"] = "states", ["unitsystem"] = "distanceunit", ["facebookid"] = "facebookid", ["registerefacebookid"] = "facebookid",
-			["mail"] = "email",
+			["idcountry"] = "country", ["state"] = "states", ["unitsystem"] = "distanceunit", ["facebookid"] = "facebookid",
 		};
 		static readonly string[] Protected = { "uid", "status", "numpoints", "totaldistance", "passwordsent", "discoveredspots", "ownspots", "picture" };
 
@@ -552,7 +552,7 @@ namespace WebService
 				Runs = _runs.Where(x => x.Uid == u.Uid).OrderByDescending(x => x.Start).Select(x => new
 				{
 					Id = x.Id, Date = Date(x.Start), Distance = (int)Math.Round(x.Distance), NumSpots = x.Spots.Count, RunDuration = (int)x.Time,
-					CityName = City(x.City)?.Name, TrailTitle = _s.Trails.Find(t => t.Id == x.Trail)?.Title,
+					CityName = City(x.City)?.Name,
 				}).ToList(),
 			};
 		}
@@ -565,7 +565,7 @@ namespace WebService
 			try { points = JsonSerializer.Deserialize<List<RunPoint>>(r.S("points") ?? "", SeedJson); }
 			catch (JsonException) { points = null; }
 			if (points == null || points.Count == 0) return Fail(Codes.WRONG_DATA_FORMAT);
-			var run = new RunRec { Id = _runs.Count == 0 ? 1 : _runs.Max(x => x.Id) + 1, Uid = u.Uid, Points = points, Trail = r.I("id_trail") };
+			var run = new RunRec { Id = _runs.Count == 0 ? 1 : _runs.Max(x => x.Id) + 1, Uid = u.Uid, Points = points };
 			run.City = City(r.I("id_city")) != null ? r.I("id_city") : NearestCity(points[0].Lat, points[0].Lng)?.Id ?? 0;
 			DateTime T(RunPoint p) => DateTime.TryParse(p.Time, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal | DateTimeStyles.AdjustToUniversal, out var d) ? d : DateTime.UtcNow;
 			run.Start = T(points[0]);
@@ -581,12 +581,9 @@ namespace WebService
 				run.Time += seconds;
 				run.MaxSpeed = Math.Max(run.MaxSpeed, seconds > 0 ? step / seconds : points[i].Speed);
 			}
-			// spots crossed: those the app sent, plus any visible spot within the crossing radius of a point
-			var crossed = (r.S("spots") ?? "").Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
-				.Select(x => int.TryParse(x, out var id) ? id : -1).Where(id => _s.Spots.Any(s => s.Id == id)).ToHashSet();
-			foreach (var s in VisibleSpots)
-				if (points.Any(p => Distance(p.Lat, p.Lng, s.Lat, s.Lng) <= _s.Rules.CrossRadius)) crossed.Add(s.Id);
-			run.Spots = crossed.OrderBy(x => x).ToList();
+			// the run's spots: those the app discovered on the way and those the user added during the run
+			run.Spots = (r.S("spots") + "," + r.S("spots_added")).Split(',', StringSplitOptions.RemoveEmptyEntries | StringSplitOptions.TrimEntries)
+				.Select(x => int.TryParse(x, out var id) ? id : -1).Where(id => _s.Spots.Any(s => s.Id == id)).Distinct().OrderBy(x => x).ToList();
 			run.NewSpots = run.Spots.Count(id => !u.DiscoveredSpots.Contains(id));
 			run.SpotPoints = run.NewSpots * _s.Rules.PerNewSpot + (run.Spots.Count - run.NewSpots) * _s.Rules.PerSpot;
 			run.DistancePoints = (int)(run.Distance / 1000 * _s.Rules.PerKm);

@@ -17,6 +17,8 @@ namespace Cybebex.BL {
 
 			public bool CanBeExpert { get; set; }
 			public Constants.UserStatus UserStatus { get; set; }
+			public int NumPoints { get; set; }
+			public List<int> DiscoveredSpots { get; set; }
 		}
 
 		private int _currentRunID = -1;
@@ -404,7 +406,9 @@ namespace Cybebex.BL {
 				OnLastRunSaved(this, new RunDataManagerEventArgs() {
 					IdRun = e.IdRun,
 					CanBeExpert = e.CanBeExpert,
-					UserStatus = e.UserStatus
+					UserStatus = e.UserStatus,
+					NumPoints = e.NumPoints,
+					DiscoveredSpots = e.DiscoveredSpots
 				});
 			}
 		}

@@ -1,5 +1,6 @@
 namespace Cybebex.SAL.Responses
 {
+	using System.Collections.Generic;
 	using Cybebex.BL.Constants;
 
 	public class SaveRunResponse : AResponse
@@ -7,5 +8,7 @@ namespace Cybebex.SAL.Responses
 		public int id_run { get; set; }
 		public bool CanBeExpert { get; set; }
 		public UserStatus userStatus { get; set; }
+		public int NumPoints { get; set; }
+		public List<int> DiscoveredSpots { get; set; }
 	}
 }

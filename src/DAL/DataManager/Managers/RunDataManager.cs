@@ -83,7 +83,9 @@ namespace Cybebex.DAL
                         {
                             IdRun = command.LastRunResponse.id_run,
 							CanBeExpert = command.LastRunResponse.CanBeExpert,
-							UserStatus=command.LastRunResponse.userStatus
+							UserStatus=command.LastRunResponse.userStatus,
+							NumPoints = command.LastRunResponse.NumPoints,
+							DiscoveredSpots = command.LastRunResponse.DiscoveredSpots
                         });
                 }
             }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using Cybebex.SAL.Responses;
 using Cybebex.BL.Constants;
   
@@ -24,6 +25,9 @@ namespace Cybebex.DAL
 			get;
 			set;
 		}
+
+		public int NumPoints { get; set; }
+		public List<int> DiscoveredSpots { get; set; }
 
 		public ResponseError Error{
 			get;

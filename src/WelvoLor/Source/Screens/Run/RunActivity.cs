@@ -307,7 +307,7 @@ namespace Cybebex.Screens.Run
 			_stopListeningSave();
 			RunOnUiThread(() => {
 				_stopService();
-				WelvoLorEngine.Instance.UserManager.UpdateUserAfterRun(e.UserStatus);
+				WelvoLorEngine.Instance.UserManager.UpdateUserAfterRun(e.UserStatus, e.NumPoints, e.DiscoveredSpots);
 				if (!e.CanBeExpert)
 				{
 					_showFeedback(e.IdRun);
