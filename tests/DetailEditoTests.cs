@@ -99,6 +99,7 @@ public class DetailEditoTests
 			_app.Go(Home);
 			var imperial = _app.Go(Home + "/trail_detail:1");
 			Assert.Contains("#txtTrailDist TextView \"2.7\"", imperial);
+			Assert.DoesNotContain("Loading. Please wait.", imperial);
 			Assert.Contains("#txtTrailDistUnit TextView \"mi\"", imperial);
 			Assert.Contains("#txtTrailAscent TextView \"92\"", imperial);
 			Assert.Contains("#txtTrailAscentUnit TextView \"ft\"", imperial);

@@ -109,7 +109,8 @@ namespace Cybebex
 			base.OnResume();
 			CybebexAndroid.ActivityResumed();
 			_resumed = true;
-			_apply();
+			// after the first layout, when the views know their sizes
+			Window.DecorView.Post(_apply);
 		}
 
 		protected override void OnPause()

@@ -137,6 +137,9 @@ namespace Android.Views
 			if (IsAttachedToWindow) return;
 			DispatchAttached();
 			RequestLayout();
+			var runs = _attachRuns.ToArray();
+			_attachRuns.Clear();
+			foreach (var run in runs) Post(run);
 		}
 
 		public void DetachFromWindow()
@@ -149,6 +152,8 @@ namespace Android.Views
 		{
 			IsAttachedToWindow = true;
 			OnAttachedToWindow();
+			if (_runQueue != null) _attachRuns.AddRange(_runQueue);
+			_runQueue = null;
 		}
 
 		internal virtual void DispatchDetached()
@@ -274,7 +279,16 @@ namespace Android.Views
 		}
 
 		// --- posting to the UI thread ---
-		public bool Post(Action action) { return new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(action); }
+		// Posted while the view is not attached, an action waits for it and runs after its first layout, as on Android.
+		System.Collections.Generic.List<Action> _runQueue;
+		static readonly System.Collections.Generic.List<Action> _attachRuns = new System.Collections.Generic.List<Action>();
+
+		public bool Post(Action action)
+		{
+			if (IsAttachedToWindow) return new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).Post(action);
+			(_runQueue ?? (_runQueue = new System.Collections.Generic.List<Action>())).Add(action);
+			return true;
+		}
 		public bool Post(global::Java.Lang.IRunnable action) { return Post(action.Run); }
 		public bool PostDelayed(Action action, long delayMillis) { return new global::Android.OS.Handler(global::Android.OS.Looper.MainLooper).PostDelayed(action, delayMillis); }
 
