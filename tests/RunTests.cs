@@ -138,6 +138,7 @@ public class RunTests
 		Assert.Equal("1.00", Value(mile, "RunDistanceValue"));
 		Assert.Equal("mi", Value(mile, "RunDistanceUnit"));
 		Assert.Equal("mph", Value(mile, "RunPaceUnit"));
+		Assert.NotEqual("0.0", Value(mile, "RunAvgPaceValue")); // the fixes' speed
 		Assert.Equal("00", Value(mile, "RunStatsHours")); // the chrono shows real time, not ticks read as milliseconds
 		Assert.InRange(int.Parse(Value(mile, "RunStatsSeconds")), 1, 30);
 
@@ -173,7 +174,7 @@ public class RunTests
 
 		Has("dialog: LockScreenFragment", _app.Run("tap LockRunButton", "screen"));
 		Assert.Equal("stop", Runs.TempRunData.Last().Mark);
-		Assert.DoesNotContain("LockScreenFragment", _app.Run("tap UnlockSeekBar", "screen"));
+		Assert.DoesNotContain("LockScreenFragment", _app.Run("type UnlockSeekBar 100", "screen"));
 		Assert.Equal("start", Runs.TempRunData.Last().Mark);
 
 		Has("activity: Cybebex.Screens.AddPOI.AddPOIActivity", _app.Run("tap RunAddSpotButton", "screen"));
