@@ -4,14 +4,13 @@ using Android.Device;
 
 var dataDir = Path.GetFullPath(Environment.GetEnvironmentVariable("CYBEBEX_DATA") ?? Path.Combine(AppContext.BaseDirectory, "data"));
 Directory.CreateDirectory(dataDir);
-var storeFile = Path.Combine(dataDir, "webservice-store.json");
-var url = await WebServiceHost.StartAsync(storeFile: storeFile);
+var url = await WebServiceHost.StartAsync(storeFile: Path.Combine(dataDir, "webservice-store.json"));
 Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
 Environment.SetEnvironmentVariable("CYBEBEX_MEDIA_URL", url.Replace("/api/", "/uploads"));
 Console.WriteLine($"web service: {url}   app data: {dataDir}");
 // `gps` and `offline` lines typed before any other command are the phone's state when the app starts.
 // Offline, no request reaches the web service: it is stopped, and started again on its address at `online`.
-bool booted = false, offline = false;
+bool booted = false;
 string line;
 while ((line = Console.ReadLine()) != null)
 {
@@ -23,8 +22,7 @@ while ((line = Console.ReadLine()) != null)
 		booted = true;
 	}
 	if (line == "quit") break;
-	if (line == "offline" && !offline) { offline = true; await WebServiceHost.StopAsync(); }
-	if (line == "online" && offline) { offline = false; await WebServiceHost.StartAsync(url.Replace("/api/", ""), storeFile); }
+	if (line == "offline" || line == "online") await WebServiceHost.SetOnlineAsync(line == "online");
 	Console.WriteLine("> " + line);
 	Console.WriteLine(Phone.Run(line));
 }

@@ -4,22 +4,17 @@ using Xunit;
 
 // Starts the web-service stand-in and the app on the device stand-in once for all tests, as the launcher
 // does: the phone already has a fix in Paris when the app starts. Offline, no request reaches the web service:
-// it is stopped, and started again on its address (its store kept in a file) at `online`.
+// it is stopped, and started again on its address (its store kept) at `online`.
 public sealed class AppFixture : IDisposable
 {
 	public const double Lat = 48.8566, Lng = 2.3522;
 	public string DataDir { get; } = Path.Combine(Path.GetTempPath(), "cybebex-tests-" + Guid.NewGuid().ToString("N"));
-	private readonly string _url;
-	private bool _offline;
-
-	private string StoreFile => Path.Combine(DataDir, "webservice-store.json");
 
 	public AppFixture()
 	{
-		Directory.CreateDirectory(DataDir);
-		_url = WebServiceHost.StartAsync(storeFile: StoreFile).GetAwaiter().GetResult();
-		Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", _url);
-		Environment.SetEnvironmentVariable("CYBEBEX_MEDIA_URL", _url.Replace("/api/", "/uploads"));
+		var url = WebServiceHost.StartAsync().GetAwaiter().GetResult();
+		Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", url);
+		Environment.SetEnvironmentVariable("CYBEBEX_MEDIA_URL", url.Replace("/api/", "/uploads"));
 		Phone.Run("gps " + Lat.ToString(System.Globalization.CultureInfo.InvariantCulture) + " " + Lng.ToString(System.Globalization.CultureInfo.InvariantCulture));
 		Phone.Boot(typeof(Cybebex.Resource).Assembly, DataDir);
 		Phone.Run("tap editoWelcomeClose");
@@ -31,8 +26,7 @@ public sealed class AppFixture : IDisposable
 		string last = "";
 		foreach (var c in commands)
 		{
-			if (c == "offline" && !_offline) { _offline = true; WebServiceHost.StopAsync().GetAwaiter().GetResult(); }
-			if (c == "online" && _offline) { _offline = false; WebServiceHost.StartAsync(_url.Replace("/api/", ""), StoreFile).GetAwaiter().GetResult(); }
+			if (c == "offline" || c == "online") WebServiceHost.SetOnlineAsync(c == "online").GetAwaiter().GetResult();
 			last = Phone.Run(c);
 		}
 		return last;

@@ -7,6 +7,8 @@ using Microsoft.AspNetCore.Hosting.Server.Features;
 public static class WebServiceHost
 {
 	static WebApplication _app;
+	static WebService.Store _store;
+	static string _address;
 	static readonly JsonSerializerOptions Json = new JsonSerializerOptions { PropertyNamingPolicy = null, Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping };
 
 	/// <summary>Starts the service; returns the base address the app's parsers use, e.g. "http://127.0.0.1:43123/api/".</summary>
@@ -14,12 +16,27 @@ public static class WebServiceHost
 	public static async Task<string> StartAsync(string url = "http://127.0.0.1:0", string storeFile = null)
 	{
 		await StopAsync();
+		_store = new WebService.Store(storeFile);
+		await ServeAsync(url);
+		_address = _app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
+		return _address.TrimEnd('/') + "/api/";
+	}
+
+	/// <summary>The phone's network: offline, the service is stopped (its store kept); online, it serves again on its address.</summary>
+	public static async Task SetOnlineAsync(bool online)
+	{
+		if (!online) await StopAsync();
+		else if (_app == null && _store != null) await ServeAsync(_address);
+	}
+
+	static async Task ServeAsync(string url)
+	{
 		var builder = WebApplication.CreateSlimBuilder(new WebApplicationOptions { Args = Array.Empty<string>(), ContentRootPath = AppContext.BaseDirectory });
 		builder.WebHost.UseUrls(url);
 		builder.Logging.ClearProviders();
 		builder.Services.AddSingleton<IHostLifetime, QuietLifetime>(); // the caller, not Ctrl+C / SIGTERM handlers, decides when it stops
 		var app = builder.Build();
-		var store = new WebService.Store(storeFile);
+		var store = _store;
 		app.Map("/api/{name}.php", async (HttpContext ctx, string name) =>
 		{
 			var req = await WebService.Req.ReadAsync(ctx);
@@ -40,8 +57,6 @@ public static class WebServiceHost
 		});
 		await app.StartAsync();
 		_app = app;
-		var address = app.Services.GetRequiredService<IServer>().Features.Get<IServerAddressesFeature>().Addresses.First();
-		return address.TrimEnd('/') + "/api/";
 	}
 
 	public static async Task StopAsync()
