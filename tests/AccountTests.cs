@@ -221,6 +221,7 @@ public class AccountTests
 		_app.Go("root/main_activity/home");
 		var menu = Menu();
 		Assert.Contains("#main_nav_home_button Button \"Accueil\"", menu);
+		Assert.Equal("XL", TranslationManager.GetTranslation("size-3"));   // the French set holds the English values it lacks (FormUtils' sizes)
 		Assert.Contains("#menu_nav_logged_title TextView \"Rosa Runner\"", menu);   // the service's new name, at once
 
 		// what the service kept comes back at the next login

@@ -238,7 +238,8 @@ namespace WebService
 		{
 			var code = _s.Languages.ContainsKey(Lang(r)) ? Lang(r) : "en";
 			var lang = _s.Languages[code];
-			return new { error = Ok, Tms = lang.Tms, translations = lang.Values.Select(kv => new { k = kv.Key, v = kv.Value }).ToList() };
+			var values = _s.Languages["en"].Values.Where(kv => !lang.Values.ContainsKey(kv.Key)).Concat(lang.Values); // a language's set is the English one with its own values over it
+			return new { error = Ok, Tms = lang.Tms, translations = values.Select(kv => new { k = kv.Key, v = kv.Value }).ToList() };
 		}
 
 		object Country(Req r, CountryRec c) => new
