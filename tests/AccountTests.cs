@@ -247,4 +247,37 @@ public class AccountTests
 		using var db = new SQLite.SQLiteConnection(Path.Combine(_app.DataDir, "WelvoLor.db3"));
 		Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM UserTable"));
 	}
+
+	[Fact]
+	public void ALoggedOutUserOnABritishPhoneSpeaksEnglish()
+	{
+		var culture = Phone.Ui(() => System.Globalization.CultureInfo.CurrentCulture);
+		try
+		{
+			Phone.Ui(() => System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("en-GB"));
+			_app.LogOut();
+			Assert.Equal("en", _app.Users.User.Language);
+		}
+		finally
+		{
+			Phone.Ui(() => System.Globalization.CultureInfo.CurrentCulture = culture);
+			_app.LogOut();
+		}
+	}
+
+	[Fact]
+	public void AnAlertShownWithoutACallbackAnswersNoEarlierCaller()
+	{
+		_app.Go("root/main_activity/home");
+		var answers = new List<Cybebex.DialogResponseType>();
+		Cybebex.DialogManager dm = null;
+		Phone.Ui(() => dm = new Cybebex.DialogManager(((Android.Support.V4.App.FragmentActivity)Phone.CurrentActivity).SupportFragmentManager));
+		Phone.Ui(() => dm.ShowAlert("FIRST QUESTION", "YES", "NO", answers.Add));
+		_app.Run("tap YES");
+		Assert.Equal(new[] { Cybebex.DialogResponseType.Positive, Cybebex.DialogResponseType.Closed }, answers);
+		Phone.Ui(() => dm.ShowAlert("A NOTICE", "YES"));
+		Assert.Contains("A NOTICE", _app.Screen());
+		_app.Run("tap YES");
+		Assert.Equal(new[] { Cybebex.DialogResponseType.Positive, Cybebex.DialogResponseType.Closed }, answers);
+	}
 }

@@ -20,7 +20,7 @@ namespace Cybebex.Tools
 		
 		public static string GetSystemLanguage()
 		{
-			return System.Globalization.RegionInfo.CurrentRegion.Name.ToLower();
+			return System.Globalization.CultureInfo.CurrentCulture.TwoLetterISOLanguageName.ToLower();
 		}
 		
 		public static UnitSystem GetSystemDistanceUnit()

@@ -71,10 +71,7 @@ namespace Cybebex
 			}
 
 			// Change the callback
-			if (callback != null)
-			{
-				this._callback = callback;
-			}
+			this._callback = callback;
 			(_currentDialog as CybebexAlertDialog).AutoClose = autoClose;
 
 			this._currentDialog.OnPositive += this._onPositive; ;
