@@ -26,6 +26,10 @@ namespace Cybebex.Tools
 			// if not we process it
 			
 			int pos = sourcePath.LastIndexOf(".");
+			if(pos == -1)
+			{
+				pos = sourcePath.Length;
+			}
 			
 			string thumbPath = sourcePath.Substring(0, pos) + "_" + width + "x" + height
 				+ sourcePath.Substring(pos, (sourcePath.Length - pos));

@@ -103,7 +103,7 @@ namespace Cybebex
 
 			AndroidEnvironment.UnhandledExceptionRaiser += (sender,args) => { 
 				TraceWriter.WriteTrace(args.Exception);
-				args.Handled = true;
+				args.Handled = false;
 			};
 
 			AppDomain.CurrentDomain.UnhandledException += (sender,args) => { 
@@ -531,7 +531,7 @@ namespace Cybebex
 					_killSaveErrorDialog();
 					
 					_saveErrorDialog    = new CybebexAlertDialog();
-					_saveErrorDialog.Title = TranslationManager.GetTranslation( "run-saveunsavedrun", "Save Error" );
+					_saveErrorDialog.Title = TranslationManager.GetTranslation( "run-save-error", "Save Error" );
 					_saveErrorDialog.TitleIcon = Resource.Drawable.status_alert;
 					_saveErrorDialog.AddButton( new CybebexAlertDialog.AlertDialogButton(){
 						Label = TranslationManager.GetTranslation( "global-cancel", "Cancel" ),

@@ -80,12 +80,12 @@ namespace Cybebex.Utils
 						screen.Menu = MenuBar;
 						screen.Path = fragmentName;
 						fragment.Instance = screen;
+						screen.OnPageChange += _onPageChange;
 					}
 					else
 					{
 						screen = fragment.Instance;
 					}
-					screen.OnPageChange += _onPageChange;
 					if (args != null)
 					{
 						screen.FragmentArguments = args;

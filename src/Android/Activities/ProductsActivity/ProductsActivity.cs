@@ -56,10 +56,10 @@ namespace Cybebex {
 	        // the host application wants to
 	        // handle the loading of the URL.
 	        if(url != null && url.StartsWith("cybebex://")) {
-	            return false;
+	            return true;
         	}
 
-        	return true;
+        	return false;
     	}
 	}
 

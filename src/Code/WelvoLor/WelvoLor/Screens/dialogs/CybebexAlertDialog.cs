@@ -133,7 +133,7 @@ namespace Cybebex.Screens.Dialogs
 
 		void _onFinished (object sender, System.Timers.ElapsedEventArgs e)
 		{
-			this.Dismiss ();
+			this.Activity.RunOnUiThread (() => this.Dismiss ());
 		}
 
 		#endregion
