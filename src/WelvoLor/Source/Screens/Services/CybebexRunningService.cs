@@ -136,7 +136,7 @@ namespace cybebex.Services
 
                 var t = new Timer();
                 t.Interval = 1500; // 1.5 sec
-                t.Elapsed += (sender,e) => {_locationClient.Connect(); t.Stop(); t = null;};
+                t.Elapsed += (sender,e) => {if (_locationClient != null) _locationClient.Connect(); t.Stop(); t = null;};
                 t.Start();
 
                 isServiceRunning = true;
@@ -173,7 +173,7 @@ namespace cybebex.Services
 
         public void RestartRun()
         {
-            var l = _locationClient.LastLocation;
+            var l = _locationClient != null && _locationClient.IsConnected ? _locationClient.LastLocation : null;
             
             if(l == null) 
                 l = new Android.Locations.Location(String.Empty);
@@ -207,7 +207,10 @@ namespace cybebex.Services
         public void UnlockRun()
         {
             if (_isLocked)
+            {
+                _isLocked = false;
                 RestartRun();
+            }
         }
 
         public override IBinder OnBind(Intent intent)
@@ -224,10 +227,11 @@ namespace cybebex.Services
 
         public void saveRun()
         {
-            var l = _locationClient.LastLocation;
+            var l = _locationClient != null && _locationClient.IsConnected ? _locationClient.LastLocation : null;
             
-            if(l != null) 
-                WelvoLorEngine.Instance.RunManager.StopRun((float) l.Latitude, (float)l.Longitude, RunUtils.TimestampToDateTime(l.Time), l.Speed, (float)l.Altitude, 99);
+            if(l == null) 
+                l = new Android.Locations.Location(String.Empty);
+            WelvoLorEngine.Instance.RunManager.StopRun((float) l.Latitude, (float)l.Longitude, RunUtils.TimestampToDateTime(l.Time), l.Speed, (float)l.Altitude, 99);
         }
 
         public override void OnDestroy()
