@@ -184,6 +184,31 @@ public class RunTests
 		DeleteRun();
 	}
 
+	// The user opens another app's screen (a web page), which stops the run screen until `cancel` comes back.
+	static void OpenAnotherApp() => Phone.CurrentActivity.StartActivityForResult(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse("https://example.com")), 1);
+
+	[Fact]
+	public void GoingToAnotherAppNeitherEndsTheCountdownNorResumesAPausedRun()
+	{
+		NewUser();
+		Settings("tap cell_setting_toggle_title 2", "item alert 1"); // 3 seconds
+		_app.Go(RunUrl);
+		Phone.Ui(() => { Phone.CurrentActivity.FindViewById(Cybebex.Resource.Id.RunStartButton).PerformClick(); OpenAnotherApp(); });
+		Assert.DoesNotContain("services running: CybebexRunningService", _app.Run("wait 1000", "screen")); // the countdown waits
+		_app.Run("cancel");
+		Has("services running: CybebexRunningService", _app.Until("#duringRunButtons"));
+		for (int i = 0; i < 40 && Runs.TempRunData.Count == 0; i++) _app.Run("wait 200");
+
+		Has("dialog: PauseFragment", _app.Run("tap ToggleRunButton", "screen"));
+		Phone.Ui(OpenAnotherApp);
+		var back = _app.Run("wait 500", "cancel", "wait 500", "screen");
+		Has("dialog: PauseFragment", back);
+		Has("#ToggleRunButton Button \"RESUME\"", back);
+		Assert.Equal("stop", Runs.TempRunData.Last().Mark);
+		_app.Run("tap unPAuse");
+		DeleteRun();
+	}
+
 	[Fact]
 	public void AFinishedRunIsSavedThenTheRankDialogAndTheFeedbackWithItsPointsShow()
 	{

@@ -136,6 +136,13 @@ namespace Cybebex
 		public override void OnStop()
 		{
 			base.OnStop();
+			if ( _animator != null )
+			{
+				_animator.Update -= _onAnimationUpdate;
+				_animator.AnimationEnd -= _onAnimationEnd;
+				_animator.AnimationRepeat -= _onAnimationRepeat;
+				_animator.Cancel ( );
+			}
 			_animator = null;
 		}
 	}

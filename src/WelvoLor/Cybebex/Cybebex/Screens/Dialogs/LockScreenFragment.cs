@@ -45,11 +45,11 @@ namespace Cybebex
 			Dismiss();
 		}
 
-		public override void OnStop()
+		public override void OnDismiss(IDialogInterface dialog)
 		{
-			base.OnStop();
 			if ( OnUnlock != null )
 				OnUnlock.Invoke(this, EventArgs.Empty);
+			base.OnDismiss(dialog);
 		}
 
 		public override void OnDestroy()

@@ -68,11 +68,11 @@ namespace Cybebex
 		}
 
 
-		public override void OnStop()
+		public override void OnDismiss(IDialogInterface dialog)
 		{
-			base.OnStop();
 			if ( OnUnpause != null )
 				OnUnpause.Invoke( this, EventArgs.Empty );
+			base.OnDismiss(dialog);
 
 		}
 		public override void OnDestroy()
