@@ -201,8 +201,9 @@ namespace Cybebex
 						_publishPost();							
 					}
 				}
-			} catch(Exception) {
-				Toast.MakeText(this.Activity, "Facebook app isn't found", ToastLength.Long).Show();
+			} catch(Exception ex) {
+				Tools.Logger.error(this, "_onShareFacebook", ex.Message);
+				Toast.MakeText(this.Activity, TranslationManager.GetTranslation("home-error-message","We're sorry, an error occured. Please, retry later. "), ToastLength.Long).Show();
 				
 				return;
 			}			

@@ -113,6 +113,8 @@ namespace Cybebex.BL {
 					Data = _getRunParser.Data
 				});
 			}
+
+			_killGetRunParser();
 		}
 
 		private void _onGetRunParserError(object sender, EventArgs e) {
@@ -124,6 +126,8 @@ namespace Cybebex.BL {
 					
 				});
 			}
+
+			_killGetRunParser();
 		}
 
 		public void CancelGetRun() {

@@ -292,6 +292,11 @@ namespace Cybebex.Screens.RunFeedBack
 
         private void _onMapReady(object sender, EventArgs e)
         {
+            if (_runData == null || _runData.Itinerary == null || _runData.Itinerary.Count == 0)
+            {
+                return;
+            }
+
             List<GPSPointData> points = new List<GPSPointData>();
 
             foreach (LatLng point in _runData.Itinerary)
