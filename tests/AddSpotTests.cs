@@ -155,6 +155,24 @@ public class AddSpotTests
 	}
 
 	[Fact]
+	public void AbortingThePhotoStepBeforeItsFixArrivesDoesNotCrash()
+	{
+		_app.LogIn();
+		OpenMenu();
+		_app.Run("tap main_nav_addspots_button", "wait 300");
+		Phone.Ui(() =>
+		{
+			var add = Phone.CurrentActivity;
+			add.FindViewById(Cybebex.Resource.Id.lieu_insolite).PerformClick();
+			// queued behind the photo step: the activity closes once its map has asked for the fix, before the fix comes
+			add.Window.DecorView.Post(() => add.FindViewById(Cybebex.Resource.Id.btn_abort).PerformClick());
+		});
+		var home = _app.Screen();
+		Assert.False(home.Contains("!! "), home);
+		Assert.Contains("activity: Cybebex.MainActivity", home);
+	}
+
+	[Fact]
 	public void DuringARunTheNewSpotIsKeptWithTheRunAndItsDetailOpensOverTheRun()
 	{
 		_app.LogIn();

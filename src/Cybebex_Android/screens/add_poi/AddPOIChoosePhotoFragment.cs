@@ -212,7 +212,7 @@ namespace Cybebex.Screens.AddPOI
 				Longitude = AddPOIActivity.TheNewSpot.Longitude
 			};
 			
-			List<SpotData> spotsAround = CybebexLocationManager.Instance.SpotsAroundLocation;
+			List<SpotData> spotsAround = CybebexLocationManager.Instance.SpotsAroundLocation ?? new List<SpotData>();
 			
 			bool proximityDetected = false;
 			
@@ -322,6 +322,8 @@ namespace Cybebex.Screens.AddPOI
 			((LocationFinder)sender).OnLocationResponse -= _onLocationResponse;
 			((LocationFinder)sender).Dispose();
 			
+			if(_map == null) // the screen was destroyed before the fix came
+				return;
 			
 			if(e.Error.CompareTo(ErrorType.NO_ERROR) == 0 && _map.Map != null){
 				var currentPosition = e.Location;
