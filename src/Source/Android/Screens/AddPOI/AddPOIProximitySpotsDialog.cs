@@ -64,6 +64,8 @@ namespace Cybebex.Screens.AddPOI
             _continueButton.Click += _onPositive;
             _abortButton.Click += _onNegtive;
 
+            CybebexLocationManager.Instance.OnDataAroundLocationResponse += _onSpotUpdated;
+
             return view;
         }
 
@@ -103,7 +105,7 @@ namespace Cybebex.Screens.AddPOI
 
             // The filtered collection.
             var filteredCollection = new List<SpotData>();
-            foreach (var spot in CybebexLocationManager.Instance.SpotsAroundLocation)
+            foreach (var spot in CybebexLocationManager.Instance.SpotsAroundLocation ?? new List<SpotData>())
             {
                 var aLocation = new Location(String.Empty);
                 aLocation.Latitude = spot.Latitude;
