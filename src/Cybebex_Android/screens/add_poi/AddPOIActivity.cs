@@ -43,8 +43,6 @@ namespace Cybebex.Screens.AddPOI
 		
 		protected override void OnCreate (Bundle bundle){
 			base.OnCreate(bundle);
-			if(bundle != null)
-				return;
 			_path = "add_poi";
 			SetContentView(Resource.Layout.add_poi);
 			
