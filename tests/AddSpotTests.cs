@@ -26,6 +26,28 @@ public class AddSpotTests
 		return path;
 	}
 
+	// A JPEG whose EXIF GPS position, as a phone writes it (degrees, minutes, seconds, N and E), is 48°51'30" N 2°20'15" E.
+	static string MakeGeotaggedPhoto()
+	{
+		var tiff = new MemoryStream();
+		var w = new BinaryWriter(tiff);
+		w.Write("II*\0"u8.ToArray()); w.Write(8u);
+		w.Write((ushort)1); w.Write((ushort)0x8825); w.Write((ushort)4); w.Write(1u); w.Write(26u); w.Write(0u);   // IFD0: the GPS IFD at 26
+		w.Write((ushort)4);
+		foreach (var (tag, type, value) in new[] { (1, 2, (uint)'N'), (2, 5, 80u), (3, 2, (uint)'E'), (4, 5, 104u) })
+		{ w.Write((ushort)tag); w.Write((ushort)type); w.Write(type == 2 ? 2u : 3u); w.Write(value); }
+		w.Write(0u);
+		foreach (uint v in new uint[] { 48, 1, 51, 1, 30, 1, 2, 1, 20, 1, 1500, 100 }) w.Write(v);
+		var jpeg = new MemoryStream();
+		using (var bitmap = Bitmap.CreateBitmap(800, 300, Bitmap.Config.Argb8888)) bitmap.Compress(Bitmap.CompressFormat.Jpeg, 90, jpeg);
+		var bytes = jpeg.ToArray();
+		int length = 8 + (int)tiff.Length;
+		var path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "addspot-" + Guid.NewGuid().ToString("N") + ".jpg");
+		File.WriteAllBytes(path, bytes.Take(2).Concat(new byte[] { 0xFF, 0xE1, (byte)(length >> 8), (byte)length })
+			.Concat("Exif\0\0"u8.ToArray()).Concat(tiff.ToArray()).Concat(bytes.Skip(2)).ToArray());
+		return path;
+	}
+
 	static string F(double v) => v.ToString("0.00000", CultureInfo.InvariantCulture);
 
 	// Step 1 to the end of step 2: a type, a photo (camera or gallery) cropped in the editor, the position moved on
@@ -152,6 +174,17 @@ public class AddSpotTests
 		var back = _app.Run("online", "tap ABORT", "wait 800", "screen");
 		Assert.Contains("fragment: MapExplorerFragment tag=map_explorer in #screen_container\n", back);
 		Assert.DoesNotContain("Secret courtyard", WebService("getSpotsAroundMe.php", "language=en&latitude=48.87&longitude=2.30").ToString());
+	}
+
+	[Fact]
+	public void APhotoWithAGpsPositionPlacesTheSpotThere()
+	{
+		_app.LogIn();
+		OpenMenu();
+		_app.Run("tap main_nav_addspots_button", "wait 300", "tap graffiti", "wait 300", "tap btn_gallery", "result " + MakeGeotaggedPhoto(), "wait 300", "tap save_button");
+		_app.Until("#imgPhotoSpotPreview ImageView src=bitmap");
+		Assert.Contains("marker \"\" " + F(48.858333) + "," + F(2.3375), _app.Run("tap btn_edit_position", "wait 300", "screen"));   // the position dialog's pin
+		_app.Run("tap abortButton", "tap btn_abort", "wait 800");
 	}
 
 	[Fact]

@@ -448,13 +448,12 @@ namespace Cybebex.Screens.AddPOI
 			if(_currentImagePath != null){
 				ExifInterface ef = new ExifInterface (_currentImagePath) ;
 				
-				double latitude = ef.GetAttributeDouble(ExifInterface.TagGpsLatitude, -1) ;
-				double longitude = ef.GetAttributeDouble(ExifInterface.TagGpsLongitude, -1) ;
+				float[] latLong = new float[2];
 				
-				if(latitude != -1 && longitude != -1){
+				if(ef.GetLatLong(latLong)){
 					
-					AddPOIActivity.TheNewSpot.Latitude = latitude;
-					AddPOIActivity.TheNewSpot.Longitude = longitude;
+					AddPOIActivity.TheNewSpot.Latitude = latLong[0];
+					AddPOIActivity.TheNewSpot.Longitude = latLong[1];
 				}
 			}
 		}
