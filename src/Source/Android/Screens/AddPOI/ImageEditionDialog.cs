@@ -247,6 +247,7 @@ namespace Cybebex.Screens.AddPOI
             }
             catch(Exception excep)
             {
+                _onNegtive(this, EventArgs.Empty);
             }
         }    
 

@@ -104,7 +104,7 @@ namespace Cybebex.Screens.AddPOI
 
 		void _onMapReady(object sender, EventArgs e)
 		{
-			if (AddPOIActivity.TheNewSpot.Latitude != 0 && AddPOIActivity.TheNewSpot.Longitude != 0)
+			if (_overlay == null && AddPOIActivity.TheNewSpot.Latitude != 0 && AddPOIActivity.TheNewSpot.Longitude != 0)
 			{
 				Android.Locations.Location center = new Android.Locations.Location(String.Empty);
 				center.Latitude = AddPOIActivity.TheNewSpot.Latitude;
@@ -138,6 +138,7 @@ namespace Cybebex.Screens.AddPOI
 				center.Dispose();
 			}
 
+			_map.Map.MapLongClick -= _onLongClick;
 			_map.Map.MapLongClick += _onLongClick;
 		}
 
