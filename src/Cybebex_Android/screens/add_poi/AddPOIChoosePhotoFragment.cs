@@ -212,7 +212,7 @@ namespace Cybebex.Screens.AddPOI
 				Longitude = AddPOIActivity.TheNewSpot.Longitude
 			};
 			
-			List<SpotData> spotsAround = CybebexLocationManager.Instance.SpotsAroundLocation;
+			List<SpotData> spotsAround = CybebexLocationManager.Instance.SpotsAroundLocation ?? new List<SpotData>();
 			
 			bool proximityDetected = false;
 			
@@ -322,6 +322,8 @@ namespace Cybebex.Screens.AddPOI
 			((LocationFinder)sender).OnLocationResponse -= _onLocationResponse;
 			((LocationFinder)sender).Dispose();
 			
+			if(_map == null) // the screen was destroyed before the fix came
+				return;
 			
 			if(e.Error.CompareTo(ErrorType.NO_ERROR) == 0 && _map.Map != null){
 				var currentPosition = e.Location;
@@ -446,13 +448,12 @@ namespace Cybebex.Screens.AddPOI
 			if(_currentImagePath != null){
 				ExifInterface ef = new ExifInterface (_currentImagePath) ;
 				
-				double latitude = ef.GetAttributeDouble(ExifInterface.TagGpsLatitude, -1) ;
-				double longitude = ef.GetAttributeDouble(ExifInterface.TagGpsLongitude, -1) ;
+				float[] latLong = new float[2];
 				
-				if(latitude != -1 && longitude != -1){
+				if(ef.GetLatLong(latLong)){
 					
-					AddPOIActivity.TheNewSpot.Latitude = latitude;
-					AddPOIActivity.TheNewSpot.Longitude = longitude;
+					AddPOIActivity.TheNewSpot.Latitude = latLong[0];
+					AddPOIActivity.TheNewSpot.Longitude = latLong[1];
 				}
 			}
 		}
