@@ -228,6 +228,10 @@ namespace Cybebex
 						CityCommunityRuns = e.Data.communityruns
 					});
 				}
+			} else if (OnCityCommunityRunResponse != null) {
+				OnCityCommunityRunResponse(this, new AppSessionArgs{
+					Error = e.Data.error.codeError
+				});
 			}
 			CancelCityCommunityRuns();
 		}

@@ -388,6 +388,7 @@ namespace Cybebex.BL
 		private void OnNearestCityIOError (object sender, EventArgs e)
 		{
 			_killGetNearestCityParser();
+			_isGetNearestCity = false;
 
 			_dispErrorGettingNearestCity ();
 		}
@@ -395,6 +396,7 @@ namespace Cybebex.BL
 		private void OnNearestCityErrorLoading (object sender, AParser<NearestCityResponse>.OnErrorEventArgs e)
 		{
 			_killGetNearestCityParser();
+			_isGetNearestCity = false;
 			
 			if (e.Code.Equals(ErrorType.NO_CITY_ARROUND))
 			{
@@ -461,6 +463,9 @@ namespace Cybebex.BL
 			catch (Exception ex)
 			{
 				Console.WriteLine ("GetSpotsAroundMe Error " + ex.Message);
+				_killGetSpotsAroundMeParser ();
+				_dispErrorGettingSpotsAroundMe ();
+				return;
 			}
 			
 			_getSpotsParser.LoadData ();
@@ -617,6 +622,7 @@ namespace Cybebex.BL
 			_killGetCityParser();
 			if (_isGetNearestCity)
 			{
+				_isGetNearestCity = false;
 				_dispErrorGettingNearestCity ();
 			}
 			else

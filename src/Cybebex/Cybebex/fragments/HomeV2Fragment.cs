@@ -450,10 +450,12 @@ namespace Cybebex
 		private void OnHighlightedCitiesIOError(object sender, EventArgs e)
 		{
 			_killHighLightedCities();
+			_loadNearestCity();
 		}
 		private void OnHighlightedCitiesError(object sender, AParser<HighlightedCitiesResponse>.OnErrorEventArgs e)
 		{
 			_killHighLightedCities();
+			_loadNearestCity();
 		}
 		private void OnHighlightedCitiesLoaded(object sender, AParser<HighlightedCitiesResponse>.OnReadyEventArgs e)
 		{
@@ -914,6 +916,9 @@ namespace Cybebex
 		public override void OnDestroy()
 		{
 			base.OnDestroy();
+
+			WelvoLorEngine.Instance.CityManager.OnCityEditoError     -= _onEditoError;
+			WelvoLorEngine.Instance.CityManager.OnCityEditoLoaded       -= _onCityLoaded;
 
 			if (_scrollView != null)
 			{

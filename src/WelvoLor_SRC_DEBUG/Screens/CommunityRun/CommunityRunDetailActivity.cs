@@ -140,6 +140,8 @@ namespace Cybebex.Screens.CommunityRun
 
         private void _onShare(object sender,EventArgs e)
         {
+            if (_data == null)
+                return;
             DisplayShareDialog(ShareContentType.CommunityRun, TranslationManager.GetTranslation("share-communityrun-message", "Découvrez votre ville autrement avec Cybebex City Trail"), _data.Shareurl);
         }
 
@@ -214,6 +216,14 @@ namespace Cybebex.Screens.CommunityRun
                     _loadingScreen.Hide();
                 });
             }
+            else
+            {
+                RunOnUiThread(() =>
+                {
+                    _loadingScreen.Hide();
+                    new DialogManager(SupportFragmentManager).ShowAlert(TranslationManager.GetTranslation("home-error-message", "We're sorry, an error occured. Please, retry later."), string.Empty, string.Empty, null, true);
+                });
+            }
         }
 
         private void _onMapReady(object sender, EventArgs e)
@@ -256,19 +266,19 @@ namespace Cybebex.Screens.CommunityRun
                 switch (WelvoLorEngine.Instance.UserManager.GetCommunityRunRegistrationStatus(_data.Id))
                 {
                     case Cybebex.BL.Constants.CommunityRunRegistrationStatus.NotRegistered:
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-register", "REGISTER");
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Gone;
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-register", "REGISTER");
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Gone;
                         _registerButton.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.communityrun_btn_register));
                         break;
                     case Cybebex.BL.Constants.CommunityRunRegistrationStatus.Registered:
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-registered", "REGISTERED");
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Text = TranslationManager.GetTranslation("communityruns-unregister", "CLICK TO UNREGISTER");
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Visible;
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-registered", "REGISTERED");
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Text = TranslationManager.GetTranslation("communityruns-unregister", "CLICK TO UNREGISTER");
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Visible;
                         _registerButton.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.communityrun_btn_registered));
                         break;
                     case Cybebex.BL.Constants.CommunityRunRegistrationStatus.WaitingList:
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-waitinglist", "WAITING LIST");
-                        FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Gone;
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_label).Text = TranslationManager.GetTranslation("communityruns-waitinglist", "WAITING LIST");
+                        _header.FindViewById<TextView>(Resource.Id.page_communityrun_detail_registerbutton_message).Visibility = ViewStates.Gone;
                         _registerButton.SetBackgroundDrawable(Resources.GetDrawable(Resource.Drawable.communityrun_btn_register));
                         break;
                 }
@@ -306,6 +316,9 @@ namespace Cybebex.Screens.CommunityRun
                 Navigator.SetURL("root/registration/r_home/r_need_feature", false);
                 return;
             }
+
+            if (_data == null)
+                return;
 
             switch (WelvoLorEngine.Instance.UserManager.GetCommunityRunRegistrationStatus(_data.Id))
             {

@@ -136,6 +136,11 @@ namespace Cybebex.Screens.CommunityRun
         {
             base.OnDestroy();
 
+            if (AppSessionData != null)
+            {
+                AppSessionData.OnCityCommunityRunResponse -= _onCityCommunityRunLoaded;
+            }
+
             if ( _loadingScreen != null)
             {
                 _loadingScreen.Dispose();

@@ -100,6 +100,13 @@ namespace Cybebex.Screens.CityTrail
                 _trail = e.Trail;
                 _setTrail();
             }
+            else
+            {
+                RunOnUiThread(() => {
+                    _loadingScreen.Hide();
+                    new DialogManager(SupportFragmentManager).ShowAlert(TranslationManager.GetTranslation("home-error-message", "We're sorry, an error occured. Please, retry later."), string.Empty, string.Empty, null, true);
+                });
+            }
         }
 
         void _setTrail()

@@ -112,7 +112,7 @@ namespace Cybebex
 
         public override void DestroyItem (View container, int position, Java.Lang.Object @object)
         {
-            base.DestroyItem (container, position%_list.Count, @object);
+            base.DestroyItem (container, position, @object);
         }
     }
 

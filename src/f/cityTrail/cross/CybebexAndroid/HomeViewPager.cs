@@ -86,6 +86,8 @@ namespace Cybebex
 		protected override void OnAttachedToWindow ()
 		{
 			base.OnAttachedToWindow ();
+			if (_pager.Parent != null)
+				return;
 			var lp = new LinearLayout.LayoutParams(-1,-2);
 			lp.SetMargins(0,DisplayUtils.DpToPx(Android.App.Application.Context, 2),0,DisplayUtils.DpToPx(Android.App.Application.Context, 2));
 			this.LayoutParameters = lp;

@@ -154,6 +154,10 @@ namespace Cybebex.Adapters.ScreenEdito
                             holder.Description.Visibility = ViewStates.Visible;
                             holder.Description.Text = this._data[position].Subtitle;
                         }
+                        else if (holder.Description != null)
+                        {
+                            holder.Description.Visibility = ViewStates.Gone;
+                        }
                         break;
 
                     default:

@@ -14,6 +14,7 @@ namespace Cybebex
 	public abstract class AEditoSlidesParserActivity : ACybebexActivity
 	{
 		EditoSlidesParser _parser;
+		bool _stoppedWhileLoading;
 		protected EditoSlidesType _type;
 
 		protected abstract void _buildContent (List<EditoSlidesItem> items);
@@ -80,7 +81,14 @@ namespace Cybebex
 		protected override void OnStop ()
 		{
 			base.OnStop ();
+			_stoppedWhileLoading = _parser != null;
 			_killParser ();
+		}
+		protected override void OnRestart ()
+		{
+			base.OnRestart ();
+			if (_stoppedWhileLoading)
+				_loadData ();
 		}
 		protected override void OnDestroy ()
 		{

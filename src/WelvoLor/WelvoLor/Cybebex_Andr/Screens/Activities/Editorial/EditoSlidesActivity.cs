@@ -57,7 +57,8 @@ namespace Cybebex
 
 			_pager = FindViewById<EditoSlidesPager> (Resource.Id.editoPager);
 			_pager.SetNumItems (items.Count);
-			_pager.SetSelectedItem (0);
+			if (items.Count > 0)
+				_pager.SetSelectedItem (0);
 
 			_scrollView = FindViewById<PagedHorizontalScrollView> (Resource.Id.editoScrollView);
 			_scrollView.ScreenChanged += _onScreenChanged;
@@ -74,7 +75,8 @@ namespace Cybebex
 			}
 
 			_background = FindViewById<EditoSlideBackgroundImage> (Resource.Id.editoBackground);
-			_background.SetImage (_items [0].Background, 320, 568);
+			if (_items.Count > 0)
+				_background.SetImage (_items [0].Background, 320, 568);
 
 			var btnok = FindViewById<ImageButton> (Resource.Id.editoClose);
 			btnok.Click += _onClickButton;
@@ -120,9 +122,9 @@ namespace Cybebex
 
 		#endregion
 
-		protected override void OnStop ()
+		protected override void OnDestroy ()
 		{
-			base.OnStop ();
+			base.OnDestroy ();
 			if (_scrollView != null)
 			{
 				_scrollView.ScreenChanged -= _onScreenChanged;
