@@ -199,6 +199,27 @@ public class CommunityTests
 	}
 
 	[Fact]
+	public void ARunThatCannotLoadSaysSoAndItsButtonsDoNothing()
+	{
+		_app.LogIn();
+		Start(List);
+		var s = _app.Go(Detail + 3);
+		try
+		{
+			var failed = _app.Run("offline", "item page_community_run_detail_list " + RowOf(s, "Sunday along the Seine"), "screen");
+			Assert.Contains("We're sorry, an error occured", failed);
+			Assert.DoesNotContain("Loading. Please wait.", failed);
+			_app.Run("wait 1500");
+			Assert.DoesNotContain("!!", _app.Run("tap page_communityrun_detail_registerbutton"));
+			Assert.DoesNotContain("!!", _app.Run("tap bt_share"));
+			Assert.DoesNotContain("dialog:", _app.Screen());
+		}
+		finally { _app.Run("online"); }
+		_app.Go(List);
+		_app.LogOut();
+	}
+
+	[Fact]
 	public void TheAdapterPutsAMonthHeaderBeforeEachNewMonthAndHeadersHaveNoRun()
 	{
 		var runs = new List<CommunityRunShort>

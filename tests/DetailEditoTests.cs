@@ -15,6 +15,10 @@ public class DetailEditoTests
 
 	static string Url => Phone.Ui(() => CybebexAndroid.Current.Navigator.CURRENT_URL);
 
+	// Another app comes over the current screen (which stops it) once the UI work queued so far is done; `cancel` returns from it.
+	static void AnotherAppLater() => Phone.Ui(() => new Android.OS.Handler(Android.OS.Looper.MainLooper).Post(() =>
+		Phone.CurrentActivity.StartActivityForResult(new Android.Content.Intent(Android.Content.Intent.ActionView, Android.Net.Uri.Parse("http://www.example.com/")), 7)));
+
 	// Asks the web service itself to count one more abuse report of a spot; returns the count it then holds.
 	static int ReportsAfterOneMore(int spot)
 	{
@@ -126,6 +130,9 @@ public class DetailEditoTests
 		var status = _app.Go(Home + "/edito:2");
 		Assert.Contains("#page_title TextView \"DISCOVER THE APPLICATION\"", status);
 		Assert.Contains("SCORING AND STATUS", status);
+		var terms = _app.Go(Home + "/edito:3"); // its title row, shown again, has no subtitle
+		Assert.Contains("#tv_edito_title TextView \"TERMS AND CONDITIONS\"", terms);
+		Assert.DoesNotContain("Beginner, Explorer", terms);
 
 		_app.LogIn();
 		_app.Go(Home);
@@ -167,6 +174,10 @@ public class DetailEditoTests
 		var slides = _app.Run("tap HELP", "page editoScrollView 2", "screen");
 		Assert.Contains("#txtEditoTitle TextView \"SHARE\"", slides);
 		Assert.Contains("ImageView src=bullet_default\n    ImageView src=bullet_default\n    ImageView src=bullet_selected", slides);
+		AnotherAppLater();
+		var again = _app.Run("wait 300", "cancel", "page editoScrollView 1", "screen");
+		Assert.Contains("#txtEditoTitle TextView \"RUN\"", again);
+		Assert.Contains("ImageView src=bullet_default\n    ImageView src=bullet_selected\n    ImageView src=bullet_default", again);
 		var back = _app.Run("tap editoClose", "screen");
 		Assert.Contains("fragment: AboutFragment tag=about in #screen_container\n", back);
 		Assert.Equal(About, Url);
@@ -197,6 +208,18 @@ public class DetailEditoTests
 		Assert.Contains("We're sorry, an error occured", _app.Run("tap RETRY", "screen"));
 		var closed = _app.Run("tap CANCEL", "screen");
 		Assert.Contains("fragment: AboutFragment tag=about in #screen_container\n", closed);
+
+		// slides stopped while they load load again on return
+		Phone.Ui(() => { CybebexAndroid.Current.Navigator.SetURL(About + "/editoSlide:1"); AnotherAppLater(); });
+		var loaded = _app.Run("wait 300", "cancel", "screen");
+		Assert.Contains("#txtEditoTitle TextView \"EXPLORE YOUR CITY\"", loaded);
+		_app.Run("tap editoClose");
+
+		_app.Go(Home);
+		var trail = _app.Go(Home + "/trail_detail:9999");
+		Assert.Contains("We're sorry, an error occured", trail);
+		Assert.DoesNotContain("Loading. Please wait.", trail);
+		_app.Go(Home);
 	}
 
 	[Fact]

@@ -194,6 +194,20 @@ public class MenuHomeTests
 	}
 
 	[Fact]
+	public void HighlightedCitiesThatFailStillLetTheCitysContentCome()
+	{
+		HomeInParis();
+		try
+		{
+			Phone.Ui(() => Session.HighligtedCities = null); // never loaded, as after a start without network
+			var home = _app.Run("offline", "screen");
+			Has(home, "#home_unable_content_title");
+			Assert.DoesNotContain("NO CONNECTION", home);
+		}
+		finally { _app.Run("online", "wait 500"); }
+	}
+
+	[Fact]
 	public void APushMessageShowsItsToast()
 	{
 		HomeInParis();
