@@ -208,6 +208,23 @@ public class MenuHomeTests
 	}
 
 	[Fact]
+	public void AHomePagerShownAgainKeepsOnePagerAndOneOverlay()
+	{
+		HomeInParis();
+		Phone.Ui(() =>
+		{
+			var activity = (Android.Support.V4.App.FragmentActivity)Phone.CurrentActivity;
+			var bloc = activity.FindViewById<Android.Widget.LinearLayout>(Resource.Id.home_content_ize);
+			var pager = new HomeViewPager(activity, activity.SupportFragmentManager, new List<HomeItem>(), HomeEditoType.HIGHLIGHTED);
+			bloc.AddView(pager);
+			bloc.RemoveView(pager);
+			bloc.AddView(pager);
+			Assert.Equal(2, pager.ChildCount);
+			bloc.RemoveView(pager);
+		});
+	}
+
+	[Fact]
 	public void APushMessageShowsItsToast()
 	{
 		HomeInParis();
