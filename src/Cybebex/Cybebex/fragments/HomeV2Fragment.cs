@@ -450,7 +450,7 @@ namespace Cybebex
 		private void OnHighlightedCitiesIOError(object sender, EventArgs e)
 		{
 			_killHighLightedCities();
-			_loadNearestCity();
+			_loadCityEdito();
 		}
 		private void OnHighlightedCitiesError(object sender, AParser<HighlightedCitiesResponse>.OnErrorEventArgs e)
 		{
