@@ -194,6 +194,37 @@ public class MenuHomeTests
 	}
 
 	[Fact]
+	public void HighlightedCitiesThatFailStillLetTheCitysContentCome()
+	{
+		HomeInParis();
+		try
+		{
+			Phone.Ui(() => Session.HighligtedCities = null); // never loaded, as after a start without network
+			var home = _app.Run("offline", "screen");
+			Has(home, "#home_unable_content_title");
+			Assert.DoesNotContain("NO CONNECTION", home);
+		}
+		finally { _app.Run("online", "wait 500"); }
+	}
+
+	[Fact]
+	public void AHomePagerShownAgainKeepsOnePagerAndOneOverlay()
+	{
+		HomeInParis();
+		Phone.Ui(() =>
+		{
+			var activity = (Android.Support.V4.App.FragmentActivity)Phone.CurrentActivity;
+			var bloc = activity.FindViewById<Android.Widget.LinearLayout>(Resource.Id.home_content_ize);
+			var pager = new HomeViewPager(activity, activity.SupportFragmentManager, new List<HomeItem>(), HomeEditoType.HIGHLIGHTED);
+			bloc.AddView(pager);
+			bloc.RemoveView(pager);
+			bloc.AddView(pager);
+			Assert.Equal(2, pager.ChildCount);
+			bloc.RemoveView(pager);
+		});
+	}
+
+	[Fact]
 	public void APushMessageShowsItsToast()
 	{
 		HomeInParis();
