@@ -29,6 +29,8 @@ namespace Cybebex
 		private Location _lastLocation = null;
 		
 		private bool _dataAroundUserLoading = false;
+		private bool _dataAroundLocationLoading = false;
+		private Location _waitingLocation = null;
 		#endregion
 		
 		#region constructor
@@ -85,7 +87,15 @@ namespace Cybebex
 		
 		private void _checkLoading()
 		{			
-			if (!_dataAroundUserLoading && !_dataAroundUserLoading && OnDataLoaded != null)
+			// a location asked for while the user's data was loading is loaded now
+			if (!_dataAroundUserLoading && _waitingLocation != null)
+			{
+				Location location = _waitingLocation;
+				_waitingLocation = null;
+				LoadDataArroundLocation(location, true);
+			}
+			
+			if (!_dataAroundUserLoading && !_dataAroundLocationLoading && OnDataLoaded != null)
 			{
 				OnDataLoaded(this, new CybebexLocationManagerArgs(){Error = ErrorType.NO_ERROR});
 			}
@@ -109,6 +119,8 @@ namespace Cybebex
 					OnDataLoading(this, new CybebexLocationManagerArgs(){Error = ErrorType.NO_ERROR});
 				}
 				
+				WelvoLorEngine.Instance.CityManager.OnGotSpotsAroundMe -= _onSpotsArroundMeLoaded;
+				WelvoLorEngine.Instance.CityManager.OnErrorGettingSpotsAroundMe -= _onSpotsArroundMeError;
 				WelvoLorEngine.Instance.CityManager.OnGotSpotsAroundMe += _onSpotsArroundMeLoaded;
 				WelvoLorEngine.Instance.CityManager.OnErrorGettingSpotsAroundMe += _onSpotsArroundMeError;
 				WelvoLorEngine.Instance.CityManager.GetSpotsAroundMe((float)myLocation.Latitude, (float)myLocation.Longitude);
@@ -208,6 +220,16 @@ namespace Cybebex
 					OnDataLoading(this, new CybebexLocationManagerArgs(){Error = ErrorType.NO_ERROR});
 				}
 				
+				// the user's data and this one share the city manager's requests: this one waits
+				if (_dataAroundUserLoading)
+				{
+					_waitingLocation = location;
+					return isnewLocation;
+				}
+				
+				_dataAroundLocationLoading = true;
+				WelvoLorEngine.Instance.CityManager.OnGotSpotsAroundMe -= _onSpotsArroundLocationLoaded;
+				WelvoLorEngine.Instance.CityManager.OnErrorGettingSpotsAroundMe -= _onSpotsArroundLocationError;
 				WelvoLorEngine.Instance.CityManager.OnGotSpotsAroundMe += _onSpotsArroundLocationLoaded;
 				WelvoLorEngine.Instance.CityManager.OnErrorGettingSpotsAroundMe += _onSpotsArroundLocationError;
 				WelvoLorEngine.Instance.CityManager.GetSpotsAroundMe((float)location.Latitude, (float)location.Longitude);
@@ -218,6 +240,7 @@ namespace Cybebex
 		{
 			WelvoLorEngine.Instance.CityManager.OnGotSpotsAroundMe -= _onSpotsArroundLocationLoaded;
 			WelvoLorEngine.Instance.CityManager.OnErrorGettingSpotsAroundMe -= _onSpotsArroundLocationError;
+			_dataAroundLocationLoading = false;
 			_checkLoading();
 			if (OnDataAroundLocationResponse != null)
 			{
@@ -246,6 +269,7 @@ namespace Cybebex
 			WelvoLorEngine.Instance.CityManager.OnErrorGettingNearestCity -= _onNearestCityAroundLoacationError;
 			WelvoLorEngine.Instance.CityManager.OnNoCityAroundMe -= _onNearestCityAroundLoacationError;
 			WelvoLorEngine.Instance.CityManager.OnGotNearestCity -= _onNearestCityAroundLoacationLoaded;
+			_dataAroundLocationLoading = false;
 			_checkLoading();
 			if (OnDataAroundLocationResponse != null)
 			{
@@ -262,6 +286,7 @@ namespace Cybebex
 			{
 				_cityAroundLocation = (e as GetCityEventArgs).City;
 			}
+			_dataAroundLocationLoading = false;
 			_checkLoading();
 			
 			if (OnDataAroundLocationResponse != null)

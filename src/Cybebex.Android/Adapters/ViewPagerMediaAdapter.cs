@@ -22,11 +22,11 @@ namespace Cybebex
 {
 	internal class ViewPagerMediaAdapter : FragmentPagerAdapter {
 		private List<ViewPagerMediaItem> _list;
-		private WeakHashMap _weakHashMap;
+		private Dictionary<int, ViewPagerMediaFragment> _fragments;
 
 		public ViewPagerMediaAdapter(FragmentManager fm, List<ViewPagerMediaItem> list) : base(fm) {
 			_list = list;
-			_weakHashMap = new WeakHashMap();
+			_fragments = new Dictionary<int, ViewPagerMediaFragment>();
 		}
 
 		public void AddItem(ViewPagerMediaItem item) {
@@ -39,7 +39,7 @@ namespace Cybebex
 		
 		public override Android.Support.V4.App.Fragment GetItem(int position) {
 			ViewPagerMediaFragment frag = ViewPagerMediaFragment.NewInstance(_list[position]);
-			_weakHashMap.Put(position, frag);
+			_fragments[position] = frag;
 			return frag;
 		}
 
@@ -49,7 +49,8 @@ namespace Cybebex
 		}
 
 		public ViewPagerMediaFragment GetFragment(int position) {
-			return _weakHashMap.Get(position) as ViewPagerMediaFragment;
+			ViewPagerMediaFragment frag;
+			return _fragments.TryGetValue(position, out frag) ? frag : null;
 		}
 
 		public override int Count {
@@ -66,10 +67,9 @@ namespace Cybebex
 					_list = null;
 				}
 				
-				if (_weakHashMap != null) {
-					_weakHashMap.Clear();
-					_weakHashMap.Dispose();
-					_weakHashMap = null;
+				if (_fragments != null) {
+					_fragments.Clear();
+					_fragments = null;
 				}
 			}
 		}
@@ -95,9 +95,17 @@ namespace Cybebex
 		public override Android.Views.View OnCreateView(Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState) {
 			var view = inflater.Inflate(Resource.Layout.TrailMap, container, false);
 
+			// recreated by the system with the empty constructor: no item to show
+			if (_data == null)
+				return view;
 
 			if (_data.Type == ViewPagerMediaType.Map)
 			{
+				// the pager rebuilds the view of a page it detached: its former map goes first
+				if (_map != null) {
+					_map.OnMapReady -= _onMapReady;
+					_map.OnDestroy();
+				}
 				_map = new cybebex.screens.Map.CybebexMapViewTest(Activity);
 				_map.FragmentManager = FragmentManager;
 

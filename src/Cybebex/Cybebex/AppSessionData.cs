@@ -521,6 +521,12 @@ namespace Cybebex
 			WelvoLorEngine.Instance.CityManager.OnSpotLoaded -= _OnSpotLoaded;
 			WelvoLorEngine.Instance.CityManager.OnSpotLoadingError -= _OnSpotLoadingError;
 			_isLoadingSpot = false;
+			if (OnSpotResponse != null)
+			{
+				OnSpotResponse(this, new AppSessionArgs{
+					Error = ErrorType.INTERNAL_ERROR
+				});
+			}
 		}
 
 		private void _onSpotStored(Spot spot) {

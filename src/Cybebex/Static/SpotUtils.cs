@@ -68,6 +68,12 @@ namespace Cybebex
 				case SpotType.NaturalPath:
 					drawableName += "natural";
 					break;
+				case SpotType.CybebexRetailer:
+					drawableName += "shop_spot";
+					break;
+				case SpotType.Route:
+					drawableName += "route";
+					break;
 				default:
 					drawableName += getSpotTypeName(type);
 					break;

@@ -93,6 +93,8 @@ namespace Cybebex.Adapters
 
 				if (s.Medias != null && s.Medias.Count() > 0) {
 					ImageLoader.Instance.DisplayImage(Tools.MediaPath.GetPath(s.Medias[0].url, 100, 75), holder.SpotImage);
+				} else {
+					ImageLoader.Instance.DisplayImage(null, holder.SpotImage);
 				}
 
 				if (_position != null && _position.Latitude != 0) {

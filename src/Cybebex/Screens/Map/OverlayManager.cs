@@ -87,7 +87,7 @@ namespace Cybebex
 
         void _onCountriesLoaded(object sender, AppSessionData.AppSessionArgs e)
         {
-            CybebexAndroid.Current.AppSessionData.OnAllCountriesResponse -= this._onCountriesLoaded;
+            CybebexAndroid.Current.AppSessionData.OnCountriesResponse -= this._onCountriesLoaded;
 
             CybebexAndroid.Current.AppSessionData.CancelLoadCity();
             this._displayCountriesAndCitiesMarkers();
@@ -553,6 +553,7 @@ namespace Cybebex
             CybebexLocationManager.Instance.OnDataAroundLocationResponse -= this._onDataAroundLocationUpdated;
             CybebexLocationManager.Instance.OnDataAroundMeResponse -= this._onDataAroundMeUpdated;
             CybebexLocationManager.Instance.OnSpotDiscovered -= this._onSpotDiscovered;
+            CybebexAndroid.Current.AppSessionData.OnCountriesResponse -= this._onCountriesLoaded;
 
             if (this._addedOverlay != null)
             {

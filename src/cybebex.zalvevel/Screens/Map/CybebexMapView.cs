@@ -244,6 +244,7 @@ namespace cybebex.screens.Map
 					
 					rectOptions.Add (new LatLng (pointsList [0].Latitude, pointsList [0].Longitude));
 					
+					if (_runPolyLine != null) _runPolyLine.Remove ();
 					_runPolyLine = Map.AddPolyline (rectOptions);
 					_runPoints = new List<LatLng> ();
 					

@@ -143,8 +143,8 @@ namespace Cybebex
 			if (e.Error.CompareTo(ErrorType.NO_ERROR) == 0)
 			{
 				_spot = e.Spot;
-				_setSpot();
 			}
+			_setSpot();
 		}
 		
 		void _setSpot ()

@@ -617,7 +617,7 @@ namespace cybebex.screens.Map
 			Map.MyLocationEnabled = false;
 			Map.UiSettings.SetAllGesturesEnabled (false);
 			
-			Map.SetOnMarkerClickListener (this);
+			Map.SetOnMarkerClickListener (null);
 
 			this._allowInfoWindow = false;
 		}

@@ -252,6 +252,8 @@ namespace Cybebex.Screens.MapExplorer
 		void _onMapReady (object sender, EventArgs e)
 		{
 
+			CybebexLocationManager.Instance.OnDataLoading -= _onDataLoading;
+			CybebexLocationManager.Instance.OnDataLoaded -= _onDataLoaded;
 			CybebexLocationManager.Instance.OnDataLoading += _onDataLoading;
 			CybebexLocationManager.Instance.OnDataLoaded += _onDataLoaded;
 			
