@@ -108,6 +108,16 @@ public class DetailEditoTests
 	}
 
 	[Fact]
+	public void TrailSpotsOfAShopOrARouteHaveTheirBluePicto()
+	{
+		var blue = typeof(Resource).Assembly.GetType("Cybebex.SpotUtils").GetMethod("SpotDrawableBlue");
+		int Picto(SpotType type) => Phone.Ui(() => (int)blue.Invoke(null, new object[] { type, Android.App.Application.Context.Resources }));
+		Assert.Equal(Resource.Drawable.picto_shop_spot_blue, Picto(SpotType.CybebexRetailer));
+		Assert.Equal(Resource.Drawable.picto_route_blue, Picto(SpotType.Route));
+		Assert.Equal(Resource.Drawable.picto_stairs_blue, Picto(SpotType.Stairs));
+	}
+
+	[Fact]
 	public void EditorialPagesAndEventsShowTheirItemsAndLinksOpenTheBrowserOrTheActivities()
 	{
 		_app.Go("root/main_activity/community_run");
@@ -188,6 +198,7 @@ public class DetailEditoTests
 		var spot = _app.Go(Home + "/spot_detail:9999");
 		Assert.Contains("activity: Cybebex.SpotDetailActivity", spot);
 		Assert.DoesNotContain("#spot_detail_title", spot);
+		Assert.DoesNotContain("#spot_detail_loader", _app.Until(s => !s.Contains("#spot_detail_loader"))); // the error ends the loading
 		_app.Go(Home);
 
 		_app.Go(About);

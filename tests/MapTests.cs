@@ -1,4 +1,7 @@
+using System.Reflection;
 using System.Text.RegularExpressions;
+using Android.Device;
+using Android.Locations;
 using Cybebex;
 using Cybebex.BL;
 using Cybebex.BL.Constants;
@@ -119,6 +122,45 @@ public class MapTests
 
 		_app.Run("tap filterButton1", "tap Reset", "tap AbortButton", "camera 41.4146 2.1527 15", "wait 800");
 		Assert.Contains("polyline 6 points", _app.Until("polyline 6 points"));
+	}
+
+	[Fact]
+	public void ClosingTheRunScreenLeavesNoListenerOfItsMapOnTheCityList()
+	{
+		var field = typeof(AppSessionData).GetField("OnCountriesResponse", BindingFlags.NonPublic | BindingFlags.Instance);
+		int Listeners() => ((Delegate)field.GetValue(CybebexAndroid.Current.AppSessionData))?.GetInvocationList().Count(h => h.Target is OverlayManager) ?? 0;
+		_app.LogIn();
+		_app.Go("root/main_activity/home");
+		int before = Listeners();
+		_app.Go("root/run_activity/map_explorer");
+		_app.Until(_ => Listeners() > before);   // the run screen's map shows the cities
+		Assert.Contains("fragment: HomeV2Fragment", _app.Run("tap RunCancelButton", "screen"));
+		Assert.Equal(before, Listeners());
+	}
+
+	[Fact]
+	public void DataAroundTheUserAndAroundAPlaceLoadedTogetherKeepToTheirPlaceAndAnswerOnce()
+	{
+		static Location At(double lat, double lng) => new Location(string.Empty) { Latitude = lat, Longitude = lng };
+		var places = CybebexLocationManager.Instance;
+		var before = places.SpotsAroundLocation;
+		_app.Go("root/main_activity/home");
+		Phone.Ui(() => { places.LoadDataAroundMe(At(45.7713, 4.832), true); places.LoadDataArroundLocation(At(41.4145, 2.1527), true); }); // Lyon, Barcelona
+		_app.Until(_ => places.CityAroundMe?.Id == 2 && places.CityAroundLocation?.Id == 3 && places.SpotsAroundLocation != before);
+		Assert.Equal(2, places.CityAroundMe.Id);
+		Assert.Contains(places.SpotsAroundMe, s => s.Id == 15);
+		Assert.Equal(3, places.CityAroundLocation.Id);
+		Assert.Contains(places.SpotsAroundLocation, s => s.Id == 12);
+
+		int answers = 0;
+		EventHandler<CybebexLocationManager.CybebexLocationManagerArgs> count = (s, e) => Interlocked.Increment(ref answers);
+		places.OnDataAroundMeResponse += count;
+		Phone.Ui(() => { places.LoadDataAroundMe(At(AppFixture.Lat, AppFixture.Lng), true); places.LoadDataAroundMe(At(AppFixture.Lat, AppFixture.Lng), true); });
+		_app.Until(_ => answers > 0);
+		_app.Run("wait 1000");
+		places.OnDataAroundMeResponse -= count;
+		Assert.Equal(1, answers);
+		Assert.Equal(1, places.CityAroundMe.Id);
 	}
 
 	[Fact]

@@ -160,6 +160,26 @@ public class RunTests
 	}
 
 	[Fact]
+	public void TheRunIsOneLineOnTheMapAndSpotRowsShowOnlyTheirOwnPhoto()
+	{
+		NewUser();
+		Start();
+		for (int i = 1; i < 6; i++) _app.Run(Fix(Lat + 0.0005 * i, Lng));
+		var map = _app.Run("wait 500", "screen");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(map, "polyline \\d+ points #FF6DC225")); // the run's green line
+
+		const string canal = "#SpotImage ImageView src=bitmap\n              #SpotName TextView \"Canal Saint-Martin\"";
+		_app.Run("page RunViewPager 2");
+		Has(canal, _app.Until(canal));
+		Stay(Lat + 0.15, Lng); // 17 km away: the spots around are loaded again, nearest first
+		Func<string, bool> reloaded = s => s.IndexOf("\"Rue Foyatier stairs\"") < s.IndexOf("\"Cybebex store Rivoli\"");
+		var north = _app.Until(reloaded);
+		Assert.True(reloaded(north));
+		Assert.DoesNotContain("src=bitmap\n              #SpotName TextView \"Fountain of square Viviani\"", north); // on Canal Saint-Martin's former row
+		DeleteRun();
+	}
+
+	[Fact]
 	public void PausingLockingAndAddingASpotStopTheRecording()
 	{
 		NewUser();
