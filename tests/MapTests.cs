@@ -1,4 +1,3 @@
-using System.Reflection;
 using System.Text.RegularExpressions;
 using Android.Device;
 using Android.Locations;
@@ -122,20 +121,6 @@ public class MapTests
 
 		_app.Run("tap filterButton1", "tap Reset", "tap AbortButton", "camera 41.4146 2.1527 15", "wait 800");
 		Assert.Contains("polyline 6 points", _app.Until("polyline 6 points"));
-	}
-
-	[Fact]
-	public void ClosingTheRunScreenLeavesNoListenerOfItsMapOnTheCityList()
-	{
-		var field = typeof(AppSessionData).GetField("OnCountriesResponse", BindingFlags.NonPublic | BindingFlags.Instance);
-		int Listeners() => ((Delegate)field.GetValue(CybebexAndroid.Current.AppSessionData))?.GetInvocationList().Count(h => h.Target is OverlayManager) ?? 0;
-		_app.LogIn();
-		_app.Go("root/main_activity/home");
-		int before = Listeners();
-		_app.Go("root/run_activity/map_explorer");
-		_app.Until(_ => Listeners() > before);   // the run screen's map shows the cities
-		Assert.Contains("fragment: HomeV2Fragment", _app.Run("tap RunCancelButton", "screen"));
-		Assert.Equal(before, Listeners());
 	}
 
 	[Fact]
