@@ -535,10 +535,10 @@ namespace cybebex.screens.Map
 				overlay = new MapOverlay { PolylineOptions = options, Type = MapOverlay.OverlayType.PolyLine, Data = Data,Instance = (_areInteractionActive == false || (SpotUtils.Hittest(MapBounds,bound) && justOverlay == false)) ? Map.AddPolyline(options) : null , LatLngBounds = bound};
 			}
 			
-			if(_mapOverlayDictionary != null && options != null)
+			if(_mapOverlayDictionary != null && overlay != null)
 			{
-				_mapOverlayDictionary.Remove("line_" + options.Points.Count);
-				_mapOverlayDictionary.Add("line_" + options.Points.Count, overlay);
+				_mapOverlayDictionary.Remove("line_" + overlay.GetHashCode());
+				_mapOverlayDictionary.Add("line_" + overlay.GetHashCode(), overlay);
 			}
 			
 			return overlay;
