@@ -210,6 +210,13 @@ public class DetailEditoTests
 		Assert.Contains("activity: Cybebex.SpotDetailActivity", spot);
 		Assert.DoesNotContain("#spot_detail_title", spot);
 		Assert.DoesNotContain("#spot_detail_loader", _app.Until(s => !s.Contains("#spot_detail_loader"))); // the error ends the loading
+		_app.Run("offline");
+		try
+		{
+			_app.Go(Home + "/spot_detail:9998");
+			Assert.DoesNotContain("#spot_detail_loader", _app.Until(s => !s.Contains("#spot_detail_loader"))); // so does a network failure
+		}
+		finally { _app.Run("online"); }
 		_app.Go(Home);
 
 		_app.Go(About);

@@ -250,6 +250,7 @@ namespace Cybebex.BL
 			
 			_spotParser.OnReady		+=	_onSpotLoaded;
 			_spotParser.OnError		+=	_onSpotLoadingError;
+			_spotParser.OnIOError	+=	_onSpotLoadingError;
 			
 			_spotParser.addParam	("id_spot", 			id);
 			_spotParser.addParam	("language",			WelvoLorEngine.Instance.UserManager.User.Language);
@@ -257,7 +258,7 @@ namespace Cybebex.BL
 			_spotParser.LoadData	();
 		}
 
-		private void _onSpotLoadingError (object sender, AParser<Spot>.OnErrorEventArgs e)
+		private void _onSpotLoadingError (object sender, EventArgs e)
 		{
 			_killSpotParser ();
 
@@ -286,6 +287,7 @@ namespace Cybebex.BL
 			{
 				_spotParser.OnReady 	-= _onSpotLoaded;
 				_spotParser.OnError		-=	_onSpotLoadingError;
+				_spotParser.OnIOError	-=	_onSpotLoadingError;
 				
 				_spotParser.Dispose ();
 				_spotParser = null;
