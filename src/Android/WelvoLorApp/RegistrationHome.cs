@@ -168,7 +168,7 @@ namespace Cybebex
 		
 		public void Call( global::Xamarin.Facebook.Session session , global::Xamarin.Facebook.SessionState state, Java.Lang.Exception exception)
 		 {
-		 	if (session.IsOpened) 
+		 	if (state == SessionState.Opened) 
 		 	{
 				global::Xamarin.Facebook.Request.ExecuteMeRequestAsync(session, this);
 			}
@@ -262,6 +262,8 @@ namespace Cybebex
 			
 			WelvoLorEngine.Instance.UserManager.OnRegistrationError -= this._onUserRegistrationError;
 			WelvoLorEngine.Instance.UserManager.OnRegistrationComplete -= this._onUserRegistered;
+			WelvoLorEngine.Instance.UserManager.OnLoginError -= this.OnUserLoginError;
+			WelvoLorEngine.Instance.UserManager.OnLogged -= this.onUserLogged;
 			base.OnDestroy();
 		}
 		

@@ -365,6 +365,8 @@ namespace Cybebex
 			await bitmap.CompressAsync(Bitmap.CompressFormat.Jpeg, 100, stream);
 			byte[] byteArray = stream.ToArray();
 
+			WelvoLorEngine.Instance.UserManager.OnUserPictureUploaded -= _onImageUploaded;
+			WelvoLorEngine.Instance.UserManager.OnUserPictureUploadingError -= _onImageUploadedError;
 			WelvoLorEngine.Instance.UserManager.OnUserPictureUploaded += _onImageUploaded;
 			WelvoLorEngine.Instance.UserManager.OnUserPictureUploadingError += _onImageUploadedError;
 			WelvoLorEngine.Instance.UserManager.UpdateUserPicture(byteArray);
@@ -450,14 +452,12 @@ namespace Cybebex
 			string path = null;
 			string[] projection = new[] { "_data" };
 
-			using (ICursor cursor = Activity.ManagedQuery(uri, projection, null, null, null))
+			ICursor cursor = Activity.ManagedQuery(uri, projection, null, null, null);
+			if (cursor != null)
 			{
-				if (cursor != null)
-				{
-					int columnIndex = cursor.GetColumnIndexOrThrow("_data");
-					cursor.MoveToFirst();
+				int columnIndex = cursor.GetColumnIndexOrThrow("_data");
+				if (cursor.MoveToFirst())
 					path = cursor.GetString(columnIndex);
-				}
 			}
 
 			return path;
@@ -646,6 +646,9 @@ namespace Cybebex
 
 		private void _onErrorUpdating(object sender, EventArgs e)
 		{
+			WelvoLorEngine.Instance.UserManager.OnErrorUpdating -= _onErrorUpdating;
+			WelvoLorEngine.Instance.UserManager.OnUpdated -= _onUserUpdated;
+
 			Activity.RunOnUiThread(() =>
 			{
 				string message = TranslationManager.GetTranslation("home-error-message",

@@ -27,7 +27,7 @@ namespace Cybebex
 
             BodySizes = new List<SpinnerItem>();
             int cnt = 0;
-            for (float i = 0.80f; i < 2.50f; i += 0.01f)
+            for (float i = 0.80f; i < 2.50f; i = (float)System.Math.Round(i + 0.01f, 2))
             {
                 UnitValue size = UUnits.GetValueInLocalSystem(i, UnitType.Size);
                 BodySizes.Add(new FormUtils.SpinnerItem { Value = i.ToString(), Label = size.Value.ToString() });
@@ -99,7 +99,9 @@ namespace Cybebex
             StatesList.Add(new FormUtils.SpinnerItem { Value = "TN", Label = "Tennessee" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "TX", Label = "Texas" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "UT", Label = "Utah" });
+            StatesList.Add(new FormUtils.SpinnerItem { Value = "VT", Label = "Vermont" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "VA", Label = "Virginia" });
+            StatesList.Add(new FormUtils.SpinnerItem { Value = "WA", Label = "Washington" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "WV", Label = "West Virginia" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "WI", Label = "Wisconsin" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "WY", Label = "Wyoming" });

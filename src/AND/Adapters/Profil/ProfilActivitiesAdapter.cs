@@ -26,14 +26,16 @@ namespace Cybebex.profil
 		{
 			_inflater 			= (LayoutInflater)c.GetSystemService(Context.LayoutInflaterService);
 			int _currentMonth 	= -1;
+			int _currentYear 	= -1;
 			DateTime _dt 		= DateTime.Now;
 
 			foreach(UserRunShort entry in items) {
 				_dt = Convert.ToDateTime(entry.Date);
-				if(_dt.Month != _currentMonth && useHeader)
+				if((_dt.Month != _currentMonth || _dt.Year != _currentYear) && useHeader)
 				{
 					_addHeader(_dt);
 					_currentMonth = _dt.Month;
+					_currentYear = _dt.Year;
 				}
 				_items.Add(new ActivityListData() {
 					Type 		= BUTTON,
@@ -163,7 +165,7 @@ namespace Cybebex.profil
 					holder.Date.Text = data.Date.ToString("f");
 
 					// City
-					if(data.CityName != null) holder.City.Text = data.CityName + " - ";
+					holder.City.Text = data.CityName != null ? data.CityName + " - " : string.Empty;
 					UnitValue uValue = UUnits.GetValueInLocalSystem(data.Distance, UnitType.Distance, 0);
 					holder.Distance.Text = uValue.Value + " " + uValue.Unit;
 					holder.Spots.Text = "x " + data.SpotCount;

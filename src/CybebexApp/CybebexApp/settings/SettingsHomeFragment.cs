@@ -171,7 +171,7 @@ namespace Cybebex.settings
 			//RECORDING
 			_defaultUnit= _inflater.Inflate(Resource.Layout.cell_setting_toggle, null);
 			TextView titleDefaultUnit = _defaultUnit.FindViewById<TextView>(Resource.Id.cell_setting_toggle_title);
-			titleDefaultUnit.Text = TranslationManager.GetTranslation("settings-duringarun" , "DURING A RUN"); 
+			titleDefaultUnit.Text = TranslationManager.GetTranslation("run-ring-pace" , "pace") + " / " + TranslationManager.GetTranslation("run-ring-speed" , "speed"); 
 			TextView subTitleDefaultUnit = _defaultUnit.FindViewById<TextView>(Resource.Id.cell_setting_toggle_subtitle);
 			switch (user.RunUnitType)
 			{				

@@ -175,8 +175,10 @@ namespace Cybebex
 
 		public void Call(Session session, SessionState state, Java.Lang.Exception exception)
 		{
-			if (session.IsOpened)
+			if (state == SessionState.Opened)
 				Request.ExecuteMeRequestAsync(session, this);
+			else if (exception != null)
+				_alert("home-error-title", "AN ERROR OCCURED");
 		}
 
 		public void OnCompleted(global::Xamarin.Facebook.Model.IGraphUser user, Response response)

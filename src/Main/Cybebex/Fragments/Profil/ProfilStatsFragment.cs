@@ -99,9 +99,16 @@ namespace Cybebex
 				this._setText(e.Data);
 			});
 			
-			_killParser();
+			if (sender == _statsParser)
+				_killParser();
 		}
 		
+		public override void OnDestroy()
+		{
+			_killParser();
+			base.OnDestroy();
+		}
+
 		private void _killParser()
 		{
 			if (_statsParser != null) {

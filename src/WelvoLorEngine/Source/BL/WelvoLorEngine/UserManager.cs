@@ -611,6 +611,7 @@ namespace Cybebex.BL
 			var parser = new UserLevelParser();
 			parser.OnReady += _onGetUserLevel;
 			parser.OnError += _onGetUserLevelError;
+			parser.OnIOError += _onGetUserLevelError;
 			parser.addParam("uid", _user.Uid);
 			parser.addParam("language", _user.Language);
 			parser.LoadData();
@@ -621,6 +622,7 @@ namespace Cybebex.BL
 			var parser = (UserLevelParser) sender;
 			parser.OnReady -= _onGetUserLevel;
 			parser.OnError -= _onGetUserLevelError;
+			parser.OnIOError -= _onGetUserLevelError;
 
 			if (parser.Data.error.codeError == ErrorType.NONE)
 			{
@@ -640,6 +642,7 @@ namespace Cybebex.BL
 			var parser = (UserLevelParser) sender;
 			parser.OnReady -= _onGetUserLevel;
 			parser.OnError -= _onGetUserLevelError;
+			parser.OnIOError -= _onGetUserLevelError;
 
 			OnLevelError(this, System.EventArgs.Empty);
 		}
@@ -651,6 +654,7 @@ namespace Cybebex.BL
 			var parser = new UserStatsParser();
 			parser.OnReady += _onGetUserStats;
 			parser.OnError += _onGetUserStatsError;
+			parser.OnIOError += _onGetUserStatsError;
 			parser.addParam("uid", _user.Uid);
 			parser.addParam("language", _user.Language);
 			parser.LoadData();
@@ -661,6 +665,7 @@ namespace Cybebex.BL
 			var parser = (UserStatsParser) sender;
 			parser.OnReady -= _onGetUserStats;
 			parser.OnError -= _onGetUserStatsError;
+			parser.OnIOError -= _onGetUserStatsError;
 
 			if (parser.Data.error.codeError == ErrorType.NONE)
 			{
@@ -680,6 +685,7 @@ namespace Cybebex.BL
 			var parser = (UserStatsParser) sender;
 			parser.OnReady -= _onGetUserStats;
 			parser.OnError -= _onGetUserStatsError;
+			parser.OnIOError -= _onGetUserStatsError;
 
 			OnStatsError(this, System.EventArgs.Empty);
 		}

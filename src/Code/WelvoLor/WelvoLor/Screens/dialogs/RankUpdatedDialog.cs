@@ -37,6 +37,8 @@ namespace Cybebex
 		{
 			((TextView)View.FindViewById<Button>(Resource.Id.RankUpdatedDialog_ButtonOk)).Text = TranslationManager.GetTranslation("expert-wait", "Please wait");
 			
+			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationComplete -= _onExpertComplete;
+			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationFailed -= _onExpertFailed;
 			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationComplete += _onExpertComplete;
 			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationFailed += _onExpertFailed;
 			WelvoLorEngine.Instance.UserManager.RegisterAsExpert ();
@@ -58,6 +60,13 @@ namespace Cybebex
 			WelvoLorEngine.Instance.UserManager.CancelRegisterAsExpert ();
 
 			Dismiss ();
+		}
+
+		public override void OnDestroy ()
+		{
+			base.OnDestroy ();
+			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationComplete -= _onExpertComplete;
+			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationFailed -= _onExpertFailed;
 		}
 	}
 }

@@ -75,9 +75,9 @@ namespace Cybebex
 			}
 		}
 
-		public override void OnPause ()
+		public override void OnStop ()
 		{
-			base.OnPause ();
+			base.OnStop ();
 			_killParser ();
 		}
 

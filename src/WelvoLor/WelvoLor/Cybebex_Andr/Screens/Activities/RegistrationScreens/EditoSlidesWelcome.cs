@@ -31,7 +31,8 @@ namespace Cybebex
 		public override void OnStart ()
 		{
 			base.OnStart ();
-			_loadData (EditoSlidesType.FirstTime);
+			if (_items == null)
+				_loadData (EditoSlidesType.FirstTime);
 		}
 
 		public override View OnCreateView (LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
@@ -114,9 +115,9 @@ namespace Cybebex
 				_scrollView.ScreenChanged -= _onScreenChanged;
 			Close = null;
 		}
-		public override void OnStop()
+		public override void OnDestroyView()
 		{
-			base.OnStop();
+			base.OnDestroyView();
 			if (_scrollView != null)
 			{
 				_scrollView.ScreenChanged -= _onScreenChanged;
