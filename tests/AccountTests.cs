@@ -121,6 +121,72 @@ public class AccountTests
 	}
 
 	[Fact]
+	public void TheProfileFormOffersEveryStateAndAFailedSaveShowsOneErrorPerTry()
+	{
+		string email = Unique("vera");
+		Service("registerUser", ("email", email), ("password", "pw"), ("firstname", "Vera"), ("lastname", "Mont"), ("language", "en"), ("id_country", "1"));
+		_app.LogIn(email, "pw");
+		_app.Go("root/registration/r_citytrail");
+		Assert.Contains("#countryName TextView \"New York\"", _app.Run("item countries_spinner 3", "item states_spinner 32", "screen"));
+		Assert.Contains("#countryName TextView \"Washington\"", _app.Run("item states_spinner 47", "screen"));
+		Assert.Contains("#countryName TextView \"Vermont\"", _app.Run("item states_spinner 45", "screen"));
+
+		// offline, each try fails with one error; back online, the retry saves
+		var screen = _app.Run("offline", "tap validate_button", "tap RETRY", "tap RETRY", "screen");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "\ndialog: CybebexAlertDialog"));
+		_app.Run("online", "tap RETRY");
+		Until("fragment: HomeV2Fragment");
+		Assert.Equal("VT", _app.Users.User.States);
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void StatsAndLevelRequestsReportANetworkFailure()
+	{
+		_app.LogIn();
+		int errors = 0;
+		EventHandler onError = (s, e) => Interlocked.Increment(ref errors);
+		_app.Users.OnStatsError += onError;
+		_app.Users.OnLevelError += onError;
+		try
+		{
+			_app.Run("offline");
+			Phone.Ui(() => { _app.Users.GetUserStats(); _app.Users.GetUserLevel(); });
+			Phone.WaitIdle();
+		}
+		finally
+		{
+			_app.Run("online");
+			_app.Users.OnStatsError -= onError;
+			_app.Users.OnLevelError -= onError;
+		}
+		Assert.Equal(2, errors);
+		_app.LogOut();
+	}
+
+	// Welcome slides left for another app and shown again keep their slides and close once.
+	[Fact]
+	public void WelcomeSlidesShownAgainAfterAnotherAppKeepTheirSlidesAndCloseOnce()
+	{
+		_app.Go("root/main_activity/home");
+		_app.Until(s => s.StartsWith("activity: Cybebex.MainActivity\nfragment: HomeV2Fragment"));
+		int closes = 0;
+		Phone.Ui(() =>
+		{
+			var welcome = new Cybebex.EditoSlidesWelcome();
+			welcome.Close += (s, e) => { closes++; welcome.Dismiss(); };
+			welcome.Show(((Android.Support.V4.App.FragmentActivity)Phone.CurrentActivity).SupportFragmentManager, "welcome_again");
+		});
+		var before = Until("#imgEditoWelcome");
+		Phone.Ui(() => Phone.CurrentActivity.StartActivityForResult(new Android.Content.Intent(Android.Content.Intent.ActionView), 77));
+		var after = _app.Run("cancel", "screen");
+		Assert.True(System.Text.RegularExpressions.Regex.Matches(before, "#imgEditoWelcome").Count == System.Text.RegularExpressions.Regex.Matches(after, "#imgEditoWelcome").Count, before + "\n-----\n" + after);
+		var tap = _app.Run("tap editoWelcomeClose");
+		Assert.True(closes == 1, closes + " closes\n" + after + tap);
+		Assert.DoesNotContain("#editoWelcomeClose", _app.Screen());
+	}
+
+	[Fact]
 	public void LogInWithEmailAfterAWrongPasswordReturnsToTheFeatureAsked()
 	{
 		_app.LogOut();

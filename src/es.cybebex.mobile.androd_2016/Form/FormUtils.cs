@@ -87,6 +87,7 @@ namespace Cybebex
             StatesList.Add(new FormUtils.SpinnerItem { Value = "NH", Label = "New Hampshire" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "NJ", Label = "New Jersey" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "NM", Label = "New Mexico" });
+            StatesList.Add(new FormUtils.SpinnerItem { Value = "NY", Label = "New York" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "NC", Label = "North Carolina" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "ND", Label = "North Dakota" });
             StatesList.Add(new FormUtils.SpinnerItem { Value = "OH", Label = "Ohio" });
