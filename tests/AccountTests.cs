@@ -179,11 +179,93 @@ public class AccountTests
 		});
 		var before = Until("#imgEditoWelcome");
 		Phone.Ui(() => Phone.CurrentActivity.StartActivityForResult(new Android.Content.Intent(Android.Content.Intent.ActionView), 77));
+		Soon(() => Phone.PendingResult);
 		var after = _app.Run("cancel", "screen");
 		Assert.True(System.Text.RegularExpressions.Regex.Matches(before, "#imgEditoWelcome").Count == System.Text.RegularExpressions.Regex.Matches(after, "#imgEditoWelcome").Count, before + "\n-----\n" + after);
 		var tap = _app.Run("tap editoWelcomeClose");
 		Assert.True(closes == 1, closes + " closes\n" + after + tap);
 		Assert.DoesNotContain("#editoWelcomeClose", _app.Screen());
+	}
+
+	// The app's methods that threw a NullReferenceException while `act` ran on a slow network (each answer 2 s late)
+	// and until the app settled.
+	static List<string> NullReferencesOnASlowNetwork(Action act)
+	{
+		var thrown = new List<string>();
+		EventHandler<System.Runtime.ExceptionServices.FirstChanceExceptionEventArgs> onThrown = (s, e) =>
+		{
+			var method = e.Exception.TargetSite;
+			if (e.Exception is NullReferenceException && method != null) lock (thrown) thrown.Add(method.DeclaringType + "." + method.Name);
+		};
+		AppDomain.CurrentDomain.FirstChanceException += onThrown;
+		try
+		{
+			using (new SlowNetwork(2000)) { act(); Phone.WaitIdle(); }
+		}
+		finally { AppDomain.CurrentDomain.FirstChanceException -= onThrown; }
+		return thrown;
+	}
+
+	// What `f` gives on the UI thread once it is not null (views and answers the app makes in the background).
+	static T Soon<T>(Func<T> f) where T : class
+	{
+		T value = null;
+		for (int i = 0; i < 50 && (value = Phone.Ui(f)) == null; i++) Thread.Sleep(100);
+		return value;
+	}
+
+	static void SetUrl(string url) => Phone.Ui(() => Cybebex.CybebexAndroid.Current.Navigator.SetURL(url));
+
+	[Fact]
+	public void LeavingTheRegistrationWhileAFacebookLoginIsPendingCrashesNothing()
+	{
+		_app.LogOut();
+		Phone.Ui(() => Xamarin.Facebook.Session.ActiveSession = null);
+		_app.Go("root/registration/r_home");
+		_app.Run("tap registration_home_button_fb");
+		var thrown = NullReferencesOnASlowNetwork(() =>
+		{
+			var answer = Phone.PendingResult;
+			Phone.PendingResult = null;
+			Phone.Ui(() => answer(new[] { "100004567890123", "lucas.bernard@example.com", "Lucas", "Bernard" }));
+			Thread.Sleep(800); // the login is asked for
+			SetUrl("root/main_activity/home");
+		});
+		Assert.DoesNotContain(thrown, m => m.Contains("RegistrationHome"));
+		_app.LogOut();
+	}
+
+	[Fact]
+	public void TwoPicturesPickedOnASlowNetworkThatFailsShowOneError()
+	{
+		string email = Unique("paula"), picture = Path.Combine(_app.DataDir, "paula.png");
+		using (var bitmap = Android.Graphics.Bitmap.CreateBitmap(40, 30, Android.Graphics.Bitmap.Config.Argb8888))
+		using (var file = File.Create(picture))
+			bitmap.Compress(Android.Graphics.Bitmap.CompressFormat.Png, 100, file);
+		Service("registerUser", ("email", email), ("password", "pw"), ("firstname", "Paula"), ("lastname", "Pic"), ("language", "en"), ("id_country", "1"));
+		_app.LogIn(email, "pw");
+		_app.Go("root/registration/r_citytrail");
+		_app.Until(s => s.StartsWith("activity: Cybebex.registration.Registration\nfragment: RegistrationSignUp"));
+		var activity = (Android.Support.V4.App.FragmentActivity)Phone.CurrentActivity;
+		using (new SlowNetwork(4000))
+		{
+			for (int i = 0; i < 2; i++)
+			{
+				Phone.Ui(() => activity.FindViewById(Cybebex.Resource.Id.picture).PerformClick());
+				var answer = Soon(() => Phone.PendingResult);
+				Phone.PendingResult = null;
+				Phone.Ui(() => answer(new[] { picture }));
+				var save = Soon(() => activity.SupportFragmentManager.FindFragmentByTag("image_position_fragment")?.View?.FindViewById(Cybebex.Resource.Id.save_button));
+				Phone.Ui(() => save.PerformClick());
+				Thread.Sleep(1000); // the picture is sent
+			}
+			_app.Run("offline"); // the uploads fail
+		}
+		var screen = _app.Run("online", "screen");
+		Assert.Single(System.Text.RegularExpressions.Regex.Matches(screen, "\ndialog: CybebexAlertDialog"));
+		_app.Run("tap ABORT");
+		_app.Go("root/main_activity/home");
+		_app.LogOut();
 	}
 
 	[Fact]
@@ -312,5 +394,56 @@ public class AccountTests
 		Assert.Contains("#menu_nav_logged_title TextView \"SIGN IN OR REGISTER\"", Menu());
 		using var db = new SQLite.SQLiteConnection(Path.Combine(_app.DataDir, "WelvoLor.db3"));
 		Assert.Equal(0, db.ExecuteScalar<int>("SELECT COUNT(*) FROM UserTable"));
+	}
+}
+
+// Stands between the app and the web-service stand-in and passes each request on after a delay: a slow network.
+sealed class SlowNetwork : IDisposable
+{
+	static readonly HttpClient Http = new HttpClient();
+	readonly string _service = Environment.GetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL");
+	readonly System.Net.HttpListener _listener = new System.Net.HttpListener();
+
+	public SlowNetwork(int delayMs)
+	{
+		var free = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+		free.Start();
+		int port = ((System.Net.IPEndPoint)free.LocalEndpoint).Port;
+		free.Stop();
+		_listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
+		_listener.Start();
+		Task.Run(async () =>
+		{
+			while (_listener.IsListening)
+			{
+				System.Net.HttpListenerContext c;
+				try { c = await _listener.GetContextAsync(); } catch (Exception) { return; }
+				_ = Task.Run(async () =>
+				{
+					await Task.Delay(delayMs);
+					var body = new MemoryStream();
+					await c.Request.InputStream.CopyToAsync(body);
+					var request = new HttpRequestMessage(new HttpMethod(c.Request.HttpMethod), _service + c.Request.Url.PathAndQuery.Substring("/api/".Length)) { Content = new ByteArrayContent(body.ToArray()) };
+					if (c.Request.ContentType != null) request.Content.Headers.TryAddWithoutValidation("Content-Type", c.Request.ContentType);
+					try
+					{
+						var answer = await Http.SendAsync(request);
+						var bytes = await answer.Content.ReadAsByteArrayAsync();
+						c.Response.StatusCode = (int)answer.StatusCode;
+						c.Response.ContentType = answer.Content.Headers.ContentType?.ToString();
+						await c.Response.OutputStream.WriteAsync(bytes);
+					}
+					catch (HttpRequestException) { c.Response.StatusCode = 502; } // the service is stopped (offline)
+					c.Response.Close();
+				});
+			}
+		});
+		Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", "http://127.0.0.1:" + port + "/api/");
+	}
+
+	public void Dispose()
+	{
+		Environment.SetEnvironmentVariable("CYBEBEX_WEBSERVICE_URL", _service);
+		_listener.Stop();
 	}
 }
