@@ -277,7 +277,9 @@ public class AccountTests
 		Until("WRONG EMAIL OR PASSWORD");
 		Assert.False(_app.Users.IsUserLogged);
 
-		_app.Run("tap close", "tap LoginForgotPwd");
+		_app.Run("tap close", "offline", "tap LoginForgotPwd");
+		Until("AN ERROR OCCURED"); // no network: the request fails, and says so
+		_app.Run("online", "tap close", "tap LoginForgotPwd");
 		Until("A new password has been sent to your email.");
 
 		_app.Run("tap close", "type Registration_pwd gracia", "tap RegistrationLogin");

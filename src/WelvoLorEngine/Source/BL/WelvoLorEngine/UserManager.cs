@@ -695,6 +695,7 @@ namespace Cybebex.BL
 			var parser = new LostPasswordParser();
 			parser.OnReady += _onResetPasswordComplete;
 			parser.OnError += _onResetPasswordError;
+			parser.OnIOError += _onResetPasswordIOError;
 			parser.addParam("email", email);
 			parser.addParam("language", WelvoLorEngine.Instance.UserManager.User.Language);
 			parser.LoadData();
@@ -705,6 +706,7 @@ namespace Cybebex.BL
 			var parser = (LostPasswordParser) sender;
 			parser.OnReady -= _onResetPasswordComplete;
 			parser.OnError -= _onResetPasswordError;
+			parser.OnIOError -= _onResetPasswordIOError;
 
 			if (parser.Data.error.codeError == ErrorType.NONE)
 			{
@@ -721,6 +723,7 @@ namespace Cybebex.BL
 			var parser = (LostPasswordParser) sender;
 			parser.OnReady -= _onResetPasswordComplete;
 			parser.OnError -= _onResetPasswordError;
+			parser.OnIOError -= _onResetPasswordIOError;
 
 			if (e.Code == ErrorType.PASSWORD_ALREADY_SENT)
 			{
@@ -730,6 +733,16 @@ namespace Cybebex.BL
 			{
 				OnPasswordError(this, System.EventArgs.Empty);
 			}
+		}
+
+		private void _onResetPasswordIOError(object sender, System.EventArgs e)
+		{
+			var parser = (LostPasswordParser) sender;
+			parser.OnReady -= _onResetPasswordComplete;
+			parser.OnError -= _onResetPasswordError;
+			parser.OnIOError -= _onResetPasswordIOError;
+
+			OnPasswordError(this, System.EventArgs.Empty);
 		}
 
 		#endregion
