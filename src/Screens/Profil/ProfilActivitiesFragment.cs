@@ -104,6 +104,12 @@ namespace Cybebex
 
 			_killParser();
 		}
+		
+		public override void OnDestroy()
+		{
+			_killParser();
+			base.OnDestroy();
+		}
 			
 		private void _killParser()
 		{
