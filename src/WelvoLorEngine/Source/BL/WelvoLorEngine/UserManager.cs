@@ -695,7 +695,7 @@ namespace Cybebex.BL
 			var parser = new LostPasswordParser();
 			parser.OnReady += _onResetPasswordComplete;
 			parser.OnError += _onResetPasswordError;
-			parser.OnIOError += _onResetPasswordIOError;
+			parser.OnIOError += _onResetPasswordError;
 			parser.addParam("email", email);
 			parser.addParam("language", WelvoLorEngine.Instance.UserManager.User.Language);
 			parser.LoadData();
@@ -706,7 +706,7 @@ namespace Cybebex.BL
 			var parser = (LostPasswordParser) sender;
 			parser.OnReady -= _onResetPasswordComplete;
 			parser.OnError -= _onResetPasswordError;
-			parser.OnIOError -= _onResetPasswordIOError;
+			parser.OnIOError -= _onResetPasswordError;
 
 			if (parser.Data.error.codeError == ErrorType.NONE)
 			{
@@ -718,14 +718,14 @@ namespace Cybebex.BL
 			}
 		}
 
-		private void _onResetPasswordError(object sender, SAL.AParser<SAL.Responses.AResponse>.OnErrorEventArgs e)
+		private void _onResetPasswordError(object sender, System.EventArgs e)
 		{
 			var parser = (LostPasswordParser) sender;
 			parser.OnReady -= _onResetPasswordComplete;
 			parser.OnError -= _onResetPasswordError;
-			parser.OnIOError -= _onResetPasswordIOError;
+			parser.OnIOError -= _onResetPasswordError;
 
-			if (e.Code == ErrorType.PASSWORD_ALREADY_SENT)
+			if (e is SAL.AParser<SAL.Responses.AResponse>.OnErrorEventArgs error && error.Code == ErrorType.PASSWORD_ALREADY_SENT)
 			{
 				OnPasswordComplete(this, System.EventArgs.Empty);
 			}
@@ -733,16 +733,6 @@ namespace Cybebex.BL
 			{
 				OnPasswordError(this, System.EventArgs.Empty);
 			}
-		}
-
-		private void _onResetPasswordIOError(object sender, System.EventArgs e)
-		{
-			var parser = (LostPasswordParser) sender;
-			parser.OnReady -= _onResetPasswordComplete;
-			parser.OnError -= _onResetPasswordError;
-			parser.OnIOError -= _onResetPasswordIOError;
-
-			OnPasswordError(this, System.EventArgs.Empty);
 		}
 
 		#endregion
