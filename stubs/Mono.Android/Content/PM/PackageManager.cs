@@ -1,5 +1,5 @@
 // Stand-in for Android.Content.PM PackageManager: the package name and version come from the app's
-// AndroidManifest.xml copied beside the program (WelvoLor/Properties); the phone has a browser and Twitter.
+// AndroidManifest.xml copied beside the program (Properties); the phone has a browser and Twitter.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -40,7 +40,7 @@ namespace Android.Content.PM
             {
                 if (_manifest != null) return _manifest;
                 var info = new PackageInfo { PackageName = "com.lanrelor.welvolor", VersionName = "1.0" };
-                string path = Path.Combine(AppContext.BaseDirectory, "WelvoLor", "Properties", "AndroidManifest.xml");
+                string path = Path.Combine(AppContext.BaseDirectory, "Properties", "AndroidManifest.xml");
                 if (File.Exists(path))
                 {
                     XNamespace android = "http://schemas.android.com/apk/res/android";

@@ -17,8 +17,8 @@ namespace Android.Content.Res
 		static Dictionary<int, string> _names;         // id -> name
 		static Dictionary<string, string> _values;     // "type/name" -> raw value from values/*.xml
 
-		internal static string ResourceFolder { get { return Path.Combine(AppContext.BaseDirectory, "WelvoLor", "Resources"); } }
-		internal static string AssetFolder { get { return Path.Combine(AppContext.BaseDirectory, "WelvoLor", "Assets"); } }
+		internal static string ResourceFolder { get { return Path.Combine(AppContext.BaseDirectory, "Resources"); } }
+		internal static string AssetFolder { get { return Path.Combine(AppContext.BaseDirectory, "Assets"); } }
 
 		static void Load()
 		{
