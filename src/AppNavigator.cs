@@ -80,7 +80,7 @@ namespace Cybebex
 			for(var i=0;i<arrayPath.Length;i++)
 			{
 				var path=arrayPath[i].Split(':');
-				var viewPath=path[0].ToString();
+				var viewPath=path[0];
 				List<object> parameters=new List<object>();
 
 				if(path.Length>0)
@@ -96,7 +96,7 @@ namespace Cybebex
 				if(i!=arrayPath.Length-1)
 				{
 					pathID=arrayPath[i+1];
-					nextPath=arrayPath[i+1].Split(':')[0].ToString();
+					nextPath=arrayPath[i+1].Split(':')[0];
 				}			
 				_currentPath.Add(new AppNavigatorData(){Path=nextPath,Params=parameters,PathID=pathID,
 					ViewPath=viewPath});

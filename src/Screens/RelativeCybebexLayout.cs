@@ -39,8 +39,7 @@ namespace Cybebex.Screens
 
 		int ConvertPixelsToDp( float pixelValue )
 		{
-			var dp = (int)(pixelValue / Resources.DisplayMetrics.Density);
-			return dp;
+			return (int)(pixelValue / Resources.DisplayMetrics.Density);
 		}
 
 	}

@@ -34,9 +34,7 @@ namespace Cybebex.Tools
 			string thumbPath = sourcePath.Substring(0, pos) + "_" + width + "x" + height
 				+ sourcePath.Substring(pos, (sourcePath.Length - pos));
 			
-			string mediaPath = "http://media.example/medias" + thumbPath;
-			
-			return mediaPath;
+			return "http://media.example/medias" + thumbPath;
 		}
 	}
 }

@@ -99,8 +99,7 @@ namespace Cybebex.Tools
 		/// </summary>
 		public static DateTime TimestampToDateTime(long value)
 		{
-			DateTime dt = new DateTime( 1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(value).ToLocalTime();
-			return dt;
+			return new DateTime( 1970, 1, 1, 0, 0, 0, 0, System.DateTimeKind.Utc).AddMilliseconds(value).ToLocalTime();
 		}
 	}
 }

@@ -18,9 +18,8 @@ namespace Cybebex.Utils
         private static StackBlur _stackBlur = new StackBlur();
         public static async Task<Bitmap> GetBlurryResizedImageAsync(Bitmap bitmap, int blurRadius)
         {
-            Bitmap resultBitMap = await Task.Run(() => 
+            return await Task.Run(() => 
             { return _stackBlur.GetBlurredBitmap(bitmap, blurRadius); });
-            return resultBitMap;
         }
     }
 }

@@ -100,17 +100,16 @@ namespace Cybebex.Utils
 				{
 					return;
 				}
-				var name = fragmentName;
 				FragmentTransaction transaction = FragmentManager.BeginTransaction();
 				var current = CurrentFragment != null ? CurrentFragment.Instance : null;
 				if (current == null)
 				{
-					transaction.Add(Holder,screen, name);
+					transaction.Add(Holder,screen, fragmentName);
 					
 				}
 				else
 				{
-					var view = FragmentManager.FindFragmentByTag(name);
+					var view = FragmentManager.FindFragmentByTag(fragmentName);
 					transaction.Hide(CurrentFragment.Instance);
 					if(view != null)
 					{
@@ -123,7 +122,7 @@ namespace Cybebex.Utils
 					{
 						if (current != screen)
 						{
-							transaction.Add(Holder,screen, name);
+							transaction.Add(Holder,screen, fragmentName);
 						}
 					}
 				}
@@ -146,8 +145,7 @@ namespace Cybebex.Utils
 		
 		public void Clear()
 		{
-			FragmentManager manager = FragmentManager;
-			FragmentTransaction transaction = manager.BeginTransaction();
+			FragmentTransaction transaction = FragmentManager.BeginTransaction();
 			
 			foreach (var m in _mapList)
 			{

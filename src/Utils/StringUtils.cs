@@ -11,8 +11,7 @@ namespace Cybebex.utils
 
 		public static string ToCamelCase(string value)
 		{
-			var nameArr = value.ToLower().Trim().Replace (" ", string.Empty);
-			return nameArr; 
+			return value.ToLower().Trim().Replace (" ", string.Empty);
 		}
 	}
 }

@@ -78,14 +78,14 @@ namespace Cybebex.Screens.Dialogs
 					button.Text = alertButton.Label;
 					button.LayoutParameters = lp;
 
-					switch ((int)alertButton.Type) {
-                            case (int)DialogButtonType.Negative:
+					switch (alertButton.Type) {
+                            case DialogButtonType.Negative:
 							button.Click += _onNegtive;
 							break;
-                            case (int)DialogButtonType.Positive:
+                            case DialogButtonType.Positive:
 							button.Click += _onPositive;
 							break;
-                            case (int)DialogButtonType.Neutral:
+                            case DialogButtonType.Neutral:
 							button.Click += _onNegtive;
 							break;
 					}
