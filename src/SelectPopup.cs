@@ -25,7 +25,7 @@ namespace Cybebex
             base.ItemClick += _onItemClick;
 
             DisplayMetrics displayMetrics = activity.Resources.DisplayMetrics;
-            this.Width = -1;
+            this.Width = ViewGroup.LayoutParams.MatchParent;
             this.Height = (int)(300 * displayMetrics.Density);
 
             ColorDrawable drawable = new ColorDrawable(Color.Black);
