@@ -118,12 +118,12 @@ namespace Cybebex
 			});
 		}
 
-		public Boolean WillBackQuit( string _path )
+		public Boolean WillBackQuit( string path )
 		{
 			Boolean willbackquit = false;
 			if (_history.Count >= 2) 
 			{
-				willbackquit = !_history[_history.Count - 2].Contains(_path);
+				willbackquit = !_history[_history.Count - 2].Contains(path);
 			}
 			return willbackquit;
 		}
@@ -183,10 +183,10 @@ namespace Cybebex
 		/// level 0: /root /level 1 : /index 
 		public AppNavigatorData DataByLevel(int level)
 		{
-			AppNavigatorData _path = null;
+			AppNavigatorData data = null;
 			if (_currentPath.Count > level)
-				_path = _currentPath[level];
-			return _path;
+				data = _currentPath[level];
+			return data;
 		}
 
 

@@ -45,11 +45,11 @@ namespace Cybebex
 			this._currentDialog.Show(this._fm, type.ToString());
 		}
 
-		public void ShowAlert( string str, string positiveButton = "", string negativeButton = "", Action<DialogResponseType> callback = null, bool autoClose = false )
+		public void ShowAlert( string title, string positiveButton = "", string negativeButton = "", Action<DialogResponseType> callback = null, bool autoClose = false )
 		{
 			clear();
 			_currentDialog = new CybebexAlertDialog();
-			(_currentDialog as CybebexAlertDialog).Title = str;
+			(_currentDialog as CybebexAlertDialog).Title = title;
 			if (!string.IsNullOrEmpty(positiveButton))
 			{
 				(_currentDialog as CybebexAlertDialog).AddButton( 

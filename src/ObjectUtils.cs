@@ -10,17 +10,17 @@ namespace Cybebex
 		{
 		}
 		
-		public static void MapObjectPropertyValues(Object e1, Object e2)
+		public static void MapObjectPropertyValues(Object target, Object source)
 		{
-			PropertyInfo[] properties = e1.GetType().GetProperties();
+			PropertyInfo[] properties = target.GetType().GetProperties();
 			
 			foreach(PropertyInfo pi in properties)
 			{
-				if(e2.GetType().GetProperty(pi.Name) != null)
+				if(source.GetType().GetProperty(pi.Name) != null)
 				{
 					try
 					{
-						pi.SetValue(e1, e2.GetType().GetProperty(pi.Name).GetValue(e2, null), null);
+						pi.SetValue(target, source.GetType().GetProperty(pi.Name).GetValue(source, null), null);
 					}
 					catch(Exception)
 					{

@@ -109,13 +109,13 @@ namespace Cybebex.Utils
 				}
 				else
 				{
-					var view = FragmentManager.FindFragmentByTag(fragmentName);
+					var existing = FragmentManager.FindFragmentByTag(fragmentName);
 					transaction.Hide(CurrentFragment.Instance);
-					if(view != null)
+					if(existing != null)
 					{
-						if (view.IsHidden)
+						if (existing.IsHidden)
 						{
-							transaction.Show(view);
+							transaction.Show(existing);
 						}
 					}
 					else

@@ -9,7 +9,7 @@ namespace Cybebex.utils
 
 		}
 
-		public static string ToCamelCase(string value)
+		public static string ToLowerWithoutSpaces(string value)
 		{
 			return value.ToLower().Trim().Replace (" ", string.Empty);
 		}
