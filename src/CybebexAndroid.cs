@@ -116,11 +116,11 @@ namespace Cybebex
             WelvoLorEngine.Instance.EngineUpdated += Current._onEngineUpdated;
            ThreadPool.QueueUserWorkItem (o => WelvoLorEngine.Instance.init());
 
-            // 以Facebook注下的id激活Facebook的统计模式
+            // activate Facebook app events with the app id registered at Facebook
             AppEventsLogger.ActivateApp(Android.App.Application.Context,
                 "YOUR_FACEBOOK_APP_ID");
 
-            // 若Facebook SDK被activite，则创建一个Facebook サーバへのの Sender
+            // once the Facebook SDK is activated, create the logger that sends app events to Facebook
             _logger = AppEventsLogger.NewLogger(Android.App.Application.Context);
         }
 
