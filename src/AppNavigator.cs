@@ -80,7 +80,7 @@ namespace Cybebex
 			for(var i=0;i<arrayPath.Length;i++)
 			{
 				var path=arrayPath[i].Split(':');
-				var viewPath=path[0].ToString();
+				var viewPath=path[0];
 				List<object> parameters=new List<object>();
 
 				if(path.Length>0)
@@ -96,7 +96,7 @@ namespace Cybebex
 				if(i!=arrayPath.Length-1)
 				{
 					pathID=arrayPath[i+1];
-					nextPath=arrayPath[i+1].Split(':')[0].ToString();
+					nextPath=arrayPath[i+1].Split(':')[0];
 				}			
 				_currentPath.Add(new AppNavigatorData(){Path=nextPath,Params=parameters,PathID=pathID,
 					ViewPath=viewPath});
@@ -118,12 +118,12 @@ namespace Cybebex
 			});
 		}
 
-		public Boolean WillBackQuit( string _path )
+		public Boolean WillBackQuit( string path )
 		{
 			Boolean willbackquit = false;
 			if (_history.Count >= 2) 
 			{
-				willbackquit = !_history[_history.Count - 2].Contains(_path);
+				willbackquit = !_history[_history.Count - 2].Contains(path);
 			}
 			return willbackquit;
 		}
@@ -183,10 +183,10 @@ namespace Cybebex
 		/// level 0: /root /level 1 : /index 
 		public AppNavigatorData DataByLevel(int level)
 		{
-			AppNavigatorData _path = null;
+			AppNavigatorData data = null;
 			if (_currentPath.Count > level)
-				_path = _currentPath[level];
-			return _path;
+				data = _currentPath[level];
+			return data;
 		}
 
 

@@ -9,10 +9,9 @@ namespace Cybebex.utils
 
 		}
 
-		public static string ToCamelCase(string value)
+		public static string ToLowerWithoutSpaces(string value)
 		{
-			var nameArr = value.ToLower().Trim().Replace (" ", string.Empty);
-			return nameArr; 
+			return value.ToLower().Trim().Replace (" ", string.Empty);
 		}
 	}
 }
