@@ -107,9 +107,9 @@ namespace Cybebex
 			_hide ( true );
 		}
 
-		private void _hide( bool b )
+		private void _hide( bool startRun )
 		{
-			if( b ) {
+			if( startRun ) {
 				OnRunValidatStart(this, EventArgs.Empty);
 			}else{
 				OnRunCancelStart(this, EventArgs.Empty);

@@ -156,27 +156,27 @@ namespace cybebex.Services
             if (_locationClient != null && _locationClient.IsConnected)
             {
             
-                var l = _locationClient.LastLocation;
+                var location = _locationClient.LastLocation;
                 
-                if(l == null) 
-                    l = new Android.Locations.Location(String.Empty);
+                if(location == null) 
+                    location = new Android.Locations.Location(String.Empty);
                 
                 _isPause = true;
                 _timer.Stop();
                 _statusIntent.PutExtra("paused", true);
                 SendOrderedBroadcast(_statusIntent, null);
                 
-                 WelvoLorEngine.Instance.RunManager.PauseRun((float) l.Latitude, (float)l.Longitude, RunUtils.TimestampToDateTime(l.Time), l.Speed, (float)l.Altitude, 99);
+                 WelvoLorEngine.Instance.RunManager.PauseRun((float) location.Latitude, (float)location.Longitude, RunUtils.TimestampToDateTime(location.Time), location.Speed, (float)location.Altitude, 99);
                 
             }
         }
 
         public void RestartRun()
         {
-            var l = _locationClient != null && _locationClient.IsConnected ? _locationClient.LastLocation : null;
+            var location = _locationClient != null && _locationClient.IsConnected ? _locationClient.LastLocation : null;
             
-            if(l == null) 
-                l = new Android.Locations.Location(String.Empty);
+            if(location == null) 
+                location = new Android.Locations.Location(String.Empty);
                 
             _isPause = false;
             _timer.Start();
@@ -184,7 +184,7 @@ namespace cybebex.Services
             SendOrderedBroadcast(_statusIntent, null); 
             SendOrderedBroadcast(_timerIntent, null);
             
-            WelvoLorEngine.Instance.RunManager.ResumeRun((float) l.Latitude, (float)l.Longitude, RunUtils.TimestampToDateTime(l.Time), l.Speed, (float)l.Altitude, 99);
+            WelvoLorEngine.Instance.RunManager.ResumeRun((float) location.Latitude, (float)location.Longitude, RunUtils.TimestampToDateTime(location.Time), location.Speed, (float)location.Altitude, 99);
 
         }
 
@@ -227,11 +227,11 @@ namespace cybebex.Services
 
         public void saveRun()
         {
-            var l = _locationClient != null && _locationClient.IsConnected ? _locationClient.LastLocation : null;
+            var location = _locationClient != null && _locationClient.IsConnected ? _locationClient.LastLocation : null;
             
-            if(l == null) 
-                l = new Android.Locations.Location(String.Empty);
-            WelvoLorEngine.Instance.RunManager.StopRun((float) l.Latitude, (float)l.Longitude, RunUtils.TimestampToDateTime(l.Time), l.Speed, (float)l.Altitude, 99);
+            if(location == null) 
+                location = new Android.Locations.Location(String.Empty);
+            WelvoLorEngine.Instance.RunManager.StopRun((float) location.Latitude, (float)location.Longitude, RunUtils.TimestampToDateTime(location.Time), location.Speed, (float)location.Altitude, 99);
         }
 
         public override void OnDestroy()
@@ -319,7 +319,7 @@ namespace cybebex.Services
             Logger.debug(this,"OnDisconnected GooglePlayService");
         }
 
-        public void OnConnectionFailed(ConnectionResult bundle)
+        public void OnConnectionFailed(ConnectionResult result)
         {
             Logger.debug(this,"OnConnectionFailed GooglePlayService");
         }

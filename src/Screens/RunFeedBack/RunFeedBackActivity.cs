@@ -427,8 +427,8 @@ namespace Cybebex.Screens.RunFeedBack
             RunOnUiThread(() =>
            {
                _loadingScreen.Hide();
-               TextView tt = (TextView)this.FindViewById(Resource.Id.runfeedback_textView_title);
-               tt.Text = "Loading error";
+               TextView title = (TextView)this.FindViewById(Resource.Id.runfeedback_textView_title);
+               title.Text = "Loading error";
            }
             );
         }
