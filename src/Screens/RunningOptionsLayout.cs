@@ -68,7 +68,7 @@ namespace Cybebex.Screens
 
         private void Open()
         {
-            ValueAnimator animator = slideAnimator(0, OPEN_HEIGHT);
+            ValueAnimator animator = slideAnimator(CLOSE_HEIGHT, OPEN_HEIGHT);
             animator.Start();
             _arrowUp.Visibility = ViewStates.Gone;
             _arrowDown.Visibility = ViewStates.Visible;
@@ -77,7 +77,7 @@ namespace Cybebex.Screens
 
         public void Close()
         {
-            ValueAnimator animator = slideAnimator(OPEN_HEIGHT, 0);
+            ValueAnimator animator = slideAnimator(OPEN_HEIGHT, CLOSE_HEIGHT);
             animator.Start();
             _arrowDown.Visibility = ViewStates.Gone;
             _arrowUp.Visibility = ViewStates.Visible;

@@ -221,7 +221,7 @@ namespace cybebex.Services
         private void TimerTick(object source, System.Timers.ElapsedEventArgs e)
         {
             _totalTime += (long)_timer.Interval;
-            _timerIntent.PutExtra("time", _totalTime * 10000);
+            _timerIntent.PutExtra("time", _totalTime * TimeSpan.TicksPerMillisecond);
             SendOrderedBroadcast(_timerIntent, null);
         }
 
