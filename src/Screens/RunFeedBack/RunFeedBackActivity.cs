@@ -122,7 +122,7 @@ namespace Cybebex.Screens.RunFeedBack
 
         private void OnRunLoaded(object sender, RunManagerArgs<UserRunData> e)
         {
-            global::Cybebex.BL.WelvoLorEngine.Instance.RunManager.CancelGetRun();
+            WelvoLorEngine.Instance.RunManager.CancelGetRun();
             WelvoLorEngine.Instance.RunManager.OnRunLoaded -= OnRunLoaded;
             WelvoLorEngine.Instance.RunManager.OnRunLoadError -= OnRunLoadError;
             RunOnUiThread(() =>
@@ -421,7 +421,7 @@ namespace Cybebex.Screens.RunFeedBack
 
         private void OnRunLoadError(object sender, RunManagerArgs<UserRunData> e)
         {
-            global::Cybebex.BL.WelvoLorEngine.Instance.RunManager.CancelGetRun();
+            WelvoLorEngine.Instance.RunManager.CancelGetRun();
             WelvoLorEngine.Instance.RunManager.OnRunLoaded -= OnRunLoaded;
             WelvoLorEngine.Instance.RunManager.OnRunLoadError -= OnRunLoadError;
             RunOnUiThread(() =>
