@@ -122,7 +122,7 @@ namespace Cybebex.Screens.RunFeedBack
 
         private void OnRunLoaded(object sender, RunManagerArgs<UserRunData> e)
         {
-            global::Cybebex.BL.WelvoLorEngine.Instance.RunManager.CancelGetRun();
+            WelvoLorEngine.Instance.RunManager.CancelGetRun();
             WelvoLorEngine.Instance.RunManager.OnRunLoaded -= OnRunLoaded;
             WelvoLorEngine.Instance.RunManager.OnRunLoadError -= OnRunLoadError;
             RunOnUiThread(() =>
@@ -421,14 +421,14 @@ namespace Cybebex.Screens.RunFeedBack
 
         private void OnRunLoadError(object sender, RunManagerArgs<UserRunData> e)
         {
-            global::Cybebex.BL.WelvoLorEngine.Instance.RunManager.CancelGetRun();
+            WelvoLorEngine.Instance.RunManager.CancelGetRun();
             WelvoLorEngine.Instance.RunManager.OnRunLoaded -= OnRunLoaded;
             WelvoLorEngine.Instance.RunManager.OnRunLoadError -= OnRunLoadError;
             RunOnUiThread(() =>
            {
                _loadingScreen.Hide();
-               TextView tt = (TextView)this.FindViewById(Resource.Id.runfeedback_textView_title);
-               tt.Text = "Loading error";
+               TextView title = (TextView)this.FindViewById(Resource.Id.runfeedback_textView_title);
+               title.Text = "Loading error";
            }
             );
         }
