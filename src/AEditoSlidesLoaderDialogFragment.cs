@@ -25,7 +25,7 @@ namespace Cybebex
 		public AEditoSlidesLoaderDialogFragment ()
 		{
 			// full screen dialog
-			SetStyle(2131361797, Android.Resource.Style.Theme);
+			SetStyle(Resource.Style.myBackgroundStyle, Android.Resource.Style.Theme);
 		}
 
 		protected void _loadData(EditoSlidesType type)

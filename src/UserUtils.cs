@@ -40,23 +40,23 @@ namespace Cybebex
 		
 		public static int UserStatusDrawable(UserStatus status)
 		{
-			int drawable = 2130837740;
+			int drawable = Resource.Drawable.picto_beginner;
 			switch (status)
 			{
 			case UserStatus.Beginner:
-				drawable = 2130837740;
+				drawable = Resource.Drawable.picto_beginner;
 				break;
 			case UserStatus.Explorer:
-				drawable = 2130837744;
+				drawable = Resource.Drawable.picto_explorer;
 				break;
 			case UserStatus.Guide:
-				drawable = 2130837747;
+				drawable = Resource.Drawable.picto_guide;
 				break;
 			case UserStatus.Expert:
-				drawable = 2130837743;
+				drawable = Resource.Drawable.picto_expert;
 				break;
 			default:
-				drawable = 2130837740;
+				drawable = Resource.Drawable.picto_beginner;
 				break;
 			}
 			
@@ -65,23 +65,23 @@ namespace Cybebex
 		
 		public static int UserStatusGreyDrawable(UserStatus status)
 		{
-			int drawable = 2130837736;
+			int drawable = Resource.Drawable.picto_author_beginner;
 			switch (status)
 			{
 			case UserStatus.Beginner:
-				drawable = 2130837736;
+				drawable = Resource.Drawable.picto_author_beginner;
 				break;
 			case UserStatus.Explorer:
-				drawable = 2130837738;
+				drawable = Resource.Drawable.picto_author_explorer;
 				break;
 			case UserStatus.Guide:
-				drawable = 2130837739;
+				drawable = Resource.Drawable.picto_author_guide;
 				break;
 			case UserStatus.Expert:
-				drawable = 2130837737;
+				drawable = Resource.Drawable.picto_author_expert;
 				break;
 			default:
-				drawable = 2130837736;
+				drawable = Resource.Drawable.picto_author_beginner;
 				break;
 			}
 			

@@ -52,7 +52,7 @@ namespace Cybebex.profil
 
 		public int ItemData(int position)
 		{
-			return _items[position].Type != 0 ? _items[position].Id : -1;
+			return _items[position].Type != HEADER ? _items[position].Id : -1;
 		}
 
 		public override int GetItemViewType (int position)

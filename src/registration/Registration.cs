@@ -134,7 +134,7 @@ namespace Cybebex.registration
 
 			//  Handle FB callback FT
 
-			if (requestCode == 5678) {
+			if (requestCode == RegistrationLogin.FACEBOOK_REQUEST_CODE) {
 				Xamarin.Facebook.Session.ActiveSession.OnActivityResult (this, requestCode, (int)resultCode, data);
 			}
 		}
