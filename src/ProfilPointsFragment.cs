@@ -23,10 +23,10 @@ namespace Cybebex
 		public override View OnCreateView (Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 		{
 			// Set layout
-			var layout = (View) inflater.Inflate(Resource.Layout.Profil_Points, container, false);
+			var layout = inflater.Inflate(Resource.Layout.Profil_Points, container, false);
 			_loadingScreen = layout.FindViewById<LoadingScreen>(Resource.Id.profil_pts_loadingscreen);
 			// Set loading.
-			TextView t = (TextView) _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
+			TextView t = _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
 			t.Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			FontManager.applyFonts (layout);

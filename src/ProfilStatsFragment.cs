@@ -28,10 +28,10 @@ namespace Cybebex
 		public override View OnCreateView (Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 		{			
 			// Set layout
-			var layout = (View) inflater.Inflate(Resource.Layout.Profil_Stats, container, false);
-			_loadingScreen = (LoadingScreen)layout.FindViewById<LoadingScreen>(Resource.Id.profil_stats_loadingscreen);
+			var layout = inflater.Inflate(Resource.Layout.Profil_Stats, container, false);
+			_loadingScreen = layout.FindViewById<LoadingScreen>(Resource.Id.profil_stats_loadingscreen);
 			// Set loading.
-			TextView t = (TextView) _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
+			TextView t = _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
 			t.Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			FontManager.applyFonts (layout);

@@ -26,7 +26,7 @@ namespace Cybebex
 			view.FindViewById<TextView>(Resource.Id.RankUpdatedDialog_TextLabel_Line1).Text = TranslationManager.GetTranslation("expert-congratulations", "CONGRATULATIONS !");
 			view.FindViewById<TextView>(Resource.Id.RankUpdatedDialog_TextLabel_Line2).Text = TranslationManager.GetTranslation("expert-youhavereached", "YOU HAVE REACHED THE");
 			view.FindViewById<TextView>(Resource.Id.RankUpdatedDialog_TextLabel_Line3).Text = TranslationManager.GetTranslation("expert-expertstatus", "EXPERT STATUS");
-			((TextView)view.FindViewById<Button>(Resource.Id.RankUpdatedDialog_ButtonOk)).Text = TranslationManager.GetTranslation("expert-ok", "OK, MORE INFO!");
+			view.FindViewById<Button>(Resource.Id.RankUpdatedDialog_ButtonOk).Text = TranslationManager.GetTranslation("expert-ok", "OK, MORE INFO!");
 			view.FindViewById<TextView>(Resource.Id.RankUpdatedDialog_TextLabel_Terms).Text = TranslationManager.GetTranslation("expert-terms", "By clicking, you're agree with the terms and conditions of WelvoLor.");
 
 			view.FindViewById<Button>(Resource.Id.RankUpdatedDialog_ButtonOk).Click += _onExpertClick;
@@ -35,7 +35,7 @@ namespace Cybebex
 
 		private void _onExpertClick (object sender, EventArgs e)
 		{
-			((TextView)View.FindViewById<Button>(Resource.Id.RankUpdatedDialog_ButtonOk)).Text = TranslationManager.GetTranslation("expert-wait", "Please wait");
+			View.FindViewById<Button>(Resource.Id.RankUpdatedDialog_ButtonOk).Text = TranslationManager.GetTranslation("expert-wait", "Please wait");
 			
 			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationComplete -= _onExpertComplete;
 			WelvoLorEngine.Instance.UserManager.OnExpertRegistrationFailed -= _onExpertFailed;

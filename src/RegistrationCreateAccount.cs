@@ -26,12 +26,12 @@ namespace Cybebex
 		
 		public override View OnCreateView (Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 		{
-			var layout = (View) inflater.Inflate(Resource.Layout.Registration_Create_Account, null, false);
+			var layout = inflater.Inflate(Resource.Layout.Registration_Create_Account, null, false);
 
 			layout.FindViewById<TextView>(Resource.Id.r_create_account_title).Text = TranslationManager.GetTranslation("registration-create-account", "CREATE YOUR ACCOUNT");
 			layout.FindViewById<TextView>(Resource.Id.r_create_account_explain).Text = TranslationManager.GetTranslation("registration-mouvescount-explain", "WELVOLOR USE THE MOVESCOUNT PLATFORM AND THE SERVICES OF OUR PARTNER SUUNTO.");
 			
-			_movescountConnect = (Button)layout.FindViewById<Button>(Resource.Id.r_create_account_connect);
+			_movescountConnect = layout.FindViewById<Button>(Resource.Id.r_create_account_connect);
 			_movescountConnect.Text = TranslationManager.GetTranslation("registration-movescount_connect", "MOVESCOUNT CONNECT");
 			_movescountConnect.Click += _onMovesCountConnect;
 

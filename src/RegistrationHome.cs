@@ -101,12 +101,11 @@ namespace Cybebex
 
 		private void OnUserLoginError(object sender , EventArgs e)
 		{
-			Activity.RunOnUiThread((Action)(()=>
+			Activity.RunOnUiThread(()=>
 			                               {
 			                               	this.Navigator.SetURL("root/registration/r_mail");
 			                               	
 			                               }
-			                               )
 			                       );
 			WelvoLorEngine.Instance.UserManager.OnLoginError -= this.OnUserLoginError;
 			WelvoLorEngine.Instance.UserManager.OnLogged -= this.onUserLogged;
@@ -115,12 +114,11 @@ namespace Cybebex
 		
 		private void onUserLogged(object sender , EventArgs e)
 		{
-			this.Activity.RunOnUiThread((Action)(()=>
+			this.Activity.RunOnUiThread(()=>
 			                               {
 			                               	Console.WriteLine(WelvoLorEngine.Instance.UserManager.User.Uid);
 			                               	this._dm.ShowAlert(TranslationManager.GetTranslation("registration-login-success" , "Successfully logged") , string.Empty , string.Empty , this._onSuccessClosed , true); 	
 			                               }
-			                               )
 			                       );
 			WelvoLorEngine.Instance.UserManager.OnLoginError -= this.OnUserLoginError;
 			WelvoLorEngine.Instance.UserManager.OnLogged -= this.onUserLogged;
