@@ -60,8 +60,7 @@ namespace Cybebex
 				// create layout presentation
 				layout = new EditoSlidesLayout (this.Activity);
 				layout.SetData (items[i]);
-				var lp=new LinearLayout.LayoutParams (_scrollView.Width, _scrollView.Height);
-				layout.LayoutParameters = lp;
+				layout.LayoutParameters = new LinearLayout.LayoutParams (_scrollView.Width, _scrollView.Height);
 				_scrollView.AddScreen (layout);
 			}
 

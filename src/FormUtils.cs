@@ -26,20 +26,16 @@ namespace Cybebex
         {
 
             BodySizes = new List<SpinnerItem>();
-            int cnt = 0;
             for (float i = 0.80f; i < 2.50f; i = (float)System.Math.Round(i + 0.01f, 2))
             {
                 UnitValue size = UUnits.GetValueInLocalSystem(i, UnitType.Size);
                 BodySizes.Add(new FormUtils.SpinnerItem { Value = i.ToString(), Label = size.Value.ToString() });
-                cnt++;
             }
 
-            cnt = 0;
             for (int i = 40000; i < 180000; i += 1000)
             {
                 UnitValue weight = UUnits.GetValueInLocalSystem(i, UnitType.Weight);
                 BodyWeight.Add(new FormUtils.SpinnerItem { Value = i.ToString(), Label = weight.Value + " " + weight.Unit });
-                cnt++;
             }
 
             ConfigResponse conf = WelvoLorEngine.Instance.ConfigManager.ConfigResponse;

@@ -26,8 +26,7 @@ namespace Cybebex
 			var layout = inflater.Inflate(Resource.Layout.Profil_Points, container, false);
 			_loadingScreen = layout.FindViewById<LoadingScreen>(Resource.Id.profil_pts_loadingscreen);
 			// Set loading.
-			TextView t = _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
-			t.Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			FontManager.applyFonts (layout);
 

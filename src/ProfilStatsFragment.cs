@@ -31,8 +31,7 @@ namespace Cybebex
 			var layout = inflater.Inflate(Resource.Layout.Profil_Stats, container, false);
 			_loadingScreen = layout.FindViewById<LoadingScreen>(Resource.Id.profil_stats_loadingscreen);
 			// Set loading.
-			TextView t = _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
-			t.Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			FontManager.applyFonts (layout);
 			
@@ -123,8 +122,6 @@ namespace Cybebex
 
 		private void _setText (UserStats data)
 		{
-			TextView color = View.FindViewById<TextView> (Resource.Id.stats_section2);
-
 			View.FindViewById<TextView>(Resource.Id.stats_section1).Text = TranslationManager.GetTranslation("profile-stats-exploration", "EXPLORATION");
 			View.FindViewById<TextView>(Resource.Id.stat_num_spotdiscovered).Text = data.SpotsDiscovered.ToString();
 			View.FindViewById<TextView>(Resource.Id.stat_num_spotdiscovered_txt).Text = TranslationManager.GetTranslation("profile-stats-spotsdiscovered", "SPOTS DISCOVERED");

@@ -21,8 +21,7 @@ namespace Cybebex
 
 		public override Android.Views.View OnCreateView (Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 		{
-			var evnt = MATEventsIds.VALID_INSCRIPTION;
-			MobileAppTracker.Instance.MeasureAction ( evnt );
+			MobileAppTracker.Instance.MeasureAction ( MATEventsIds.VALID_INSCRIPTION );
 
 			var view = inflater.Inflate ( Resource.Layout.ThankYouScreen, null );
 

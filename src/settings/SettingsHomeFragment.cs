@@ -56,8 +56,7 @@ namespace Cybebex.settings
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) 
 		{
 			_inflater = inflater;
-			var root = inflater.Inflate(Resource.Layout.fragment_settings, container, false);
-			return root;
+			return inflater.Inflate(Resource.Layout.fragment_settings, container, false);
 		}
 
 		public override void OnViewCreated (View view, Bundle savedInstanceState)
