@@ -114,9 +114,9 @@ namespace Cybebex
         public static List<string> StatesAdapter()
         {
             List<string> states = new List<string>(); ;
-            foreach (FormUtils.SpinnerItem states2 in FormUtils.StatesList)
+            foreach (FormUtils.SpinnerItem state in FormUtils.StatesList)
             {
-                states.Add(states2.Label);
+                states.Add(state.Label);
             }
 
             states.Add(TranslationManager.GetTranslation("registration-states", "States"));
@@ -125,9 +125,9 @@ namespace Cybebex
         public static List<string> ShoesAdapter()
         {
             List<string> shoes = new List<string>();
-            foreach (FormUtils.SpinnerItem shoes2 in FormUtils.ShoesSizes)
+            foreach (FormUtils.SpinnerItem shoe in FormUtils.ShoesSizes)
             {
-                shoes.Add(shoes2.Label);
+                shoes.Add(shoe.Label);
             }
             
             shoes.Add(TranslationManager.GetTranslation("communityruns-size-popin-shoe", "Shoe Size"));

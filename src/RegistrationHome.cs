@@ -125,7 +125,7 @@ namespace Cybebex
 			WelvoLorEngine.Instance.UserManager.CancelLogin();
 		}
 		
-		private void _onSuccessClosed(DialogResponseType obj)
+		private void _onSuccessClosed(DialogResponseType response)
 		{
 			if(!string.IsNullOrEmpty(this.Navigator.MEMORY))
 			{

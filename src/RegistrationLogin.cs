@@ -111,7 +111,7 @@ namespace Cybebex
 				_alert("registration-error-incorrectuser", "WRONG EMAIL OR PASSWORD");
 		}
 
-		private void _onSuccessClosed(DialogResponseType obj)
+		private void _onSuccessClosed(DialogResponseType response)
 		{
 			string url = Navigator.MEMORY;
 			Navigator.MEMORY = string.Empty;

@@ -392,9 +392,9 @@ namespace Cybebex
 			});
 		}
 
-		private void _onErrorImageResponse(DialogResponseType obj)
+		private void _onErrorImageResponse(DialogResponseType response)
 		{
-			switch (obj)
+			switch (response)
 			{
 				case DialogResponseType.Negative:
 					break;
@@ -635,7 +635,7 @@ namespace Cybebex
 			Navigator.SetURL("root/main_activity/home", false);
 		}
 
-		private void _onSuccessClosed(DialogResponseType obj)
+		private void _onSuccessClosed(DialogResponseType response)
 		{
 		}
 
@@ -659,9 +659,9 @@ namespace Cybebex
 			});
 		}
 
-		private void _onErrorProfilResponse(DialogResponseType obj)
+		private void _onErrorProfilResponse(DialogResponseType response)
 		{
-			switch (obj)
+			switch (response)
 			{
 				case DialogResponseType.Negative:
 					break;
