@@ -48,7 +48,7 @@ namespace Cybebex
 		
 		protected override void NavigatorUpdate(AppNavigatorData data)
 		{
-			_loadStats();
+			_loadActivities();
 		}
 		
 		private void _onItemClick(object sender, AdapterView.ItemClickEventArgs e)
@@ -63,7 +63,7 @@ namespace Cybebex
 			}
 		}
 
-		private void _loadStats()
+		private void _loadActivities()
 		{
 			_killParser();
 			_loadingScreen.Show();

@@ -89,8 +89,8 @@ namespace Cybebex.settings
 			TextView titleLanguage = _language.FindViewById<TextView>(Resource.Id.cell_setting_toggle_title);
 			titleLanguage.Text = TranslationManager.GetTranslation("settings-language" , "Language"); 
 
-			var countryList = FormUtils.LanguageList;
-			foreach (FormUtils.SpinnerItem item in countryList)
+			var languageList = FormUtils.LanguageList;
+			foreach (FormUtils.SpinnerItem item in languageList)
 			{
 				if (item.Value == user.Language)
 				{
@@ -410,8 +410,8 @@ namespace Cybebex.settings
 				user.Language = value;
 				WelvoLorEngine.Instance.UserManager.UpdateUser(user);
 
-				var countryList = FormUtils.LanguageList;
-				foreach (FormUtils.SpinnerItem item in countryList)
+				var languageList = FormUtils.LanguageList;
+				foreach (FormUtils.SpinnerItem item in languageList)
 				{
 					if (item.Value == user.Language)
 					{
@@ -532,9 +532,9 @@ namespace Cybebex.settings
 			{
 				var selectedView = ((AlertDialog)dialog).ListView;
 				var strObject = (string)selectedView.Adapter.GetItem(which);
-				var array = strObject.Split(new char[1]{':'});
-				if(array.Length>1 && OnItemSelected!=null)
-					OnItemSelected(array[1]);
+				var parts = strObject.Split(new char[1]{':'});
+				if(parts.Length>1 && OnItemSelected!=null)
+					OnItemSelected(parts[1]);
 			}
 		}
 
