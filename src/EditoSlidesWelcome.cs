@@ -60,8 +60,7 @@ namespace Cybebex
 				// create layout presentation
 				layout = new EditoSlidesLayout (this.Activity);
 				layout.SetData (items[i]);
-				var lp=new LinearLayout.LayoutParams (_scrollView.Width, _scrollView.Height);
-				layout.LayoutParameters = lp;
+				layout.LayoutParameters = new LinearLayout.LayoutParams (_scrollView.Width, _scrollView.Height);
 				_scrollView.AddScreen (layout);
 			}
 
@@ -99,12 +98,12 @@ namespace Cybebex
 			dialog.ShowAlert (message, txtOk, txtCancel, (_result) => _onErrorDialogDismissed (_result),false);
 		}
 
-		void _onErrorDialogDismissed (DialogResponseType obj)
+		void _onErrorDialogDismissed (DialogResponseType response)
 		{
-			if (obj == DialogResponseType.Positive)
+			if (response == DialogResponseType.Positive)
 				_reloadData ();
 			else
-				if(obj==DialogResponseType.Negative)
+				if(response==DialogResponseType.Negative)
 					_dispatchClose();
 		}
 

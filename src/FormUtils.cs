@@ -26,20 +26,16 @@ namespace Cybebex
         {
 
             BodySizes = new List<SpinnerItem>();
-            int cnt = 0;
             for (float i = 0.80f; i < 2.50f; i = (float)System.Math.Round(i + 0.01f, 2))
             {
                 UnitValue size = UUnits.GetValueInLocalSystem(i, UnitType.Size);
                 BodySizes.Add(new FormUtils.SpinnerItem { Value = i.ToString(), Label = size.Value.ToString() });
-                cnt++;
             }
 
-            cnt = 0;
             for (int i = 40000; i < 180000; i += 1000)
             {
                 UnitValue weight = UUnits.GetValueInLocalSystem(i, UnitType.Weight);
                 BodyWeight.Add(new FormUtils.SpinnerItem { Value = i.ToString(), Label = weight.Value + " " + weight.Unit });
-                cnt++;
             }
 
             ConfigResponse conf = WelvoLorEngine.Instance.ConfigManager.ConfigResponse;
@@ -118,9 +114,9 @@ namespace Cybebex
         public static List<string> StatesAdapter()
         {
             List<string> states = new List<string>(); ;
-            foreach (FormUtils.SpinnerItem states2 in FormUtils.StatesList)
+            foreach (FormUtils.SpinnerItem state in FormUtils.StatesList)
             {
-                states.Add(states2.Label);
+                states.Add(state.Label);
             }
 
             states.Add(TranslationManager.GetTranslation("registration-states", "States"));
@@ -129,9 +125,9 @@ namespace Cybebex
         public static List<string> ShoesAdapter()
         {
             List<string> shoes = new List<string>();
-            foreach (FormUtils.SpinnerItem shoes2 in FormUtils.ShoesSizes)
+            foreach (FormUtils.SpinnerItem shoe in FormUtils.ShoesSizes)
             {
-                shoes.Add(shoes2.Label);
+                shoes.Add(shoe.Label);
             }
             
             shoes.Add(TranslationManager.GetTranslation("communityruns-size-popin-shoe", "Shoe Size"));

@@ -28,11 +28,10 @@ namespace Cybebex
 		public override View OnCreateView (Android.Views.LayoutInflater inflater, Android.Views.ViewGroup container, Android.OS.Bundle savedInstanceState)
 		{			
 			// Set layout
-			var layout = (View) inflater.Inflate(Resource.Layout.Profil_Stats, container, false);
-			_loadingScreen = (LoadingScreen)layout.FindViewById<LoadingScreen>(Resource.Id.profil_stats_loadingscreen);
+			var layout = inflater.Inflate(Resource.Layout.Profil_Stats, container, false);
+			_loadingScreen = layout.FindViewById<LoadingScreen>(Resource.Id.profil_stats_loadingscreen);
 			// Set loading.
-			TextView t = (TextView) _loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext);
-			t.Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
+			_loadingScreen.FindViewById<TextView>(Resource.Id.loadingtext).Text = TranslationManager.GetTranslation("global-loading", "Loading. Please wait.");
 
 			FontManager.applyFonts (layout);
 			
@@ -123,8 +122,6 @@ namespace Cybebex
 
 		private void _setText (UserStats data)
 		{
-			TextView color = View.FindViewById<TextView> (Resource.Id.stats_section2);
-
 			View.FindViewById<TextView>(Resource.Id.stats_section1).Text = TranslationManager.GetTranslation("profile-stats-exploration", "EXPLORATION");
 			View.FindViewById<TextView>(Resource.Id.stat_num_spotdiscovered).Text = data.SpotsDiscovered.ToString();
 			View.FindViewById<TextView>(Resource.Id.stat_num_spotdiscovered_txt).Text = TranslationManager.GetTranslation("profile-stats-spotsdiscovered", "SPOTS DISCOVERED");

@@ -56,8 +56,7 @@ namespace Cybebex.settings
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState) 
 		{
 			_inflater = inflater;
-			var root = inflater.Inflate(Resource.Layout.fragment_settings, container, false);
-			return root;
+			return inflater.Inflate(Resource.Layout.fragment_settings, container, false);
 		}
 
 		public override void OnViewCreated (View view, Bundle savedInstanceState)
@@ -90,8 +89,8 @@ namespace Cybebex.settings
 			TextView titleLanguage = _language.FindViewById<TextView>(Resource.Id.cell_setting_toggle_title);
 			titleLanguage.Text = TranslationManager.GetTranslation("settings-language" , "Language"); 
 
-			var countryList = FormUtils.LanguageList;
-			foreach (FormUtils.SpinnerItem item in countryList)
+			var languageList = FormUtils.LanguageList;
+			foreach (FormUtils.SpinnerItem item in languageList)
 			{
 				if (item.Value == user.Language)
 				{
@@ -411,8 +410,8 @@ namespace Cybebex.settings
 				user.Language = value;
 				WelvoLorEngine.Instance.UserManager.UpdateUser(user);
 
-				var countryList = FormUtils.LanguageList;
-				foreach (FormUtils.SpinnerItem item in countryList)
+				var languageList = FormUtils.LanguageList;
+				foreach (FormUtils.SpinnerItem item in languageList)
 				{
 					if (item.Value == user.Language)
 					{
@@ -533,9 +532,9 @@ namespace Cybebex.settings
 			{
 				var selectedView = ((AlertDialog)dialog).ListView;
 				var strObject = (string)selectedView.Adapter.GetItem(which);
-				var array = strObject.Split(new char[1]{':'});
-				if(array.Length>1 && OnItemSelected!=null)
-					OnItemSelected(array[1]);
+				var parts = strObject.Split(new char[1]{':'});
+				if(parts.Length>1 && OnItemSelected!=null)
+					OnItemSelected(parts[1]);
 			}
 		}
 
