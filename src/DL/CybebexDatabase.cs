@@ -25,8 +25,7 @@ namespace Cybebex.DL
 			get
 			{
 				string directory = Environment.GetFolderPath (Environment.SpecialFolder.Personal);
-				string path = Path.Combine (directory, "WelvoLor.db3");
-				return path;
+				return Path.Combine (directory, "WelvoLor.db3");
 			}
 		}
 

@@ -25,8 +25,7 @@ namespace Cybebex.DAL.Commands
 			var nbOfRows = await query.CountAsync ();
 			if (nbOfRows > 0) 
 			{
-				string cmd = "DELETE From UserSpot";
-				await Database.QueryAsync<int>(cmd);
+				await Database.QueryAsync<int>("DELETE From UserSpot");
 
 				var phone = string.IsNullOrEmpty(user.Phone) ? string.Empty : user.Phone;
 				var firstname = string.IsNullOrEmpty(user.Firstname) ? string.Empty : user.Firstname;

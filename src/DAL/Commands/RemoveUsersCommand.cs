@@ -13,8 +13,7 @@ namespace Cybebex.DAL.Commands
 		public override async void Execute ()
 		{
 
-			String sql = "DELETE From UserTable";
-			await Database.QueryAsync<int>(sql);
+			await Database.QueryAsync<int>("DELETE From UserTable");
 			_dispExecuted();
 
 		}
