@@ -134,14 +134,14 @@ namespace Cybebex.DAL
 			GetUnSavedRunId command = new GetUnSavedRunId();
 			command.Database = this._database;
 
-			command.OnExecuted += _onGotFinichedRuns;
+			command.OnExecuted += _onGotUnsavedRunId;
 			command.Execute ();
 		}
 
-		private void _onGotFinichedRuns(object sender, EventArgs e)
+		private void _onGotUnsavedRunId(object sender, EventArgs e)
 		{
 			GetUnSavedRunId command = (GetUnSavedRunId)sender;
-			command.OnExecuted -= _onGotFinichedRuns;
+			command.OnExecuted -= _onGotUnsavedRunId;
 			if (OnGotLastUnsavedRunId!=null)
 				OnGotLastUnsavedRunId.Invoke(this, new RunEventArgs{IdRun = command.LastUnsavedRunId});
 		}
