@@ -13,6 +13,7 @@ using Android.Widget;
 using Com.Nostra13.Universalimageloader.Core;
 using Newtonsoft.Json;
 using Cybebex.BL;
+using Cybebex.BL.Constants;
 using Cybebex.Constants;
 using Cybebex.SAL;
 using Cybebex.SAL.Responses;
@@ -298,7 +299,7 @@ namespace Cybebex
 
 		private void _onStatusInfos(object sender, EventArgs e)
 		{
-			Navigator.SetURL("root/main_activity/home/edito:" + 2, false);
+			Navigator.SetURL("root/main_activity/home/edito:" + (int)ScreenEditoType.ScoringAndStatus, false);
 		}
 
 		private void _onUserLink(object sender, EventArgs e)

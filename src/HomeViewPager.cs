@@ -88,18 +88,18 @@ namespace Cybebex
 			base.OnAttachedToWindow ();
 			if (_pager.Parent != null)
 				return;
-			var lp = new LinearLayout.LayoutParams(-1,-2);
+			var lp = new LinearLayout.LayoutParams(LayoutParams.MatchParent,LayoutParams.WrapContent);
 			lp.SetMargins(0,DisplayUtils.DpToPx(Android.App.Application.Context, 2),0,DisplayUtils.DpToPx(Android.App.Application.Context, 2));
 			this.LayoutParameters = lp;
 
 			LinearLayout.LayoutParams parameters;
 			if(_type.CompareTo(HomeEditoType.HIGHLIGHTED) == 0)
 			{
-				parameters = new LinearLayout.LayoutParams(-1,DisplayUtils.DpToPx(Android.App.Application.Context, 150));
+				parameters = new LinearLayout.LayoutParams(LayoutParams.MatchParent,DisplayUtils.DpToPx(Android.App.Application.Context, 150));
 			}else if(_type.CompareTo(HomeEditoType.CITY) == 0){
-				parameters = new LinearLayout.LayoutParams(-1,DisplayUtils.DpToPx(Android.App.Application.Context, 350));
+				parameters = new LinearLayout.LayoutParams(LayoutParams.MatchParent,DisplayUtils.DpToPx(Android.App.Application.Context, 350));
 			}else{
-				parameters = new LinearLayout.LayoutParams(-1,DisplayUtils.DpToPx(Android.App.Application.Context, 250));
+				parameters = new LinearLayout.LayoutParams(LayoutParams.MatchParent,DisplayUtils.DpToPx(Android.App.Application.Context, 250));
 
 			}
 			_pager.PageMargin = DisplayUtils.DpToPx(Android.App.Application.Context, 2);

@@ -51,7 +51,7 @@ namespace Cybebex
 		{
 			this.HorizontalScrollBarEnabled = false;
 			_layout = new LinearLayout (Context);
-			_layout.LayoutParameters = new FrameLayout.LayoutParams (-1,-1);
+			_layout.LayoutParameters = new FrameLayout.LayoutParams (LayoutParams.MatchParent,LayoutParams.MatchParent);
 			_layout.Orientation = Orientation.Horizontal;
 			this.AddView (_layout);
 		}

@@ -7,6 +7,8 @@ using System;
 using Cybebex.Utils;
 using Cybebex.Tools;
 using Cybebex.BL;
+using Cybebex.BL.Constants;
+using Cybebex.Constants;
 
 namespace Cybebex.Screens.About
 {
@@ -76,18 +78,18 @@ namespace Cybebex.Screens.About
 		
 		private void _onPressTuto (object sender, EventArgs e)
 		{
-			Logger.info(this, "url","root/main_activity/about/editoSlide:" + 1);
-			this.Navigator.SetURL ("root/main_activity/about/editoSlide:" + 1, false);
+			Logger.info(this, "url","root/main_activity/about/editoSlide:" + (int)EditoSlidesType.FirstTime);
+			this.Navigator.SetURL ("root/main_activity/about/editoSlide:" + (int)EditoSlidesType.FirstTime, false);
 		}
 
 		private void _onAbout(object sender, EventArgs e)
 		{
-			this.Navigator.SetURL("root/main_activity/about/edito:" + 5, false);
+			this.Navigator.SetURL("root/main_activity/about/edito:" + (int)ScreenEditoType.AboutCTApp, false);
 		}
 		
 		private void _onTerms(object sender, EventArgs e)
 		{
-			this.Navigator.SetURL("root/main_activity/about/edito:" + 3, false);
+			this.Navigator.SetURL("root/main_activity/about/edito:" + (int)ScreenEditoType.TermsAndConditions, false);
 		}
 
 		public override void OnHiddenChanged(bool hidden) {

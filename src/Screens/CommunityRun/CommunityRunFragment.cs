@@ -9,6 +9,7 @@ using Cybebex.communityrun;
 
 using Cybebex.Utils;
 using Cybebex.BL;
+using Cybebex.BL.Constants;
 
 namespace Cybebex.Screens.CommunityRun
 {
@@ -75,7 +76,7 @@ namespace Cybebex.Screens.CommunityRun
 
         private void _onInfo(object sender, EventArgs e)
         {
-            Navigator.SetURL("root/main_activity/community_run/edito:" + 1, false);
+            Navigator.SetURL("root/main_activity/community_run/edito:" + (int)ScreenEditoType.CommunityRun, false);
         }
 
         protected override void NavigatorUpdate(AppNavigatorData data)
