@@ -350,7 +350,7 @@ namespace Cybebex
 			}
 			else
 			{
-				_buildHighlitedCities();
+				_buildHighlightedCities();
 			}
 
 			setMenuItems();
@@ -465,10 +465,10 @@ namespace Cybebex
 			
 			_appSessionData.HighligtedCities = e.Data;
 
-			_buildHighlitedCities();
+			_buildHighlightedCities();
 		}
 
-		private void _buildHighlitedCities()
+		private void _buildHighlightedCities()
 		{
 			Activity.RunOnUiThread(() => {
 				
@@ -683,7 +683,7 @@ namespace Cybebex
 							Id = _currentCityEdito.City.Id, 
 							Name = _currentCityEdito.City.Name, 
 							Media = _currentCityEdito.City.Medias.Count > 0 ? _currentCityEdito.City.Medias[0] : null, 
-							IntineraryCount = _currentCityEdito.City.NumTrails,
+							ItineraryCount = _currentCityEdito.City.NumTrails,
 							SpotCount = _currentCityEdito.City.NumSpots,
 							Type = HomeEditoType.CITY
 						});

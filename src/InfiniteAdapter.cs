@@ -19,7 +19,7 @@ namespace Cybebex
 
         public HomeEditoType Type { get; set; }
 
-        public int IntineraryCount { set; get; }
+        public int ItineraryCount { set; get; }
         public int SpotCount { set; get; }
         public int Distance { set; get; }
         public int Ascent { set; get; }
@@ -40,10 +40,10 @@ namespace Cybebex
         const int MAX_COUNT = 5000;		// this is the max number of pages in the ViewPager
 
         HomeEditoType _type;
-        public InfiniteAdapter(FragmentManager fm, List<HomeItem> List, HomeEditoType type)
+        public InfiniteAdapter(FragmentManager fm, List<HomeItem> list, HomeEditoType type)
             : base(fm)
         {
-            _list = List;
+            _list = list;
             _type = type;
         }
 

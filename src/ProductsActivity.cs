@@ -36,7 +36,7 @@ namespace Cybebex {
 			web_view.Settings.JavaScriptEnabled = true;
 			JS2CS oJS2CS = new JS2CS(this);
 
-			web_view.SetWebViewClient(new MyWebChromeClient ());
+			web_view.SetWebViewClient(new MyWebViewClient ());
 			web_view.LoadUrl("http://203.0.113.35:82/cybebex/citytrail/");
 		}
 
@@ -45,7 +45,7 @@ namespace Cybebex {
 		}
 	}
 
-	class MyWebChromeClient : WebViewClient
+	class MyWebViewClient : WebViewClient
 	{
 		public void onPageFinished (WebView view, String url) {
     	}

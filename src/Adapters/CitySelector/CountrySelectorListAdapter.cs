@@ -12,24 +12,24 @@ namespace Cybebex.Adapters.CitySelector
     class CountrySelectorListAdapter : BaseAdapter<Country>
     {
 
-        List<Country> _countriessList;
+        List<Country> _countriesList;
         Activity _activity;
         AppSessionData _appSessionData;
         public CountrySelectorListAdapter (Activity activity, List<Country> list, AppSessionData appSessionData)
             : base ()
         {
-            this._countriessList = list;
+            this._countriesList = list;
             this._activity = activity;
             _appSessionData = appSessionData;
         }
         
         public List<Country> List
         {
-            set{ this._countriessList = value;}
+            set{ this._countriesList = value;}
         }
         public override int Count
         {
-            get { return _countriessList.Count; }
+            get { return _countriesList.Count; }
         }
 
         public override long GetItemId (int position)
@@ -39,12 +39,12 @@ namespace Cybebex.Adapters.CitySelector
 
         public override Country this [int index]
         {
-            get { return _countriessList [index]; }
+            get { return _countriesList [index]; }
         }
 
         public override View GetView (int position, View convertView, ViewGroup parent)
         {
-            Country item = _countriessList [position];
+            Country item = _countriesList [position];
             View view = _activity.LayoutInflater.Inflate (Resource.Layout.cell_city_list, parent, false);
             view.SetBackgroundResource (position%2 == 0? Resource.Color.bg_EditoTextViewNoPadding: Resource.Color.bg_EditoTextViewNoPaddinAlt);
             TextView tv = view.FindViewById<TextView> (Resource.Id.tvLibelle);

@@ -33,7 +33,7 @@ namespace Cybebex.Screens.CityTrail
         private Button _exploreButton;
         private CityTrailRouteAdapter _listAdapter;
 
-        private ViewPagerMediaAdapter _adatper;
+        private ViewPagerMediaAdapter _mediaAdapter;
         private ViewPager _viewPager;
         private LinearLayout _viewPagination;
 
@@ -172,8 +172,8 @@ namespace Cybebex.Screens.CityTrail
                     _viewPagination.AddView(dot);
                 }
                 
-                _adatper = new ViewPagerMediaAdapter(SupportFragmentManager, listItems);
-                _viewPager.Adapter =_adatper;
+                _mediaAdapter = new ViewPagerMediaAdapter(SupportFragmentManager, listItems);
+                _viewPager.Adapter =_mediaAdapter;
                 _viewPager.OffscreenPageLimit = listItems.Count;
                 _viewPager.SetOnPageChangeListener(new OnPageChangeListener(listItems, _viewPagination));
             
@@ -240,9 +240,9 @@ namespace Cybebex.Screens.CityTrail
                 _listAdapter = null;
             }
 
-            if(_adatper != null){
-                _adatper.Dispose();
-                _adatper = null;
+            if(_mediaAdapter != null){
+                _mediaAdapter.Dispose();
+                _mediaAdapter = null;
             }
             
             if(_exploreButton != null) {

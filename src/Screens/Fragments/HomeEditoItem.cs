@@ -54,7 +54,7 @@ namespace Cybebex.Screens.Fragments
 			switch (_type)
 			{
 				case HomeEditoType.CITY:
-					return _item.IntineraryCount + " " + TranslationManager.GetTranslation("home-city-routes", "ROUTES") + " - "
+					return _item.ItineraryCount + " " + TranslationManager.GetTranslation("home-city-routes", "ROUTES") + " - "
 						+ _item.SpotCount + " " + TranslationManager.GetTranslation("home-city-spots", "SPOTS");
 				case HomeEditoType.TRAIL:
 					UnitValue distance = UUnits.GetValueInLocalSystem(_item.Distance, UnitType.Distance, 1);
