@@ -111,12 +111,12 @@ namespace Cybebex
 			var dialog = new DialogManager (this.SupportFragmentManager);
 			dialog.ShowAlert (message, txtOk, txtCancel, (_result) => _onErrorDialogDismissed (_result),false);
 		}
-		void _onErrorDialogDismissed (DialogResponseType obj)
+		void _onErrorDialogDismissed (DialogResponseType response)
 		{
-			if (obj == DialogResponseType.Positive)
+			if (response == DialogResponseType.Positive)
 				_reloadData ();
 			else
-				if(obj==DialogResponseType.Negative)
+				if(response==DialogResponseType.Negative)
 					_close ();
 		}
 

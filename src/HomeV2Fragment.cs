@@ -193,10 +193,10 @@ namespace Cybebex
 					notGeolocalizeMessage.Text = TranslationManager.GetTranslation("home-not-geolocalize-message","We need to now where you are to provide you the best spot to run in your city");
 				}
 
-				Button chooseCity2 = View.FindViewById<Button>(Resource.Id.home_select_city_button);
-				if (chooseCity2 != null)
+				Button selectCityButton = View.FindViewById<Button>(Resource.Id.home_select_city_button);
+				if (selectCityButton != null)
 				{
-					chooseCity2.Text = TranslationManager.GetTranslation("home-choose-city","choose a city");
+					selectCityButton.Text = TranslationManager.GetTranslation("home-choose-city","choose a city");
 				}
 				
 				TextView unableContent = View.FindViewById<TextView>(Resource.Id.home_unable_content_title);

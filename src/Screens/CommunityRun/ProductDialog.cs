@@ -106,19 +106,19 @@ namespace Cybebex.Screens.CommunityRun
 				_userSizes.Add(new SpinnerItem() { Label = TranslationManager.GetTranslation("size-3", "XL"), Value = "size-3" });
 				_userSizes.Add(new SpinnerItem() { Label = TranslationManager.GetTranslation("size-4", "2XL"), Value = "size-4" });
 
-				var values1 = new List<string>();
+				var sizeValues = new List<string>();
 				foreach (var s in _userSizes)
 				{
-					values1.Add(s.Label);
+					sizeValues.Add(s.Label);
 				}
 
 				// Add the placeholder as last item
-				values1.Add(TranslationManager.GetTranslation("communityruns-size-popin-size", "Size"));
-				var adapter1 = new ArrayAdapter<string>(Activity, Resource.Layout.community_run_new_product_spinner_item, values1);
-				_spinnerSize.Adapter = adapter1;
+				sizeValues.Add(TranslationManager.GetTranslation("communityruns-size-popin-size", "Size"));
+				var sizeAdapter = new ArrayAdapter<string>(Activity, Resource.Layout.community_run_new_product_spinner_item, sizeValues);
+				_spinnerSize.Adapter = sizeAdapter;
 
 				// Select the last item of the row
-				_spinnerSize.SetSelection(values1.Count() - 1);
+				_spinnerSize.SetSelection(sizeValues.Count() - 1);
 			}
 			else
 			{
