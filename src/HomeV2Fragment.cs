@@ -13,6 +13,7 @@ using Android.Widget;
 using Com.Nostra13.Universalimageloader.Core;
 using Newtonsoft.Json;
 using Cybebex.BL;
+using Cybebex.BL.Constants;
 using Cybebex.Constants;
 using Cybebex.SAL;
 using Cybebex.SAL.Responses;
@@ -192,10 +193,10 @@ namespace Cybebex
 					notGeolocalizeMessage.Text = TranslationManager.GetTranslation("home-not-geolocalize-message","We need to now where you are to provide you the best spot to run in your city");
 				}
 
-				Button chooseCity2 = View.FindViewById<Button>(Resource.Id.home_select_city_button);
-				if (chooseCity2 != null)
+				Button selectCityButton = View.FindViewById<Button>(Resource.Id.home_select_city_button);
+				if (selectCityButton != null)
 				{
-					chooseCity2.Text = TranslationManager.GetTranslation("home-choose-city","choose a city");
+					selectCityButton.Text = TranslationManager.GetTranslation("home-choose-city","choose a city");
 				}
 				
 				TextView unableContent = View.FindViewById<TextView>(Resource.Id.home_unable_content_title);
@@ -298,7 +299,7 @@ namespace Cybebex
 
 		private void _onStatusInfos(object sender, EventArgs e)
 		{
-			Navigator.SetURL("root/main_activity/home/edito:" + 2, false);
+			Navigator.SetURL("root/main_activity/home/edito:" + (int)ScreenEditoType.ScoringAndStatus, false);
 		}
 
 		private void _onUserLink(object sender, EventArgs e)
@@ -349,7 +350,7 @@ namespace Cybebex
 			}
 			else
 			{
-				_buildHighlitedCities();
+				_buildHighlightedCities();
 			}
 
 			setMenuItems();
@@ -464,10 +465,10 @@ namespace Cybebex
 			
 			_appSessionData.HighligtedCities = e.Data;
 
-			_buildHighlitedCities();
+			_buildHighlightedCities();
 		}
 
-		private void _buildHighlitedCities()
+		private void _buildHighlightedCities()
 		{
 			Activity.RunOnUiThread(() => {
 				
@@ -682,7 +683,7 @@ namespace Cybebex
 							Id = _currentCityEdito.City.Id, 
 							Name = _currentCityEdito.City.Name, 
 							Media = _currentCityEdito.City.Medias.Count > 0 ? _currentCityEdito.City.Medias[0] : null, 
-							IntineraryCount = _currentCityEdito.City.NumTrails,
+							ItineraryCount = _currentCityEdito.City.NumTrails,
 							SpotCount = _currentCityEdito.City.NumSpots,
 							Type = HomeEditoType.CITY
 						});
