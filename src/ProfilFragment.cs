@@ -13,6 +13,7 @@ using Cybebex.Utils;
 using Cybebex.Adapters.Run;
 using Cybebex.BL;
 using Cybebex.Tools;
+using Cybebex.Constants;
 using Android.Support.V4.View;
 using Android.Support.V4.App;
 
@@ -138,7 +139,7 @@ namespace Cybebex
 		
 		private void _onInfos(object sender, System.EventArgs e)
 		{
-			this.Navigator.SetURL("root/main_activity/profil/editoSlide:" + 3, false);
+			this.Navigator.SetURL("root/main_activity/profil/editoSlide:" + (int)EditoSlidesType.Register, false);
 		}
 			
 		private void _onActivities(object sender, System.EventArgs e)

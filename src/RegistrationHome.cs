@@ -7,6 +7,7 @@ using Cybebex.Utils;
 using Android.Content;
 using Cybebex.DAL;
 using Cybebex.BL;
+using Cybebex.BL.Constants;
 using Android.Runtime;
 using Cybebex.SAL.Responses;
 using System.Collections.Generic;
@@ -66,7 +67,7 @@ namespace Cybebex
 		
 		private void _onTerms(object sender , EventArgs e)
 		{
-			this.Navigator.SetURL("root/registration/r_home/edito:" + 3);
+			this.Navigator.SetURL("root/registration/r_home/edito:" + (int)ScreenEditoType.TermsAndConditions);
 		}
 		
 		private void _onClose(object sender , EventArgs e)
