@@ -13,17 +13,17 @@ namespace Cybebex
 		
 		public static int SpotBackground(SpotStatus status)
 		{
-			var drawable = 2131099671;
+			var drawable = Resource.Color.blacklight;
 			switch (status)
 			{
 				case SpotStatus.AddedByUser:
-					drawable = 2131099680;
+					drawable = Resource.Color.green;
 					break;
 				case SpotStatus.Approved:
-					drawable = 2131099665;
+					drawable = Resource.Color.blue;
 					break;
 				case SpotStatus.Regular:
-					drawable = 2131099671;
+					drawable = Resource.Color.blacklight;
 					break;
 			}
 			return drawable;

@@ -98,9 +98,9 @@ namespace Cybebex.Screens.AddPOI
 			int orientation = exif.GetAttributeInt(ExifInterface.TagOrientation, 1);
 			
 			switch (orientation) {
-				case 8: rotate = 270; break;
-				case 3: rotate = 180; break;
-				case 6: rotate = 90; break;
+				case (int)Android.Media.Orientation.Rotate270: rotate = 270; break;
+				case (int)Android.Media.Orientation.Rotate180: rotate = 180; break;
+				case (int)Android.Media.Orientation.Rotate90: rotate = 90; break;
 			}
 			
 			exif.Dispose();

@@ -306,13 +306,13 @@ namespace cybebex.screens.Map
 
 			bool warning = false;
 
-			if (drawable != -1 && drawable == 2131558556) {
+			if (drawable != -1 && drawable == Resource.Id.DragMarker) {
 				marker.Draggable (true);
 			}
 
 			if (drawable != -1) {
 				
-				if(drawable == 2130837608){
+				if(drawable == Resource.Drawable.defaultMarker){
 
 					warning = true;
 				}
@@ -369,7 +369,7 @@ namespace cybebex.screens.Map
 			
 			if (drawable == -1 || drawable == 0) {
 				mapOverlay.ZoomLevel = 0;
-			} else if (drawable == 2130837533) {
+			} else if (drawable == Resource.Drawable.cityMarker) {
 				mapOverlay.ZoomLevel = 1;
 			} else {
 				mapOverlay.ZoomLevel = 2;

@@ -276,12 +276,12 @@ namespace cybebex.screens.Map
 			bool notRealSpot = false;
 			if(drawable != -1)
 			{
-				if(drawable == 2130837608)
+				if(drawable == Resource.Drawable.defaultMarker)
 				{
 					notRealSpot = true;
 				}
 
-				if(drawable == 2131558556){
+				if(drawable == Resource.Id.DragMarker){
 					options.Draggable(true);
 				}
 				
@@ -311,7 +311,7 @@ namespace cybebex.screens.Map
 				options1.InDither = true;
 				if(spot.Type.CompareTo(Cybebex.BL.Constants.SpotType.CybebexRetailer) == 0)
 				{
-					using (var bitmap = BitmapFactory.DecodeResource(Resources, 2130837759))
+					using (var bitmap = BitmapFactory.DecodeResource(Resources, Resource.Drawable.picto_shop_spot))
 					{
 						using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bitmap))
 						{
@@ -337,7 +337,7 @@ namespace cybebex.screens.Map
 			{
 				zoomLevel = 0;
 			}
-			else if(drawable == 2130837533)
+			else if(drawable == Resource.Drawable.cityMarker)
 			{
 				zoomLevel = 1;
 			}
