@@ -256,7 +256,7 @@ namespace Cybebex
             }
 
             this._updateArroundMeTimer = new Timer();
-            this._updateArroundMeTimer.Interval = (double)1500;
+            this._updateArroundMeTimer.Interval = 1500;
             this._updateArroundMeTimer.Elapsed += new ElapsedEventHandler( (object sender, ElapsedEventArgs e) =>
             { 
                 this._loadLocationAroundMe(sender, e, newLocation);
@@ -307,7 +307,7 @@ namespace Cybebex
                 }
 
                 this._updateArroundLocationTimer = new Timer();
-                this._updateArroundLocationTimer.Interval = (double)1500;
+                this._updateArroundLocationTimer.Interval = 1500;
                 this._updateArroundLocationTimer.Elapsed += new ElapsedEventHandler( (object sender, ElapsedEventArgs e) =>
                 { 
                     this._loadLocationAround(sender, e, cameraPosition);
@@ -337,7 +337,7 @@ namespace Cybebex
             if (this.IsMapVisible())
             {
                 this._updateVisibilityTimer = new Timer();
-                this._updateVisibilityTimer.Interval = (double)500;
+                this._updateVisibilityTimer.Interval = 500;
                 this._updateVisibilityTimer.Elapsed += this._onTimerVisibilityEnded;
                 this._updateVisibilityTimer.Start();
             }

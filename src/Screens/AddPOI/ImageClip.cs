@@ -48,11 +48,11 @@ namespace Cybebex.Screens.AddPOI
         {
             base.OnDraw(canvas);
 
-            float pixelTargetWidth = ((float)ClipSize.X) * Resources.DisplayMetrics.Density;
-            float pixelTargetHeight = ((float)ClipSize.Y) * Resources.DisplayMetrics.Density;
+            float pixelTargetWidth = ClipSize.X * Resources.DisplayMetrics.Density;
+            float pixelTargetHeight = ClipSize.Y * Resources.DisplayMetrics.Density;
 
-            float viewWidth = (float)canvas.Width;
-            float viewHeight  = (float)canvas.Height;
+            float viewWidth = canvas.Width;
+            float viewHeight  = canvas.Height;
 
             // The scale Factors.
             var wv = viewWidth / pixelTargetWidth;

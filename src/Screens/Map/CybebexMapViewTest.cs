@@ -238,7 +238,7 @@ namespace cybebex.screens.Map
 				using (PolylineOptions rectOptions = new PolylineOptions ()) 
 				{
 					rectOptions.Geodesic (true);
-					rectOptions.InvokeColor ((int)new Android.Graphics.Color (109, 194, 37));
+					rectOptions.InvokeColor (new Android.Graphics.Color (109, 194, 37));
 					rectOptions.InvokeWidth (10.0f);
 					rectOptions.InvokeZIndex (999.0f);
 					
@@ -262,7 +262,7 @@ namespace cybebex.screens.Map
 
 		public MapOverlay AddSpot(SpotData spot, int drawable = -1, Bitmap bmp = null, bool justOverlay = false)
 		{
-			int resource = (drawable != -1) ? (int)drawable : 0;
+			int resource = (drawable != -1) ? drawable : 0;
 			
 			MarkerOptions options = new MarkerOptions();
 			options.SetPosition(new LatLng(spot.Latitude, spot.Longitude));
@@ -468,13 +468,13 @@ namespace cybebex.screens.Map
 					if (data.IsDiscovered && data.Type == Cybebex.BL.Constants.SpotType.Climb)
 					{
 
-						canvas.DrawBitmap(bitmapSpot, (float) DisplayUtils.DpToPx(Context, 5d), (float) DisplayUtils.DpToPx(Context, 2.5), paint);
+						canvas.DrawBitmap(bitmapSpot, DisplayUtils.DpToPx(Context, 5d), DisplayUtils.DpToPx(Context, 2.5), paint);
 					}
 
 					else
 					{
 
-						canvas.DrawBitmap(bitmapSpot, (float) DisplayUtils.DpToPx(Context, 6.5), (float) DisplayUtils.DpToPx(Context, 2.5), paint);
+						canvas.DrawBitmap(bitmapSpot, DisplayUtils.DpToPx(Context, 6.5), DisplayUtils.DpToPx(Context, 2.5), paint);
 					}
 
 					using (var fos = new System.IO.FileStream(sdCardPath, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite))
@@ -504,9 +504,9 @@ namespace cybebex.screens.Map
 			PolylineOptions options = new PolylineOptions();
 			
 			if(trailColor){
-				options.InvokeColor((int)new Android.Graphics.Color(246, 239, 27));
+				options.InvokeColor(new Android.Graphics.Color(246, 239, 27));
 			}else{
-				options.InvokeColor((int)new Android.Graphics.Color(102, 193, 27));
+				options.InvokeColor(new Android.Graphics.Color(102, 193, 27));
 			}
 
 			LatLngBounds.Builder bounds  = new LatLngBounds.Builder();

@@ -278,13 +278,13 @@ namespace Cybebex.Screens.MapExplorer
 		
 		private void _onMarkerFramgent (object sender, CybebexMapViewTest.MarkerFragmentArgs e)
         {
-            ((ViewGroup)View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout)).AddView(e.fragment);
+            View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout).AddView(e.fragment);
         }
         
         private void _onMarkerFramgentClear (object sender, CybebexMapViewTest.MarkerFragmentArgs e)
         {
         	for(int i = 0; i < e.list.Count; i++)
-        		((ViewGroup)View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout)).RemoveView (e.list[i]);
+        		View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout).RemoveView (e.list[i]);
         	
         	e.list.Clear();
         }
