@@ -58,8 +58,7 @@ namespace Cybebex
         public void OnConnected(Bundle p0)
         {
             
-            Location loc = null;
-            loc = _locationClient.LastLocation;
+            Location loc = _locationClient.LastLocation;
             _locationClient.Disconnect();
             if (loc != null)
             {

@@ -77,11 +77,10 @@ namespace Cybebex
             this._displayCountriesAndCitiesMarkers();
             if (this._map != null && this._map.Map != null)
             {
-                EventArgs e = EventArgs.Empty;
                 Location location = new Location(string.Empty);
                 location.Latitude = this._map.Map.CameraPosition.Target.Latitude;
                 location.Longitude = this._map.Map.CameraPosition.Target.Longitude;
-                this._loadLocationAroundMe(null, e, location);
+                this._loadLocationAroundMe(null, EventArgs.Empty, location);
             }
         }
 

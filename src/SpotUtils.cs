@@ -31,8 +31,7 @@ namespace Cybebex
 		
 		public static int SpotDrawable(SpotType type, SpotStatus status, Resources resources)
 		{
-			string drawableName = string.Empty;
-			drawableName = getSpotTypeName(type);
+			string drawableName = getSpotTypeName(type);
 			
 			if (drawableName != "picto_shop_spot" && drawableName != "picto_route_blue")
 			{

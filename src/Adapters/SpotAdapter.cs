@@ -101,9 +101,7 @@ namespace Cybebex.Adapters
 					var location = new Location(string.Empty) {Latitude = s.Latitude, Longitude = s.Longitude};
 					var dist = _position.DistanceTo(location);
 
-					UnitValue uvalue;
-
-					uvalue = UUnits.GetValueInLocalSystem(dist, Constants.UnitType.Distance);
+					UnitValue uvalue = UUnits.GetValueInLocalSystem(dist, Constants.UnitType.Distance);
 
 					holder.SpotDistance.Text = TranslationManager.GetTranslation("run-spotslist-distanceaway", "$distance away").Replace("$distance",uvalue.Value + string.Empty + uvalue.Unit);
 				}

@@ -363,8 +363,7 @@ namespace Cybebex.Screens.AddPOI
 			var matrix = new Matrix();
 			matrix.PostRotate(angle);
 
-			Bitmap rotated = Bitmap.CreateBitmap(photo, 0, 0, photo.Width, photo.Height, matrix, true);
-			return rotated;
+			return Bitmap.CreateBitmap(photo, 0, 0, photo.Width, photo.Height, matrix, true);
 		}
 
 		private void _onMapReady(object sender, EventArgs e)

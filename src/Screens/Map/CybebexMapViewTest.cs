@@ -249,9 +249,6 @@ namespace cybebex.screens.Map
 					_runPoints = new List<LatLng> ();
 					
 					for (int i = 0; i < pointsList.Count; i++) {
-						Location loc = null;
-						loc = new Location(string.Empty) {Latitude = pointsList[i].Latitude, Longitude = pointsList[i].Longitude };
-						
 						_runPoints.Add (new LatLng (pointsList [i].Latitude, pointsList [i].Longitude));
 					}
 					
@@ -292,13 +289,11 @@ namespace cybebex.screens.Map
 			}
 			else if(bmp != null)
 			{
-				var bitmap = bmp;
-
-				using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bitmap))
+				using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bmp))
 				{
 					options.InvokeIcon(icon);
 				} 
-				bitmap.Dispose();
+				bmp.Dispose();
 
 				var randKey = new System.Random().Next(0,99999);
 				options.SetTitle("citytrail_marker_" + randKey);

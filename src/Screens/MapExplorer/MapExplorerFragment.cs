@@ -114,9 +114,7 @@ namespace Cybebex.Screens.MapExplorer
 		/// <param name="savedInstanceState">A null parameter.</param>
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			View view;
-			
-			view = inflater.Inflate (Resource.Layout.mapexpand_layout, null);
+			View view = inflater.Inflate (Resource.Layout.mapexpand_layout, null);
 			
 			setMenuItems ();
 			
