@@ -587,10 +587,10 @@ namespace Cybebex
             if (this._cityAddedOnMap)
                 return;
             
-            List<Country> cities = this._sessionData.Countries;
-            if (cities != null)
+            List<Country> countries = this._sessionData.Countries;
+            if (countries != null)
             {
-                foreach (var country in cities)
+                foreach (var country in countries)
                 {
                     if (country != null && country.Cities != null && country.Cities.Count > 0)
                     {

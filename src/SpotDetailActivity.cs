@@ -160,8 +160,8 @@ namespace Cybebex
 					ViewPager viewPager = FindViewById<ViewPager>(Resource.Id.spot_detail_pager);
 					List<ViewPagerMediaItem> itemList = new List<ViewPagerMediaItem>();
 					
-					foreach(MediaInfo medias in _spot.medias)
-						itemList.Add(new ViewPagerMediaItem() {Type = ViewPagerMediaType.Image, ImageUrl = medias.url});
+					foreach(MediaInfo media in _spot.medias)
+						itemList.Add(new ViewPagerMediaItem() {Type = ViewPagerMediaType.Image, ImageUrl = media.url});
 
 					_adatper          = new ViewPagerMediaAdapter(SupportFragmentManager, itemList);
 					viewPager.Adapter = _adatper;
@@ -258,23 +258,23 @@ namespace Cybebex
 			latlng.Latitude    = _spot.lat;
 			latlng.Longitude   = _spot.lng;
 			
-			var max = RunUtils.DestinationTo(latlng, 0, 500);
-			var nor = RunUtils.DestinationTo(latlng, Math.PI / 2, 500);
-			var est = RunUtils.DestinationTo(latlng, Math.PI, 500);
-			var sud = RunUtils.DestinationTo(latlng, 3L * Math.PI / 2d, 500);
+			var north = RunUtils.DestinationTo(latlng, 0, 500);
+			var east = RunUtils.DestinationTo(latlng, Math.PI / 2, 500);
+			var south = RunUtils.DestinationTo(latlng, Math.PI, 500);
+			var west = RunUtils.DestinationTo(latlng, 3 * Math.PI / 2, 500);
 			
 			list.Add(latlng);
-			list.Add(max);
-			list.Add(nor);
-			list.Add(est);
-			list.Add(sud);
+			list.Add(north);
+			list.Add(east);
+			list.Add(south);
+			list.Add(west);
 			
 			_map.Bounds(list);
 			
 			list   = null;
 			latlng = null;
 			
-			max    = null;
+			north  = null;
 		}
 		
 		void _onReportSpotClick (object sender, EventArgs e)

@@ -465,9 +465,9 @@ namespace cybebex.screens.Map
 									canvas.DrawBitmap (halfMarker, DisplayUtils.DpToPx(Context, 6.5), DisplayUtils.DpToPx(Context, 2.5),	paint);
 								}
 
-								using(FileStream _FileStream = new FileStream(filePath, FileMode.Create)){
+								using(FileStream fileStream = new FileStream(filePath, FileMode.Create)){
 
-									newBitmap.Compress(Bitmap.CompressFormat.Png, 95, _FileStream);
+									newBitmap.Compress(Bitmap.CompressFormat.Png, 95, fileStream);
 								}
 								
 							}

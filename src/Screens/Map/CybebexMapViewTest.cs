@@ -300,10 +300,10 @@ namespace cybebex.screens.Map
 			}
 			else
 			{
-				BitmapFactory.Options options1 = new BitmapFactory.Options();
-				options1.InJustDecodeBounds = false;
-				options1.InPreferredConfig = Android.Graphics.Bitmap.Config.Argb8888;
-				options1.InDither = true;
+				BitmapFactory.Options bitmapOptions = new BitmapFactory.Options();
+				bitmapOptions.InJustDecodeBounds = false;
+				bitmapOptions.InPreferredConfig = Android.Graphics.Bitmap.Config.Argb8888;
+				bitmapOptions.InDither = true;
 				if(spot.Type.CompareTo(Cybebex.BL.Constants.SpotType.CybebexRetailer) == 0)
 				{
 					using (var bitmap = BitmapFactory.DecodeResource(Resources, Resource.Drawable.picto_shop_spot))
@@ -315,7 +315,7 @@ namespace cybebex.screens.Map
 					}
 				}
 				else{
-					using (var bitmap = BitmapFactory.DecodeFile(getIcon(spot), options1))
+					using (var bitmap = BitmapFactory.DecodeFile(getIcon(spot), bitmapOptions))
 					{
 						using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bitmap))
 						{
@@ -507,19 +507,19 @@ namespace cybebex.screens.Map
 			LatLngBounds.Builder bounds  = new LatLngBounds.Builder();
 			
 			int indexAfter = Itinerary.Count;
-			GPSPointData spot = null;
-			LatLng _spotCoordinates = null;
+			GPSPointData point = null;
+			LatLng coordinates = null;
 			
 			while(indexAfter-- > 0)
 			{
-				spot = Itinerary[indexAfter];
+				point = Itinerary[indexAfter];
 				
-				if(spot != null)
+				if(point != null)
 				{
-					_spotCoordinates = new LatLng(Itinerary[indexAfter].Latitude, Itinerary[indexAfter].Longitude);
+					coordinates = new LatLng(Itinerary[indexAfter].Latitude, Itinerary[indexAfter].Longitude);
 					
-					bounds.Include(_spotCoordinates);						
-					options.Add(_spotCoordinates);
+					bounds.Include(coordinates);						
+					options.Add(coordinates);
 				}
 			}
 			
@@ -545,9 +545,9 @@ namespace cybebex.screens.Map
 			{
 				LatLngBounds.Builder builder = new LatLngBounds.Builder();
 				
-				foreach(GPSPointData spot in points)
+				foreach(GPSPointData point in points)
 				{
-					builder.Include(new LatLng(spot.Latitude, spot.Longitude));
+					builder.Include(new LatLng(point.Latitude, point.Longitude));
 				}
 
 				if (Map != null) {
@@ -778,11 +778,11 @@ namespace cybebex.screens.Map
 			{
 				foreach(KeyValuePair<string, Bitmap> item in _bitmapDictionary)
 				{
-					var overlay = item.Value;
-					overlay.Recycle();
-					overlay.Dispose();
+					var bitmap = item.Value;
+					bitmap.Recycle();
+					bitmap.Dispose();
 
-					overlay = null;
+					bitmap = null;
 				}
 				
 				_bitmapDictionary.Clear();
