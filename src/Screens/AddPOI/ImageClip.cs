@@ -55,17 +55,15 @@ namespace Cybebex.Screens.AddPOI
             float viewHeight  = canvas.Height;
 
             // The scale Factors.
-            var wv = viewWidth / pixelTargetWidth;
-            var hv = viewHeight / pixelTargetHeight;
+            var widthScale = viewWidth / pixelTargetWidth;
+            var heightScale = viewHeight / pixelTargetHeight;
 
             // The target proportion.
-            var pT = pixelTargetWidth / pixelTargetHeight;
-            var pV = viewWidth / viewHeight;
+            var targetRatio = pixelTargetWidth / pixelTargetHeight;
+            var viewRatio = viewWidth / viewHeight;
 
             // The selected scale.
-            var wF = wv;
-            var hF = hv;
-            var finalScaleFactor = (pT >= pV) ? wF : hF;
+            var finalScaleFactor = (targetRatio >= viewRatio) ? widthScale : heightScale;
             
             // The final size of the crop.
             var finalWidth = pixelTargetWidth * finalScaleFactor;

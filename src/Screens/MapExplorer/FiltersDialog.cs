@@ -61,50 +61,50 @@ namespace Cybebex.Screens.MapExplorer
             filteredList = SessionData.TrailList.Where(f => f.Data != string.Empty && f.Data!= null && f.Type == SpotType.Route && f.IdCity == SessionData.CURRENT_CITY.Id).ToList();
             if (filteredList.Count > 0)
             {
-                var title = inflater.Inflate(Resource.Layout.ListTitle, container, false);
-                title.FindViewById<TextView>(Resource.Id.Title).Text = TranslationManager.GetTranslation("mapfilters-displayroute", "DISPLAY ROUTES");
-                _listOfItems.AddView(title);
-                List<SpotButton> list = new List<SpotButton>();
+                var routesTitle = inflater.Inflate(Resource.Layout.ListTitle, container, false);
+                routesTitle.FindViewById<TextView>(Resource.Id.Title).Text = TranslationManager.GetTranslation("mapfilters-displayroute", "DISPLAY ROUTES");
+                _listOfItems.AddView(routesTitle);
+                List<SpotButton> routeButtons = new List<SpotButton>();
 
                 foreach (var item in filteredList)
                 {
-                    list.Add(new SpotButton{ Title = item.Data, Type = SpotType.Route });
+                    routeButtons.Add(new SpotButton{ Title = item.Data, Type = SpotType.Route });
                 }
 
-                _addButtons(list, inflater, container, view);
+                _addButtons(routeButtons, inflater, container, view);
             }
 
-            var title2 = inflater.Inflate(Resource.Layout.ListTitle, container, false);
-            title2.FindViewById<TextView>(Resource.Id.Title).Text = TranslationManager.GetTranslation("mapfilters-displayspots", "DISPLAY SPOTS");
-            _listOfItems.AddView(title2);
-            List<SpotButton> list2 = new List<SpotButton>();
-            list2.Add(new SpotButton { Title = TranslationManager.GetTranslation("mapfilters-spottype-cm", "COMMUNITY RUN SPOTS"), Type = SpotType.AddedByUsers });
-            list2.Add(new SpotButton { Title = TranslationManager.GetTranslation("mapfilters-spottype-official", "OFFICIAL SPOTS"), Type = SpotType.ApprouvedByCybebex });
-            list2.Add(new SpotButton { Title = TranslationManager.GetTranslation("mapfilters-spottype-own", "YOUR SPOTS"), Type = SpotType.IHavedAdded });
-            list2.Add(new SpotButton { Title = UTranslations.GetSpotTypeTitle(SpotType.CybebexRetailer), Type = SpotType.CybebexRetailer});
+            var spotsTitle = inflater.Inflate(Resource.Layout.ListTitle, container, false);
+            spotsTitle.FindViewById<TextView>(Resource.Id.Title).Text = TranslationManager.GetTranslation("mapfilters-displayspots", "DISPLAY SPOTS");
+            _listOfItems.AddView(spotsTitle);
+            List<SpotButton> spotButtons = new List<SpotButton>();
+            spotButtons.Add(new SpotButton { Title = TranslationManager.GetTranslation("mapfilters-spottype-cm", "COMMUNITY RUN SPOTS"), Type = SpotType.AddedByUsers });
+            spotButtons.Add(new SpotButton { Title = TranslationManager.GetTranslation("mapfilters-spottype-official", "OFFICIAL SPOTS"), Type = SpotType.ApprouvedByCybebex });
+            spotButtons.Add(new SpotButton { Title = TranslationManager.GetTranslation("mapfilters-spottype-own", "YOUR SPOTS"), Type = SpotType.IHavedAdded });
+            spotButtons.Add(new SpotButton { Title = UTranslations.GetSpotTypeTitle(SpotType.CybebexRetailer), Type = SpotType.CybebexRetailer});
 
-            _addButtons(list2, inflater, container, view);
+            _addButtons(spotButtons, inflater, container, view);
 
 
-            var title3 = inflater.Inflate(Resource.Layout.ListTitle, container, false);
-            title3.FindViewById<TextView>(Resource.Id.Title).Text = TranslationManager.GetTranslation("mapfilters-spotstype", "SPOTS TYPE");
-            _listOfItems.AddView(title3);
-            List<SpotButton> list3 = new List<SpotButton>();
-            list3.Add(new SpotButton { Title = UTranslations.GetSpotTypeTitle(SpotType.Climb), Type = SpotType.Climb });
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Descent), Type = SpotType.Descent});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Direction), Type = SpotType.Direction});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.HiddenPath), Type = SpotType.HiddenPath});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.HistoricSite), Type = SpotType.HistoricSite});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.NaturalPath), Type = SpotType.NaturalPath});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Park), Type = SpotType.Park});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.PavedStreet), Type = SpotType.PavedStreet});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.PointOfView), Type = SpotType.PointOfView});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.SecretSpot), Type = SpotType.SecretSpot});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Stairs), Type = SpotType.Stairs});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.WaterPoint), Type = SpotType.WaterPoint});
-            list3.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Other), Type = SpotType.Other});
+            var typesTitle = inflater.Inflate(Resource.Layout.ListTitle, container, false);
+            typesTitle.FindViewById<TextView>(Resource.Id.Title).Text = TranslationManager.GetTranslation("mapfilters-spotstype", "SPOTS TYPE");
+            _listOfItems.AddView(typesTitle);
+            List<SpotButton> typeButtons = new List<SpotButton>();
+            typeButtons.Add(new SpotButton { Title = UTranslations.GetSpotTypeTitle(SpotType.Climb), Type = SpotType.Climb });
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Descent), Type = SpotType.Descent});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Direction), Type = SpotType.Direction});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.HiddenPath), Type = SpotType.HiddenPath});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.HistoricSite), Type = SpotType.HistoricSite});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.NaturalPath), Type = SpotType.NaturalPath});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Park), Type = SpotType.Park});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.PavedStreet), Type = SpotType.PavedStreet});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.PointOfView), Type = SpotType.PointOfView});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.SecretSpot), Type = SpotType.SecretSpot});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Stairs), Type = SpotType.Stairs});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.WaterPoint), Type = SpotType.WaterPoint});
+            typeButtons.Add(new SpotButton{ Title = UTranslations.GetSpotTypeTitle (SpotType.Other), Type = SpotType.Other});
 
-            _addButtons(list3, inflater, container, view);
+            _addButtons(typeButtons, inflater, container, view);
 
             var resetLayout = inflater.Inflate(Resource.Layout.resetPreloaderItem, container, false);
             resetLayout.FindViewById<Button>(Resource.Id.Reset).Text = TranslationManager.GetTranslation("mapfilters-reset", "RESET");

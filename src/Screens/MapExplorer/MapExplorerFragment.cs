@@ -441,18 +441,18 @@ namespace Cybebex.Screens.MapExplorer
                 GPSPointData left = RunUtils.DestinationTo(location, 3 * Math.PI / 2, 500);
                 
                 /* Set the bounds */
-                var _ = new List<GPSPointData>();
-                _.Add(location);
-                _.Add(top);
-                _.Add(right);
-                _.Add(bottom);
-                _.Add(left);
+                var points = new List<GPSPointData>();
+                points.Add(location);
+                points.Add(top);
+                points.Add(right);
+                points.Add(bottom);
+                points.Add(left);
                 
                 using (Handler h = new Handler (Looper.MainLooper))
 				{
 	        		h.Post (new Action (() => 
     				{
-		                _map.Bounds (_);
+		                _map.Bounds (points);
 	    			}));
 				}
 			}
