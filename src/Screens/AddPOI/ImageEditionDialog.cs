@@ -95,8 +95,6 @@ namespace Cybebex.Screens.AddPOI
                 return null;
             }
 
-            var fileUri = _imagePath.Contains("file://") ? _imagePath : "file://" + _imagePath;
-
             var matrix = new Matrix();
 
             ExifInterface exif = new ExifInterface(_imagePath);
@@ -207,8 +205,6 @@ namespace Cybebex.Screens.AddPOI
 
                 var zoomFactor = ((BitmapDrawable)_imageEditor.Drawable).Bitmap.Width / _imageEditor.ImageScaledSize.X;
 
-                var widthMaskScale = _imageMask.Size.X / _imageEditor.ImageScaledSize.X;
-
                 float currentWidth = _imageMask.Size.X * zoomFactor;
                 float currentHeight = _imageMask.Size.Y * zoomFactor;
 
@@ -245,7 +241,7 @@ namespace Cybebex.Screens.AddPOI
 
                 System.GC.Collect();
             }
-            catch(Exception excep)
+            catch(Exception)
             {
                 _onNegtive(this, EventArgs.Empty);
             }
