@@ -77,11 +77,10 @@ namespace Cybebex
             this._displayCountriesAndCitiesMarkers();
             if (this._map != null && this._map.Map != null)
             {
-                EventArgs e = EventArgs.Empty;
                 Location location = new Location(string.Empty);
                 location.Latitude = this._map.Map.CameraPosition.Target.Latitude;
                 location.Longitude = this._map.Map.CameraPosition.Target.Longitude;
-                this._loadLocationAroundMe(null, e, location);
+                this._loadLocationAroundMe(null, EventArgs.Empty, location);
             }
         }
 
@@ -256,7 +255,7 @@ namespace Cybebex
             }
 
             this._updateArroundMeTimer = new Timer();
-            this._updateArroundMeTimer.Interval = (double)1500;
+            this._updateArroundMeTimer.Interval = 1500;
             this._updateArroundMeTimer.Elapsed += new ElapsedEventHandler( (object sender, ElapsedEventArgs e) =>
             { 
                 this._loadLocationAroundMe(sender, e, newLocation);
@@ -307,7 +306,7 @@ namespace Cybebex
                 }
 
                 this._updateArroundLocationTimer = new Timer();
-                this._updateArroundLocationTimer.Interval = (double)1500;
+                this._updateArroundLocationTimer.Interval = 1500;
                 this._updateArroundLocationTimer.Elapsed += new ElapsedEventHandler( (object sender, ElapsedEventArgs e) =>
                 { 
                     this._loadLocationAround(sender, e, cameraPosition);
@@ -337,7 +336,7 @@ namespace Cybebex
             if (this.IsMapVisible())
             {
                 this._updateVisibilityTimer = new Timer();
-                this._updateVisibilityTimer.Interval = (double)500;
+                this._updateVisibilityTimer.Interval = 500;
                 this._updateVisibilityTimer.Elapsed += this._onTimerVisibilityEnded;
                 this._updateVisibilityTimer.Start();
             }
@@ -588,10 +587,10 @@ namespace Cybebex
             if (this._cityAddedOnMap)
                 return;
             
-            List<Country> cities = this._sessionData.Countries;
-            if (cities != null)
+            List<Country> countries = this._sessionData.Countries;
+            if (countries != null)
             {
-                foreach (var country in cities)
+                foreach (var country in countries)
                 {
                     if (country != null && country.Cities != null && country.Cities.Count > 0)
                     {

@@ -48,24 +48,22 @@ namespace Cybebex.Screens.AddPOI
         {
             base.OnDraw(canvas);
 
-            float pixelTargetWidth = ((float)ClipSize.X) * Resources.DisplayMetrics.Density;
-            float pixelTargetHeight = ((float)ClipSize.Y) * Resources.DisplayMetrics.Density;
+            float pixelTargetWidth = ClipSize.X * Resources.DisplayMetrics.Density;
+            float pixelTargetHeight = ClipSize.Y * Resources.DisplayMetrics.Density;
 
-            float viewWidth = (float)canvas.Width;
-            float viewHeight  = (float)canvas.Height;
+            float viewWidth = canvas.Width;
+            float viewHeight  = canvas.Height;
 
             // The scale Factors.
-            var wv = viewWidth / pixelTargetWidth;
-            var hv = viewHeight / pixelTargetHeight;
+            var widthScale = viewWidth / pixelTargetWidth;
+            var heightScale = viewHeight / pixelTargetHeight;
 
             // The target proportion.
-            var pT = pixelTargetWidth / pixelTargetHeight;
-            var pV = viewWidth / viewHeight;
+            var targetRatio = pixelTargetWidth / pixelTargetHeight;
+            var viewRatio = viewWidth / viewHeight;
 
             // The selected scale.
-            var wF = wv;
-            var hF = hv;
-            var finalScaleFactor = (pT >= pV) ? wF : hF;
+            var finalScaleFactor = (targetRatio >= viewRatio) ? widthScale : heightScale;
             
             // The final size of the crop.
             var finalWidth = pixelTargetWidth * finalScaleFactor;

@@ -238,7 +238,7 @@ namespace cybebex.screens.Map
 				using (PolylineOptions rectOptions = new PolylineOptions ()) 
 				{
 					rectOptions.Geodesic (true);
-					rectOptions.InvokeColor ((int)new Android.Graphics.Color (109, 194, 37));
+					rectOptions.InvokeColor (new Android.Graphics.Color (109, 194, 37));
 					rectOptions.InvokeWidth (10.0f);
 					rectOptions.InvokeZIndex (999.0f);
 					
@@ -249,9 +249,6 @@ namespace cybebex.screens.Map
 					_runPoints = new List<LatLng> ();
 					
 					for (int i = 0; i < pointsList.Count; i++) {
-						Location loc = null;
-						loc = new Location(string.Empty) {Latitude = pointsList[i].Latitude, Longitude = pointsList[i].Longitude };
-						
 						_runPoints.Add (new LatLng (pointsList [i].Latitude, pointsList [i].Longitude));
 					}
 					
@@ -262,7 +259,7 @@ namespace cybebex.screens.Map
 
 		public MapOverlay AddSpot(SpotData spot, int drawable = -1, Bitmap bmp = null, bool justOverlay = false)
 		{
-			int resource = (drawable != -1) ? (int)drawable : 0;
+			int resource = (drawable != -1) ? drawable : 0;
 			
 			MarkerOptions options = new MarkerOptions();
 			options.SetPosition(new LatLng(spot.Latitude, spot.Longitude));
@@ -276,12 +273,12 @@ namespace cybebex.screens.Map
 			bool notRealSpot = false;
 			if(drawable != -1)
 			{
-				if(drawable == 2130837608)
+				if(drawable == Resource.Drawable.defaultMarker)
 				{
 					notRealSpot = true;
 				}
 
-				if(drawable == 2131558556){
+				if(drawable == Resource.Id.DragMarker){
 					options.Draggable(true);
 				}
 				
@@ -292,26 +289,24 @@ namespace cybebex.screens.Map
 			}
 			else if(bmp != null)
 			{
-				var bitmap = bmp;
-
-				using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bitmap))
+				using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bmp))
 				{
 					options.InvokeIcon(icon);
 				} 
-				bitmap.Dispose();
+				bmp.Dispose();
 
 				var randKey = new System.Random().Next(0,99999);
 				options.SetTitle("citytrail_marker_" + randKey);
 			}
 			else
 			{
-				BitmapFactory.Options options1 = new BitmapFactory.Options();
-				options1.InJustDecodeBounds = false;
-				options1.InPreferredConfig = Android.Graphics.Bitmap.Config.Argb8888;
-				options1.InDither = true;
+				BitmapFactory.Options bitmapOptions = new BitmapFactory.Options();
+				bitmapOptions.InJustDecodeBounds = false;
+				bitmapOptions.InPreferredConfig = Android.Graphics.Bitmap.Config.Argb8888;
+				bitmapOptions.InDither = true;
 				if(spot.Type.CompareTo(Cybebex.BL.Constants.SpotType.CybebexRetailer) == 0)
 				{
-					using (var bitmap = BitmapFactory.DecodeResource(Resources, 2130837759))
+					using (var bitmap = BitmapFactory.DecodeResource(Resources, Resource.Drawable.picto_shop_spot))
 					{
 						using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bitmap))
 						{
@@ -320,7 +315,7 @@ namespace cybebex.screens.Map
 					}
 				}
 				else{
-					using (var bitmap = BitmapFactory.DecodeFile(getIcon(spot), options1))
+					using (var bitmap = BitmapFactory.DecodeFile(getIcon(spot), bitmapOptions))
 					{
 						using (BitmapDescriptor icon = BitmapDescriptorFactory.FromBitmap(bitmap))
 						{
@@ -337,7 +332,7 @@ namespace cybebex.screens.Map
 			{
 				zoomLevel = 0;
 			}
-			else if(drawable == 2130837533)
+			else if(drawable == Resource.Drawable.cityMarker)
 			{
 				zoomLevel = 1;
 			}
@@ -468,13 +463,13 @@ namespace cybebex.screens.Map
 					if (data.IsDiscovered && data.Type == Cybebex.BL.Constants.SpotType.Climb)
 					{
 
-						canvas.DrawBitmap(bitmapSpot, (float) DisplayUtils.DpToPx(Context, 5d), (float) DisplayUtils.DpToPx(Context, 2.5), paint);
+						canvas.DrawBitmap(bitmapSpot, DisplayUtils.DpToPx(Context, 5d), DisplayUtils.DpToPx(Context, 2.5), paint);
 					}
 
 					else
 					{
 
-						canvas.DrawBitmap(bitmapSpot, (float) DisplayUtils.DpToPx(Context, 6.5), (float) DisplayUtils.DpToPx(Context, 2.5), paint);
+						canvas.DrawBitmap(bitmapSpot, DisplayUtils.DpToPx(Context, 6.5), DisplayUtils.DpToPx(Context, 2.5), paint);
 					}
 
 					using (var fos = new System.IO.FileStream(sdCardPath, System.IO.FileMode.Create, System.IO.FileAccess.ReadWrite, System.IO.FileShare.ReadWrite))
@@ -504,27 +499,27 @@ namespace cybebex.screens.Map
 			PolylineOptions options = new PolylineOptions();
 			
 			if(trailColor){
-				options.InvokeColor((int)new Android.Graphics.Color(246, 239, 27));
+				options.InvokeColor(new Android.Graphics.Color(246, 239, 27));
 			}else{
-				options.InvokeColor((int)new Android.Graphics.Color(102, 193, 27));
+				options.InvokeColor(new Android.Graphics.Color(102, 193, 27));
 			}
 
 			LatLngBounds.Builder bounds  = new LatLngBounds.Builder();
 			
 			int indexAfter = Itinerary.Count;
-			GPSPointData spot = null;
-			LatLng _spotCoordinates = null;
+			GPSPointData point = null;
+			LatLng coordinates = null;
 			
 			while(indexAfter-- > 0)
 			{
-				spot = Itinerary[indexAfter];
+				point = Itinerary[indexAfter];
 				
-				if(spot != null)
+				if(point != null)
 				{
-					_spotCoordinates = new LatLng(Itinerary[indexAfter].Latitude, Itinerary[indexAfter].Longitude);
+					coordinates = new LatLng(Itinerary[indexAfter].Latitude, Itinerary[indexAfter].Longitude);
 					
-					bounds.Include(_spotCoordinates);						
-					options.Add(_spotCoordinates);
+					bounds.Include(coordinates);						
+					options.Add(coordinates);
 				}
 			}
 			
@@ -550,9 +545,9 @@ namespace cybebex.screens.Map
 			{
 				LatLngBounds.Builder builder = new LatLngBounds.Builder();
 				
-				foreach(GPSPointData spot in points)
+				foreach(GPSPointData point in points)
 				{
-					builder.Include(new LatLng(spot.Latitude, spot.Longitude));
+					builder.Include(new LatLng(point.Latitude, point.Longitude));
 				}
 
 				if (Map != null) {
@@ -783,11 +778,11 @@ namespace cybebex.screens.Map
 			{
 				foreach(KeyValuePair<string, Bitmap> item in _bitmapDictionary)
 				{
-					var overlay = item.Value;
-					overlay.Recycle();
-					overlay.Dispose();
+					var bitmap = item.Value;
+					bitmap.Recycle();
+					bitmap.Dispose();
 
-					overlay = null;
+					bitmap = null;
 				}
 				
 				_bitmapDictionary.Clear();

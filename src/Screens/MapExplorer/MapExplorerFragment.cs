@@ -114,9 +114,7 @@ namespace Cybebex.Screens.MapExplorer
 		/// <param name="savedInstanceState">A null parameter.</param>
 		public override View OnCreateView(LayoutInflater inflater, ViewGroup container, Bundle savedInstanceState)
 		{
-			View view;
-			
-			view = inflater.Inflate (Resource.Layout.mapexpand_layout, null);
+			View view = inflater.Inflate (Resource.Layout.mapexpand_layout, null);
 			
 			setMenuItems ();
 			
@@ -278,13 +276,13 @@ namespace Cybebex.Screens.MapExplorer
 		
 		private void _onMarkerFramgent (object sender, CybebexMapViewTest.MarkerFragmentArgs e)
         {
-            ((ViewGroup)View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout)).AddView(e.fragment);
+            View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout).AddView(e.fragment);
         }
         
         private void _onMarkerFramgentClear (object sender, CybebexMapViewTest.MarkerFragmentArgs e)
         {
         	for(int i = 0; i < e.list.Count; i++)
-        		((ViewGroup)View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout)).RemoveView (e.list[i]);
+        		View.FindViewById<FrameLayout>(Resource.Id.infowindow_layout).RemoveView (e.list[i]);
         	
         	e.list.Clear();
         }
@@ -443,18 +441,18 @@ namespace Cybebex.Screens.MapExplorer
                 GPSPointData left = RunUtils.DestinationTo(location, 3 * Math.PI / 2, 500);
                 
                 /* Set the bounds */
-                var _ = new List<GPSPointData>();
-                _.Add(location);
-                _.Add(top);
-                _.Add(right);
-                _.Add(bottom);
-                _.Add(left);
+                var points = new List<GPSPointData>();
+                points.Add(location);
+                points.Add(top);
+                points.Add(right);
+                points.Add(bottom);
+                points.Add(left);
                 
                 using (Handler h = new Handler (Looper.MainLooper))
 				{
 	        		h.Post (new Action (() => 
     				{
-		                _map.Bounds (_);
+		                _map.Bounds (points);
 	    			}));
 				}
 			}
